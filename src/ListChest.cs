@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ListChest
+{
+	public int idChest;
+	public float dropChance;
+}

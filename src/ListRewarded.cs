@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ListRewarded
+{
+	public int id;
+	public float count;
+}

@@ -1,0 +1,57 @@
+using UnityEngine;
+
+
+
+namespace TMPro.Examples
+{
+    /// <summary>
+    /// Spawns NumberOfNPC yellow "@" labels, all at the origin. It uses TextMeshPro when SpawnType
+    /// is 0 and legacy TextMesh otherwise. A zero or negative count spawns nothing.
+    /// </summary>
+    public class Benchmark03 : MonoBehaviour
+    {
+        public int SpawnType = 0;
+        public int NumberOfNPC = 12;
+        public Font TheFont;
+
+        void Awake()
+        {
+
+        }
+
+
+        // Use this for initialization
+        void Start()
+        {
+            for (int i = 0; i < NumberOfNPC; i++)
+            {
+                if (SpawnType == 0)
+                {
+                    GameObject go = new GameObject();
+                    go.transform.position = new Vector3(0, 0, 0);
+
+                    TextMeshPro textMeshPro = go.AddComponent<TextMeshPro>();
+                    textMeshPro.alignment = TextAlignmentOptions.Center;
+                    textMeshPro.fontSize = 96;
+                    textMeshPro.text = "@";
+                    textMeshPro.color = new Color32(255, 255, 0, 255);
+                }
+                else
+                {
+                    GameObject go = new GameObject();
+                    go.transform.position = new Vector3(0, 0, 0);
+
+                    TextMesh textMesh = go.AddComponent<TextMesh>();
+                    // The legacy path needs TheFont set. Its material is assigned so the renderer
+                    // draws with that font's atlas.
+                    textMesh.GetComponent<Renderer>().sharedMaterial = TheFont.material;
+                    textMesh.font = TheFont;
+                    textMesh.anchor = TextAnchor.MiddleCenter;
+                    textMesh.fontSize = 96;
+                    textMesh.color = new Color32(255, 255, 0, 255);
+                    textMesh.text = "@";
+                }
+            }
+        }
+    }
+}
