@@ -76,7 +76,7 @@ public class BarrelControl : EnemyControl
             // reaction.
             if (UnityEngine.Random.Range(0f, 100f) < player.valueInventory.stunChance)
             {
-                Stun(0, 1, false);
+                Stun(0, 1, false, null);
             }
             else
             {
@@ -109,7 +109,7 @@ public class BarrelControl : EnemyControl
         {
             if (UnityEngine.Random.Range(0f, 100f) < player.valueInventory.stunChance)
             {
-                Stun(0, 1, false);
+                Stun(0, 1, false, null);
             }
             else
             {

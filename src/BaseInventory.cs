@@ -78,9 +78,7 @@ public class BaseInventory : System.IComparable<BaseInventory> {
 					}
 					else
 					{
-						// A matching item returns 1 against a non-matching one, so the order is
-						// not symmetric.
-						return 1;
+						return -1;
 					}
 				}
 				else if(InventoryDatabase.Instance.Weapon[other.indexInventory].CharacterItem==SelectChar.Instance.player.ElementCharacter)

@@ -136,7 +136,7 @@ public class E1Control : EnemyControl
                         {
                             // In wave and tur modes the target is the player. In every other mode
                             // it is the defended object.
-                            if(WaveDetails.Instance.typePlay == WaveDetails.TypePlay.wave || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
+                            if(WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
                             {
                                 agent.SetDestination(GameManager.Instance.player.transform.position);
                             }
@@ -164,7 +164,7 @@ public class E1Control : EnemyControl
                         else
                         {
                             isMoveToPlayer = true;
-                            if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.wave || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
+                            if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
                             {
                                 agent.SetDestination(GameManager.Instance.player.transform.position);
                             }
@@ -708,7 +708,7 @@ public class E1Control : EnemyControl
     void SetPositionInit()
     {
         Vector2 pos;
-        if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.wave || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
+        if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
         {
             pos = new Vector2(Random.Range(GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x, GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x), Random.Range(-2.2f, 0.8f));
         }
@@ -751,7 +751,7 @@ public class E1Control : EnemyControl
     }
     bool CheckAttack()
     {
-        if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.wave || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
+        if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
         {
             // The target counts only when it is on the side the enemy faces. transform.right.x is
             // ±1 from the y = 0 or 180 rotation, and it must equal the sign of (own x − target x).
@@ -797,7 +797,7 @@ public class E1Control : EnemyControl
     }
     bool CheckFocus()
     {
-        if(WaveDetails.Instance.typePlay == WaveDetails.TypePlay.wave || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
+        if(WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
         {
             // A zero-distance BoxCast works as an overlap test on layer 12. The box centre x is
             // mirrored by facing. Outside wave and tur modes the enemy always has focus.

@@ -145,7 +145,7 @@ public class E3Control : EnemyControl
                         {
                             // Story and tutorial modes chase the player; the other modes go to
                             // objDefControl.
-                            if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.story ||
+                            if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal ||
                                 WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
                             {
                                 agent.SetDestination(GameManager.Instance.player.transform.position);
@@ -176,7 +176,7 @@ public class E3Control : EnemyControl
                         else
                         {
                             // chạy tới player để đánh
-                            if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.story ||
+                            if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal ||
                                 WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
                             {
                                 agent.SetDestination(GameManager.Instance.player.transform.position);
@@ -808,7 +808,7 @@ public class E3Control : EnemyControl
     private void SetPositionInit()
     {
         Vector2 t;
-        if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.story ||
+        if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal ||
             WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
         {
             t = new Vector2(
@@ -868,7 +868,7 @@ public class E3Control : EnemyControl
     /// </summary>
     bool CheckAttack()
     {
-        if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.story ||
+        if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal ||
             WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
         {
             // The target counts only when it lies on the side the enemy faces. Facing follows the
@@ -913,7 +913,7 @@ public class E3Control : EnemyControl
     /// </summary>
     bool CheckFocus()
     {
-        if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.story ||
+        if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal ||
             WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
         {
             // The box is mirrored to the facing side, and 4096 is a layer mask with only layer 12

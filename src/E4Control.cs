@@ -1447,7 +1447,7 @@ public class E4Control : EnemyControl
                 {
                     if (GameManager.Instance.player.transform.position.y - enemyBase.AreaAttack[1].y < -2.2f)
                     {
-                        PosSafe = new Vector2(GameManager.Instance.player.transform.position.x - enemyBase.AreaAttack[1].x, 2.2f);
+                        PosSafe = new Vector2(GameManager.Instance.player.transform.position.x - enemyBase.AreaAttack[1].x, -2.2f);
                     }
                     else
                     {
@@ -1477,7 +1477,7 @@ public class E4Control : EnemyControl
                 {
                     if (GameManager.Instance.player.transform.position.y - enemyBase.AreaAttack[1].y < -2.2f)
                     {
-                        PosSafe = new Vector2(GameManager.Instance.player.transform.position.x + enemyBase.AreaAttack[1].x, 2.2f);
+                        PosSafe = new Vector2(GameManager.Instance.player.transform.position.x + enemyBase.AreaAttack[1].x, -2.2f);
                     }
                     else
                     {

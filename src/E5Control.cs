@@ -189,7 +189,7 @@ public class E5Control : EnemyControl
                             // In PVE and tur modes the target is the player; in any other mode it
                             // is the defended object. CheckAttack and CheckFocus follow the same
                             // split.
-                            if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.PVE || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
+                            if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
                                 agent.SetDestination(GameManager.Instance.player.transform.position);
                             else
                                 agent.SetDestination(GameManager.Instance.objDefControl.transform.position);
@@ -212,7 +212,7 @@ public class E5Control : EnemyControl
                         }
                         else
                         {
-                            if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.PVE || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
+                            if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
                                 agent.SetDestination(GameManager.Instance.player.transform.position);
                             else
                                 agent.SetDestination(GameManager.Instance.objDefControl.transform.position);
@@ -805,7 +805,7 @@ public class E5Control : EnemyControl
 
 
 
-        if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.PVE || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
+        if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
             p = new Vector2(Random.Range(GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x, GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x), Random.Range(-2.2f, 0.8f));
         else
         {
@@ -846,7 +846,7 @@ public class E5Control : EnemyControl
     /// </summary>
     bool CheckAttack()
     {
-        if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.PVE || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
+        if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
         {
             if (Mathf.Sign(-GameManager.Instance.player.transform.position.x + transform.position.x) == transform.right.x)
             {
@@ -884,7 +884,7 @@ public class E5Control : EnemyControl
     /// </summary>
     bool CheckFocus()
     {
-        if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.PVE || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
+        if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
         {
             RaycastHit2D hit = Physics2D.BoxCast(transform.position + new Vector3(enemyBase.CenterAreaFocus.x * -Mathf.Sign(transform.right.x), enemyBase.CenterAreaFocus.y, 0f), enemyBase.SizeAreaFocus, 0, Vector2.zero, 0, 4096);
             if (hit.collider != null)

@@ -105,7 +105,7 @@ public class GameManager : MonoBehaviour
                             StartCoolDown();
                         }
 
-                        if (waveDetails.typePlay == WaveDetails.TypePlay.not)
+                        if (waveDetails.typePlay == WaveDetails.TypePlay.normal)
                         {
                             player.HS();
                         }

@@ -279,7 +279,7 @@ public class InventoryDatabase : MonoBehaviour
                             if (listIdLegend.Count <= 0)
                             {
                                 j--;
-                                break;
+                                continue;
                             }
                             index = UnityEngine.Random.Range(0, listIdLegend.Count);
                             valueProperties[j].Id = listIdLegend[index];

@@ -11,7 +11,7 @@ public class MissionInGame : MonoBehaviour {
 		switch (id)
 		{
 			case 0:
-				if(typePlay == WaveDetails.TypePlay.Adventure)
+				if(typePlay == WaveDetails.TypePlay.normal)
                     mTxt = "Health remain more than " + value + "%";
                 else
                     mTxt = "Statue's HP more than " + value + "%";
@@ -48,7 +48,7 @@ public class MissionInGame : MonoBehaviour {
 		switch (id)
 		{
 			case 0:
-				if (typePlay == WaveDetails.TypePlay.Adventure)
+				if (typePlay == WaveDetails.TypePlay.normal)
 				{
 					// value is a percent. For example, 50 passes when _hp / Hp is at least 0.5.
 					if((GameManager.Instance.player._hp/GameManager.Instance.player.Hp )>= (value/100f))

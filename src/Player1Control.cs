@@ -175,7 +175,7 @@ public class Player1Control : PlayerControl {
 		animator.SetBool ("outskill", false);
 		animator.SetBool ("dash", false);
 		animator.SetBool ("canoutskill", false);
-		animator.SetBool ("countoutdash", false);
+		animator.SetBool ("canoutdash", false);
 		// This restores the normal player layer, undoing the die, knockdown and skill layers set
 		// elsewhere.
 		gameObject.layer = LayerMask.NameToLayer ("player");
@@ -488,12 +488,12 @@ public class Player1Control : PlayerControl {
 		damage = damage - Armor;
 		if (e != null) {
 
-			// A counter of more than 1 takes 25% extra damage. Less than -1 takes 25% less, unless
+			// A counter of more than 0 takes 25% extra damage. Less than 0 takes 25% less, unless
 			// the gear sets decreaseElementDamage.
 			int bonusCouter = GameManager.Instance.GetCounter (e.elementChar, elementCharacter);
-			if (bonusCouter > 1) {
+			if (bonusCouter > 0) {
 				damage *= 1.25f;
-			} else if (bonusCouter < -1) {
+			} else if (bonusCouter < 0) {
 				if (valueInventory.decreaseElementDamage == 0) {
 					damage *= 0.75f;
 				}
@@ -560,9 +560,9 @@ public class Player1Control : PlayerControl {
 		if (e != null) {
 			
 			int bonusCouter = GameManager.Instance.GetCounter (e.elementChar, elementCharacter);
-			if (bonusCouter > 1) {
+			if (bonusCouter > 0) {
 				damage *= 1.25f;
-			} else if (bonusCouter < -1) {
+			} else if (bonusCouter < 0) {
 				if (valueInventory.decreaseElementDamage == 0) {
 					damage *= 0.75f;
 				}
@@ -612,9 +612,9 @@ public class Player1Control : PlayerControl {
 		if (e != null) {
 
 			int bonusCouter = GameManager.Instance.GetCounter (e.elementChar, elementCharacter);
-			if (bonusCouter > 1) {
+			if (bonusCouter > 0) {
 				damage *= 1.25f;
-			} else if (bonusCouter < -1) {
+			} else if (bonusCouter < 0) {
 				if (valueInventory.decreaseElementDamage == 0) {
 					damage *= 0.75f;
 				}
@@ -654,9 +654,9 @@ public class Player1Control : PlayerControl {
 		if (e != null) {
 
 			int bonusCouter = GameManager.Instance.GetCounter (e.elementChar, elementCharacter);
-			if (bonusCouter > 1) {
+			if (bonusCouter > 0) {
 				damage *= 1.25f;
-			} else if (bonusCouter < -1) {
+			} else if (bonusCouter < 0) {
 				if (valueInventory.decreaseElementDamage == 0) {
 					damage *= 0.75f;
 				}

@@ -1,0 +1,44 @@
+// The host's part of animation: Unity's clips are art and are not here, so this sends the animation
+// events that a clip would send, by SendMessage on the animated object, once its state has played
+// for the event's time.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ClipEvents : MonoBehaviour
+{
+    public class Clip
+    {
+        public string state;
+        public float at;
+        public string message;
+        public object argument;
+    }
+
+    public Animator animator;
+    /// <summary>Plays on real time, as an animator in unscaled mode does (it runs while the game is paused).</summary>
+    public bool unscaledTime;
+    public List<Clip> clips = new List<Clip>();
+    int seenPlay = -1;
+    float startedAt;
+    readonly HashSet<Clip> fired = new HashSet<Clip>();
+
+    float Now => unscaledTime ? Time.unscaledTime : Time.time;
+
+    void Update()
+    {
+        if (animator.playCount != seenPlay)
+        {
+            seenPlay = animator.playCount;
+            startedAt = Now;
+            fired.Clear();
+        }
+        foreach (Clip c in clips.ToArray())
+        {
+            if (c.state != animator.currentState || fired.Contains(c) || Now - startedAt < c.at) continue;
+            fired.Add(c);
+            if (c.argument == null) animator.gameObject.SendMessage(c.message);
+            else animator.gameObject.SendMessage(c.message, c.argument);
+            if (animator.playCount != seenPlay) break;
+        }
+    }
+}
