@@ -154,7 +154,7 @@ namespace UnityEngine
             else o.destroyed = true;
         }
 
-        static void Safe(Action a)
+        internal static void Safe(Action a)
         {
             try { a(); }
             catch (Exception e) { errors.Add(e); Console.Error.WriteLine(e); }

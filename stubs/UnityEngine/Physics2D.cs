@@ -91,7 +91,7 @@ namespace UnityEngine
             if (to.destroyed || other.destroyed || !to.gameObject.activeInHierarchy) return;
             foreach (Component c in to.gameObject.components.ToArray())
                 if (c is MonoBehaviour mb && mb.enabledValue && !mb.destroyed && Messages.Find(mb.GetType(), message) != null)
-                    Messages.Call(mb, message, other, false);
+                    Host.Safe(() => Messages.Call(mb, message, other, false));
         }
 
         internal static void Reset() => touching.Clear();
