@@ -6,12 +6,14 @@ using UnityEngine;
 
 public class ClipEvents : MonoBehaviour
 {
-    public class Clip
+    [System.Serializable] public class Clip
     {
         public string state;
         public float at;
         public string message;
         public object argument;
+        /// <summary>When set, the state the controller goes on to at this time (a transition on exit time).</summary>
+        public string next;
     }
 
     public Animator animator;
@@ -36,8 +38,9 @@ public class ClipEvents : MonoBehaviour
         {
             if (c.state != animator.currentState || fired.Contains(c) || Now - startedAt < c.at) continue;
             fired.Add(c);
-            if (c.argument == null) animator.gameObject.SendMessage(c.message);
-            else animator.gameObject.SendMessage(c.message, c.argument);
+            if (c.message != null && c.argument == null) animator.gameObject.SendMessage(c.message);
+            else if (c.message != null) animator.gameObject.SendMessage(c.message, c.argument);
+            if (c.next != null) animator.Play(c.next, -1, 0);
             if (animator.playCount != seenPlay) break;
         }
     }

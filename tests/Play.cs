@@ -12,6 +12,7 @@ static class Play
     public static void Fresh(Dictionary<string, int> prefs = null)
     {
         Host.Reset();
+        Random.InitState(1);
         Debug.output = null;
         PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "prefs-" + System.Guid.NewGuid().ToString("N") + ".json");
         if (prefs != null) foreach (var p in prefs) PlayerPrefs.SetInt(p.Key, p.Value);

@@ -210,6 +210,10 @@ namespace UnityEngine
         {
             MethodInfo m = Find(mb.GetType(), name);
             if (m == null) return false;
+            // Among overloads, Unity takes the one whose parameter accepts the value sent.
+            if (!noArg && value != null && m.GetParameters().Length == 1 && !m.GetParameters()[0].ParameterType.IsInstanceOfType(value))
+                m = mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType.IsInstanceOfType(value)) ?? m;
             ParameterInfo[] ps = m.GetParameters();
             object[] args = ps.Length == 0 ? null : new[] { noArg ? null : value };
             if (args != null && args[0] == null && ps[0].ParameterType.IsValueType) args[0] = Activator.CreateInstance(ps[0].ParameterType);
