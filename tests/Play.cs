@@ -29,6 +29,16 @@ static class Play
     /// <summary>Boots into the main menu (the level tutorial done).</summary>
     public static void Menu() => Boot(new Dictionary<string, int> { { "turgameplay", 1 }, { "turMenu", 1 } });
 
+    /// <summary>Boots into the menu, opens a map as the map popup's Fight does, and plays until the hero has walked in.</summary>
+    public static void Level(string map)
+    {
+        Menu();
+        LoadingControl.Instance.Init(map);
+        for (int i = 0; i < 3600 && (Application.loadedLevelName != map || LoadingControl.Instance.gameObject.activeSelf); i++) Host.Frame();
+        Host.Run(4);
+        Assert.Equal(map, Application.loadedLevelName);
+    }
+
     public static void Tap(string button)
     {
         Assert.True(Host.Tap(button), "no button " + button + " on screen");
