@@ -14,6 +14,10 @@ static class Play
         Host.Reset();
         Random.InitState(1);
         Debug.output = null;
+        UnityEngine.Advertisements.Advertisement.result = UnityEngine.Advertisements.ShowResult.Finished;
+        UnityEngine.Purchasing.AppStore.PayForTest(false);
+        UnityEngine.Purchasing.AppStore.requests.Clear();
+        Firebase.Analytics.FirebaseAnalytics.events.Clear();
         PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "prefs-" + System.Guid.NewGuid().ToString("N") + ".json");
         if (prefs != null) foreach (var p in prefs) PlayerPrefs.SetInt(p.Key, p.Value);
         Scenes.Register();
