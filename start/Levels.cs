@@ -659,11 +659,12 @@ public class StateMachine : MonoBehaviour
             }
         if (animator.playCount != seenPlay) { seenPlay = animator.playCount; startedAt = Now; }
         float t = Now - startedAt;
+        // A target with several windows (one per clip) is shown while any of them is open.
+        var want = new Dictionary<GameObject, bool>();
         foreach (Curve c in curves)
-        {
-            bool on = c.state == animator.currentState && t >= c.from && t < c.to;
-            if (c.target.activeSelf != on) c.target.SetActive(on);
-        }
+            want[c.target] = (want.TryGetValue(c.target, out bool w) && w) || (c.state == animator.currentState && t >= c.from && t < c.to);
+        foreach (var target in want)
+            if (target.Key.activeSelf != target.Value) target.Key.SetActive(target.Value);
     }
 
     bool Holds(string when)
