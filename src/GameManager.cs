@@ -74,7 +74,8 @@ public class GameManager : MonoBehaviour
 
     public void StartCoolDown()
     {
-        StartCoroutine(CountDown());
+        StopCoroutine("CountDown");
+        StartCoroutine("CountDown");
     }
 
     public void SpawnPlayer()
@@ -204,7 +205,7 @@ public class GameManager : MonoBehaviour
             {
                 // Minutes and seconds, for example 125 shows "02 : 05".
                 canvasUi.txtTime.text = ((int)(timeCount / 60)).ToString("00") + " : " + ((timeCount) % 60).ToString("00");
-                StartCoroutine(CountDown());
+                StartCoroutine("CountDown");
             }
             else
             {

@@ -48,9 +48,10 @@ namespace PathologicalGames
         }
 
         public Transform Spawn(string prefabName) => Spawn(prefabs.First(p => p.name == prefabName), Vector3.zero, Quaternion.identity);
-        public AudioSource Spawn(AudioSource prefab) => Spawn(prefab.transform, Vector3.zero, Quaternion.identity).GetComponent<AudioSource>();
-        public AudioSource Spawn(AudioSource prefab, Vector3 pos, Quaternion rot) => Spawn(prefab.transform, pos, rot).GetComponent<AudioSource>();
-        public ParticleSystem Spawn(ParticleSystem prefab, Vector3 pos, Quaternion rot) => Spawn(prefab.transform, pos, rot).GetComponent<ParticleSystem>();
+        public AudioSource Spawn(AudioSource prefab) => Spawn(prefab, Vector3.zero, Quaternion.identity);
+        /// <summary>A spawned sound or effect plays (its callers wait for it to finish or stop it).</summary>
+        public AudioSource Spawn(AudioSource prefab, Vector3 pos, Quaternion rot) { var a = Spawn(prefab.transform, pos, rot).GetComponent<AudioSource>(); a.Play(); return a; }
+        public ParticleSystem Spawn(ParticleSystem prefab, Vector3 pos, Quaternion rot) { var p = Spawn(prefab.transform, pos, rot).GetComponent<ParticleSystem>(); p.Play(); return p; }
 
         public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot)
         {

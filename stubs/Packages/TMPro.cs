@@ -37,15 +37,15 @@ namespace TMPro
         public string text
         {
             get => m_text;
-            set { m_text = value ?? ""; TMPro_EventManager.TEXT_CHANGED_EVENT.Call(this); }
+            set { m_text = value ?? ""; if (info != null) Layout(); TMPro_EventManager.TEXT_CHANGED_EVENT.Call(this); }
         }
-        public TMP_TextInfo textInfo => info ??= Layout();
+        public TMP_TextInfo textInfo => info ?? Layout();
 
-        public void ForceMeshUpdate() => info = Layout();
+        public void ForceMeshUpdate() => Layout();
 
         TMP_TextInfo Layout()
         {
-            var ti = new TMP_TextInfo();
+            var ti = info ??= new TMP_TextInfo();
             var chars = new List<TMP_CharacterInfo>();
             var lines = new List<TMP_LineInfo>();
             var verts = new List<Vector3>();
@@ -76,8 +76,8 @@ namespace TMPro
             return ti;
         }
 
-        /// <summary>Takes the mesh's vertices as the text's geometry.</summary>
-        public void UpdateGeometry(Mesh mesh, int index) => textInfo.meshInfo[index].vertices = mesh.vertices;
+        /// <summary>Shows the mesh as the text's geometry (the laid-out vertices in textInfo stay as they are).</summary>
+        public void UpdateGeometry(Mesh mesh, int index) => textInfo.meshInfo[index].mesh = mesh;
     }
 
     public class TextMeshPro : TMP_Text { }
