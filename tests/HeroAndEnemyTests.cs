@@ -11,16 +11,9 @@ public class HeroAndEnemyTests
     static bool Shown(string text) => Host.ScreenTexts().Contains(text);
     static bool Live(string name) => Host.Objects.Any(g => g.name == name && g.activeInHierarchy);
 
-    /// <summary>Opens a map from the menu as Play.Level does, with the hero's save made on the menu first.</summary>
-    static void Open(string map, System.Func<BasePlayer> save)
-    {
-        Play.Menu();
-        PlayerPrefs.SetString("player1", JsonUtility.ToJson(save()));
-        LoadingControl.Instance.Init(map);
-        for (int i = 0; i < 3600 && (Application.loadedLevelName != map || LoadingControl.Instance.gameObject.activeSelf); i++) Host.Frame();
-        Host.Run(4);
-        Assert.Equal(map, Application.loadedLevelName);
-    }
+    /// <summary>Opens a map as Play.Level does, with the hero's save made on the menu first.</summary>
+    static void Open(string map, System.Func<BasePlayer> save) =>
+        Play.Level(map, () => PlayerPrefs.SetString("player1", JsonUtility.ToJson(save())));
 
     /// <summary>An enemy out of the pool, set up as a wave slot does, standing at the hero's position plus (dx, dy).</summary>
     static T Spawn<T>(string name, float dx, float dy = 0, float hpScale = 1, float speedScale = 1) where T : EnemyControl

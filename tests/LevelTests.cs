@@ -7,13 +7,6 @@ public class LevelTests
 {
     static GameManager Gm => GameManager.Instance;
 
-    /// <summary>Runs frames until the loading screen has brought up that scene and gone.</summary>
-    static void Loaded(string scene)
-    {
-        for (int i = 0; i < 3600 && (Application.loadedLevelName != scene || LoadingControl.Instance.gameObject.activeSelf); i++) Host.Frame();
-        Assert.Equal(scene, Application.loadedLevelName);
-    }
-
     /// <summary>A hero no roll can stop: every hit kills, no enemy can kill it.</summary>
     static void Strong()
     {
@@ -77,7 +70,7 @@ public class LevelTests
     {
         Play.Menu();
         LoadingControl.Instance.Init("map2");
-        Loaded("map2");
+        Play.Loaded("map2");
         Assert.True(Shows("Map 2"));
         Assert.False(Gm.player.gameObject.activeSelf);
         Assert.True(Gm.player.transform.position.x < Camera.main.ScreenToWorldPoint(Vector2.zero).x);
@@ -290,7 +283,7 @@ public class LevelTests
         Play.Fresh(new Dictionary<string, int> { { "turgameplay", 1 }, { "turMenu", 1 }, { "countstarWavemap1", 3 }, { "highscoreWavemap1", 99999 }, { "unlocklv", 5 } });
         Program.Boot();
         LoadingControl.Instance.Init("map1");
-        Loaded("map1");
+        Play.Loaded("map1");
         Host.Run(4);
         Strong();
         ClearWaves();
@@ -378,13 +371,13 @@ public class LevelTests
         GameManager first = Gm;
         Play.Tap("PauseBt");
         Play.Tap("ReplayBt");
-        Loaded("map1");
+        Play.Loaded("map1");
         Assert.NotSame(first, Gm);
         Assert.Equal(1f, Time.timeScale);
 
         Play.Tap("PauseBt");
         Play.Tap("HomeBt");
-        Loaded("MainMenu");
+        Play.Loaded("MainMenu");
         Assert.Equal(1f, Time.timeScale);
         Play.NoErrors();
     }
@@ -427,7 +420,7 @@ public class LevelTests
         Play.Tap("ButtonClick");
         Assert.Equal(1, PlayerPrefs.GetInt("turgameplay"));
         Assert.Single(InventoryDatabase.Instance.listWeapon.listInventory);
-        Loaded("MainMenu");
+        Play.Loaded("MainMenu");
         Play.NoErrors();
     }
 

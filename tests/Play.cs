@@ -33,14 +33,22 @@ static class Play
     /// <summary>Boots into the main menu (the level tutorial done).</summary>
     public static void Menu() => Boot(new Dictionary<string, int> { { "turgameplay", 1 }, { "turMenu", 1 } });
 
-    /// <summary>Boots into the menu, opens a map as the map popup's Fight does, and plays until the hero has walked in.</summary>
-    public static void Level(string map)
+    /// <summary>Runs frames until the loading screen has brought up that scene and gone.</summary>
+    public static void Loaded(string scene)
+    {
+        for (int i = 0; i < 3600 && (Application.loadedLevelName != scene || LoadingControl.Instance.gameObject.activeSelf); i++) Host.Frame();
+        Assert.Equal(scene, Application.loadedLevelName);
+    }
+
+    /// <summary>Boots into the menu (where onMenu may set things up), opens a map as the map popup's Fight does,
+    /// and plays until the hero has walked in.</summary>
+    public static void Level(string map, System.Action onMenu = null)
     {
         Menu();
+        onMenu?.Invoke();
         LoadingControl.Instance.Init(map);
-        for (int i = 0; i < 3600 && (Application.loadedLevelName != map || LoadingControl.Instance.gameObject.activeSelf); i++) Host.Frame();
+        Loaded(map);
         Host.Run(4);
-        Assert.Equal(map, Application.loadedLevelName);
     }
 
     public static void Tap(string button)
