@@ -20,7 +20,7 @@ public class PolyNavAgent : MonoBehaviour
     public event Action OnDestinationReached;
     public event Action OnDestinationInvalid;
     public Vector2 movingDirection { get; private set; }
-    public bool hasPath { get; private set; }
+    bool hasPath;
     Vector2 destination;
 
     public PolyNav2D polyNav => map != null ? map : map = (PolyNav2D)Host.Objects.Select(g => g.GetComponent<PolyNav2D>()).FirstOrDefault(n => n != null);
@@ -39,8 +39,6 @@ public class PolyNavAgent : MonoBehaviour
         hasPath = true;
         return true;
     }
-
-    public void Stop() { hasPath = false; movingDirection = Vector2.zero; }
 
     void Update()
     {

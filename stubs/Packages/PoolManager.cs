@@ -17,7 +17,6 @@ namespace PathologicalGames
         readonly Dictionary<string, OnCreatedDelegate> onCreated = new Dictionary<string, OnCreatedDelegate>();
 
         public SpawnPool this[string poolName] => pools[poolName];
-        public bool ContainsKey(string poolName) => pools.ContainsKey(poolName);
 
         public void AddOnCreatedDelegate(string poolName, OnCreatedDelegate d)
         {

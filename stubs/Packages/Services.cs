@@ -13,7 +13,6 @@ namespace UnityEngine.Advertisements
         /// <summary>How the next ads end (a test may set another result).</summary>
         public static ShowResult result = ShowResult.Finished;
         public static bool IsReady() => true;
-        public static bool IsReady(string placementId) => true;
         public static void Show(string placementId, ShowOptions options) => options?.resultCallback?.Invoke(result);
     }
 }

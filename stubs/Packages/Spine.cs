@@ -51,7 +51,6 @@ namespace Spine
             skin = new Skin(skinName);
             slots = data.slots.Select(s => new Slot { data = s, attachmentName = s.attachmentName }).ToList();
         }
-        public Slot FindSlot(string slotName) => slots.FirstOrDefault(s => s.data.name == slotName);
     }
 }
 

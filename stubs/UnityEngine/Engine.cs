@@ -52,7 +52,6 @@ namespace UnityEngine
         /// <summary>Where the log goes; the host may silence it.</summary>
         public static System.IO.TextWriter output = Console.Error;
         public static void Log(object message) => output?.WriteLine(message);
-        public static void LogWarning(object message) => output?.WriteLine("Warning: " + message);
         public static void LogError(object message) => output?.WriteLine("Error: " + message);
     }
 
@@ -101,7 +100,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float pitch = 1f;
-        public float volume = 1f;
         public bool loop;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = clip != null;
@@ -161,7 +159,6 @@ namespace UnityEngine
         public bool enabled = true;
         [NonSerialized] MaterialPropertyBlock block = new MaterialPropertyBlock();
         public void SetPropertyBlock(MaterialPropertyBlock b) => block = new MaterialPropertyBlock { colors = new Dictionary<int, Color>(b.colors) };
-        public void GetPropertyBlock(MaterialPropertyBlock b) => b.colors = new Dictionary<int, Color>(block.colors);
     }
 
     public class MeshRenderer : Renderer { }
@@ -191,6 +188,5 @@ namespace UnityEngine
         static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "",
             "edie", "enemy", "enemyknock", "wall", "player", "playerskill", "dash", "knockdown" };
         public static int NameToLayer(string name) => Array.IndexOf(names, name);
-        public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] : "";
     }
 }

@@ -50,7 +50,6 @@ namespace UnityEngine
             float m = v.magnitude;
             return m > 1e-5f ? v / m : zero;
         }
-        public Vector3 normalized => Normalize(this);
         public void Scale(Vector3 s) { x *= s.x; y *= s.y; z *= s.z; }
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;

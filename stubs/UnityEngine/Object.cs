@@ -154,7 +154,6 @@ namespace UnityEngine
                     Messages.Call(mb, value ? "OnEnable" : "OnDisable", null, true);
             }
         }
-        public bool isActiveAndEnabled => enabledValue && gameObject.activeInHierarchy;
     }
 
     public class Coroutine

@@ -1,14 +1,13 @@
 // Stand-in for UnityEngine.Transform and RectTransform: a parent/child hierarchy with local position,
 // rotation (kept as Euler angles) and scale, and world values computed through the parents.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public enum Space { World, Self }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform parentValue;
         [NonSerialized] internal List<Transform> children = new List<Transform>();
@@ -44,8 +43,6 @@ namespace UnityEngine
 
         public Transform root => parentValue == null ? this : parentValue.root;
         public int childCount => children.Count;
-        public Transform GetChild(int i) => children[i];
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         public Quaternion localRotation
         {

@@ -96,7 +96,6 @@ namespace UnityEngine.SceneManagement
         internal static string activeName = "";
         public static event Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
         public static void LoadScene(string sceneName) => Host.RequestScene(sceneName);
-        public static Scene GetActiveScene() => new Scene { name = activeName };
         internal static void RaiseLoaded(string name) => sceneLoaded?.Invoke(new Scene { name = name }, LoadSceneMode.Single);
         internal static void Reset() { activeName = ""; sceneLoaded = null; }
     }
