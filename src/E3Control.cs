@@ -819,7 +819,7 @@ public class E3Control : EnemyControl
         }
         else
         {
-            // Outside story and tutorial modes, the enemy spawns 1.5 to 3 units past one side of
+            // Outside normal and tutorial modes, the enemy spawns 1.5 to 3 units past one side of
             // the camera clamp area, picked at random, and walks in.
             if (UnityEngine.Random.Range(0, 2) == 1)
             {
@@ -878,7 +878,7 @@ public class E3Control : EnemyControl
             {
                 Vector3 dis = GameManager.Instance.player.transform.position - transform.position;
                 // AreaAttack[0] is the lower-left and [1] the upper-right corner of the attack
-                // box, relative to the enemy. Note that the story branch measures target minus
+                // box, relative to the enemy. Note that the normal branch measures target minus
                 // enemy and the other measures enemy minus target.
                 if (dis.x <= enemyBase.AreaAttack[1].x && dis.x >= enemyBase.AreaAttack[0].x &&
                     dis.y <= enemyBase.AreaAttack[1].y && dis.y >= enemyBase.AreaAttack[0].y)
@@ -932,7 +932,7 @@ public class E3Control : EnemyControl
             return false;
         }
 
-        // Outside story and tutorial modes, the defended object always counts as in focus.
+        // Outside normal and tutorial modes, the defended object always counts as in focus.
         return true;
     }
 

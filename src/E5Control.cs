@@ -186,7 +186,7 @@ public class E5Control : EnemyControl
                         else
                         {
 
-                            // In PVE and tur modes the target is the player; in any other mode it
+                            // In normal and tur modes the target is the player; in any other mode it
                             // is the defended object. CheckAttack and CheckFocus follow the same
                             // split.
                             if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
@@ -795,7 +795,7 @@ public class E5Control : EnemyControl
     }
 
     /// <summary>
-    /// Random spawn point. In PVE and tur modes it is inside the camera bounds. In other modes it
+    /// Random spawn point. In normal and tur modes it is inside the camera bounds. In other modes it
     /// is 1.5 to 3 units beyond the left or right inset edge. The call recurses until PolyNav
     /// accepts the point.
     /// </summary>
@@ -879,7 +879,7 @@ public class E5Control : EnemyControl
     }
 
     /// <summary>
-    /// In PVE and tur modes the enemy has focus when a zero-length box cast, mirrored to the facing
+    /// In normal and tur modes the enemy has focus when a zero-length box cast, mirrored to the facing
     /// side, finds a collider on the given layer mask. Other modes always have focus.
     /// </summary>
     bool CheckFocus()
