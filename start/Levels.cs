@@ -137,6 +137,13 @@ public static partial class Scenes
         return b;
     }
 
+    /// <summary>A strike's hit box, on the layer of the side that strikes ("playerattack" or "enemyattack").</summary>
+    static BoxCollider2D HitBox(GameObject go, string layer, float w, float h, float x = 0)
+    {
+        go.layer = LayerMask.NameToLayer(layer);
+        return Box(go, w, h, true, x);
+    }
+
     static SkeletonAnimator Skeleton(GameObject go)
     {
         var s = go.AddComponent<SkeletonAnimator>();
@@ -194,7 +201,7 @@ public static partial class Scenes
         Sprite(render);
         if (withRender) k.render = render.transform;
         k.countD = 2;
-        Box(go, w, h, true);
+        HitBox(go, "playerattack", w, h);
         go.AddComponent<autoDesPool>().delaytime = life;
         if (projectile)
         {
@@ -241,7 +248,7 @@ public static partial class Scenes
         var m = Machine(body, "idle");
         body.AddComponent<bodyEnemy>().E = go;
         var hitBox = Build.Obj("attack", body.transform);
-        Box(hitBox, 1.8f, 1f, true, -0.9f);
+        HitBox(hitBox, "enemyattack", 1.8f, 1f, -0.9f);
         hitBox.AddComponent<AttackPlayer>().par = go;
         EnemyControl e;
         void Ev(string state, float at, string method) => m.OnClip(state, at, "SendMessegeNormal", method);
@@ -259,12 +266,12 @@ public static partial class Scenes
                     c.g = -10; c.speedMove = 3;
                     c.eff = Build.Prefab("bulletExplosion", x => x.AddComponent<autoDesPool>().notPool = true);
                     c.eff.GetComponent<autoDesPool>().delaytime = 0.3f;
-                    Box(c.render.gameObject, 0.3f, 0.3f, true).gameObject.AddComponent<chil>();
+                    HitBox(c.render.gameObject, "enemyattack", 0.3f, 0.3f).gameObject.AddComponent<chil>();
                 });
                 e4.bl2 = Build.Prefab("bullet2E4", b =>
                 {
                     b.AddComponent<bullet2E4>().speedMove = 5;
-                    Box(Build.Obj("chil", b.transform), 0.3f, 0.3f, true).gameObject.AddComponent<chil>();
+                    HitBox(Build.Obj("chil", b.transform), "enemyattack", 0.3f, 0.3f).gameObject.AddComponent<chil>();
                 });
                 Ev("attack", 0.3f, "CallBullet1"); Ev("skill", 0.3f, "CallBullet2"); Ev("skill", 0.7f, "OutAttack");
                 m.Transit("idle|run|hit", "skill", "attack&skill");
@@ -278,10 +285,10 @@ public static partial class Scenes
             default:
                 var b1 = go.AddComponent<Boss1Control>(); b1.animator = m.animator; b1.agent = agent; b1.enemyBase = data; e = b1;
                 var dash = Build.Obj("boxDash", body.transform);
-                Box(dash, 1.2f, 1f, true, -0.4f);
+                HitBox(dash, "enemyattack", 1.2f, 1f, -0.4f);
                 dash.AddComponent<BoxDashBoss1>().par = b1;
                 var skillHit = Build.Obj("skillHit", body.transform);
-                Box(skillHit, 3, 1, true, -1).gameObject.AddComponent<AttackPlayer>().par = go;
+                HitBox(skillHit, "enemyattack", 3, 1, -1).gameObject.AddComponent<AttackPlayer>().par = go;
                 m.Transit("idle|run", "skill1", "skill&indexskill=0").Transit("idle|run|skill2end", "skill2start", "skill&indexskill=1")
                  .Transit("skill2start", "skill2", "finishstart").Transit("skill2", "skill2end", "!skill").Transit("skill1|skill2end", "idle", "!skill")
                  .ActiveDuring("skill1", 0.3f, 0.5f, skillHit).ActiveDuring("skill2", 0, 1000, dash);
@@ -318,7 +325,7 @@ public static partial class Scenes
     static void Level(string map)
     {
         var waves = Waves(map);
-        bool tur = waves.typePlay == WaveDetails.TypePlay.tur, def = waves.typePlay == WaveDetails.TypePlay.def;
+        bool tur = waves.typePlay == WaveDetails.TypePlay.tur;
 
         // Sound settings first, so the flags are read before the level's music starts.
         var audio = Build.Obj("PoolAudio");
@@ -517,7 +524,7 @@ public static partial class Scenes
         pc.stepParticle = Build.Obj("stepParticle", body.transform).AddComponent<ParticleSystem>();
         body.AddComponent<bodyControl>().player = hero;
         var hit = Build.Obj("hitNormal", body.transform);
-        Box(hit, 1.8f, 1f, true, 0.9f);
+        HitBox(hit, "playerattack", 1.8f, 1f, 0.9f);
         pc.hitNormal = hit.AddComponent<hitNormalE>();
         pc.hitNormal.par = hero;
         var hm = Machine(body, "idle");
@@ -552,33 +559,32 @@ public static partial class Scenes
           .Transit("idle|run|attack1|attack2|attack3", "hit", "hit")
           .Transit("hit", "idle", "!hit").Transit("knockdown", "idle", "!knockdown");
 
-        // The defended statue (defence maps).
-        ObjDefControl statue = null;
-        if (def)
-        {
-            var st = Build.Obj("ObjDef", null, 3, -0.7f);
-            st.tag = "Player";
-            st.layer = LayerMask.NameToLayer("player");
-            statue = st.AddComponent<ObjDefControl>();
-            statue.Hp = statue._hp = 150;
-            Box(st, 0.8f, 0.4f, false);
-            statue.posHp = Build.Obj("posHp", st.transform, 0, 2).transform;
-            statue.center = Build.Obj("center", st.transform, 0, 1).transform;
-            statue._mat = Sprite(st);
-            var bar = Build.Obj("barDef", st.transform, 0, 2.2f);
-            statue.bardef = bar.AddComponent<barDefControl>();
-            statue.bardef.spr = Sprite(Build.Obj("bar", bar.transform));
-            statue.bardef.spr2 = Sprite(Build.Obj("barTrail", bar.transform));
-            statue.bardef.orisize = statue.bardef.oldsize = 1;
-            statue.bardef.oldV = statue.bardef.curV = 150;
-            st.SetActive(false);
-        }
+        // The defended statue, in every level: GameManager.Start shows it on defence maps, and Hs and the
+        // enemies outside normal mode read it.
+        var st = Build.Obj("ObjDef", null, 3, -0.7f);
+        st.tag = "Player";
+        st.layer = LayerMask.NameToLayer("player");
+        var statue = st.AddComponent<ObjDefControl>();
+        statue.Hp = statue._hp = 150;
+        Box(st, 0.8f, 0.4f, false);
+        statue.posHp = Build.Obj("posHp", st.transform, 0, 2).transform;
+        statue.center = Build.Obj("center", st.transform, 0, 1).transform;
+        statue._mat = Sprite(st);
+        var bar = Build.Obj("barDef", st.transform, 0, 2.2f);
+        statue.bardef = bar.AddComponent<barDefControl>();
+        statue.bardef.spr = Sprite(Build.Obj("bar", bar.transform));
+        statue.bardef.spr2 = Sprite(Build.Obj("barTrail", bar.transform));
+        statue.bardef.orisize = statue.bardef.oldsize = 1;
+        statue.bardef.oldV = statue.bardef.curV = 150;
+        st.SetActive(false);
+
         if (map == "map1")
         {
             // A barrel (under the wrapper it removes when broken).
             var wrap = Build.Obj("Barrel", null, 3, -1);
             var bo = Build.Obj("barrel", wrap.transform);
             bo.tag = "enemy";
+            bo.layer = LayerMask.NameToLayer("enemy");
             Box(bo, 0.6f, 0.4f, false);
             var barrel = bo.AddComponent<BarrelControl>();
             barrel.animator = Build.Animator(bo);

@@ -10,9 +10,23 @@ public static partial class Scenes
     /// <summary>Registers every scene and every Resources prefab with the host.</summary>
     public static void Register()
     {
+        LayerCollisionMatrix();
         Host.RegisterScene(First, Loading);
         RegisterMenu();
         RegisterLevels();
+    }
+
+    /// <summary>The project's Physics 2D settings: the enemies' strikes meet only the hero's layer "player", the hero's
+    /// strikes only the enemies' layer "enemy"; on its other layers (dead, casting, dashing, knocked down, spawning,
+    /// dying, getting up) an actor is out of the hit checks.</summary>
+    static void LayerCollisionMatrix()
+    {
+        int playerAttack = LayerMask.NameToLayer("playerattack"), enemyAttack = LayerMask.NameToLayer("enemyattack");
+        for (int layer = 0; layer < 32; layer++)
+        {
+            Physics2D.IgnoreLayerCollision(enemyAttack, layer, layer != LayerMask.NameToLayer("player"));
+            Physics2D.IgnoreLayerCollision(playerAttack, layer, layer != LayerMask.NameToLayer("enemy"));
+        }
     }
 
     static void Loading()

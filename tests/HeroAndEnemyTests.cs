@@ -15,7 +15,8 @@ public class HeroAndEnemyTests
     static void Open(string map, System.Func<BasePlayer> save) =>
         Play.Level(map, () => PlayerPrefs.SetString("player1", JsonUtility.ToJson(save())));
 
-    /// <summary>An enemy out of the pool, set up as a wave slot does, standing at the hero's position plus (dx, dy).</summary>
+    /// <summary>An enemy out of the pool, set up as a wave slot does, standing at the hero's position plus (dx, dy),
+    /// once its spawn clip has ended (till then it is out of reach).</summary>
     static T Spawn<T>(string name, float dx, float dy = 0, float hpScale = 1, float speedScale = 1) where T : EnemyControl
     {
         var e = PoolPlayer.Instance.CreateE(name).GetComponent<T>();
@@ -23,6 +24,7 @@ public class HeroAndEnemyTests
         Vector3 at = Hero.transform.position + new Vector3(dx, dy);
         e.transform.position = at;
         e.GetComponent<PolyNavAgent>().SetDestination(at);
+        RunUntil(() => e.enemyState != EnemyControl.EnemyState.spawn, 1);
         return e;
     }
 
@@ -143,7 +145,10 @@ public class HeroAndEnemyTests
     public void DashDodgesFastAndHasATwoSecondCooldown()
     {
         Play.Level("map1");
-        float x0 = Hero.transform.position.x;
+        var e = Spawn<E1Control>("E1", 1);
+        RunUntil(() => e.animator.currentState == "attack", 3);
+        Host.Run(0.1f); // the strike lands 0.25 s into the clip: the hero dashes through it
+        float x0 = Hero.transform.position.x, hp = Hero._hp;
         Input.Press(KeyCode.K);
         Host.Frame();
         Host.Frame();
@@ -152,6 +157,7 @@ public class HeroAndEnemyTests
         Input.Release(KeyCode.K);
         Host.Run(0.5f);
         Assert.True(Hero.transform.position.x > x0 + 1, "no input: the dash goes the way the hero faces");
+        Assert.Equal(hp, Hero._hp);
         Assert.Equal(LayerMask.NameToLayer("player"), Hero.gameObject.layer);
         Assert.True(GameManager.Instance.fadeCooldowns[3].imgFade.fillAmount > 0);
         Play.Tap("DashBt");
@@ -499,6 +505,7 @@ public class HeroAndEnemyTests
         Assert.Equal(0, statue._hp);
         Host.Frame();
         Assert.True(GameManager.Instance.canvasUi.hs.gameObject.activeSelf);
+        e.Hitnormal(100000, false, Hero); // its strike would meet the revived statue at once
         Play.Tap("HS");
         Assert.Equal(75, statue._hp);
         Assert.Equal(LayerMask.NameToLayer("player"), statue.gameObject.layer);

@@ -40,17 +40,18 @@ public class LevelTests
         Host.Run(0.5f);
     }
 
-    /// <summary>Plays the level to the last kill: strikes what is on the field, walks on when "GO" shows.</summary>
-    static void ClearWaves()
+    /// <summary>Plays the level to the last kill (or until `until` holds): strikes what is on the field, walks on when "GO" shows.</summary>
+    static void ClearWaves(System.Func<bool> until = null)
     {
-        for (int k = 0; k < 60 && Gm.wingame == 0; k++)
+        until ??= () => Gm.wingame == 1;
+        for (int k = 0; k < 3600 && !until(); k++)
         {
             EnemyControl e = Foes().FirstOrDefault();
             if (e != null) Strike(e);
             else if (Gm.canvasUi.go.activeSelf) WalkToNextWave();
-            else Host.Run(0.5f);
+            else Host.Frame();
         }
-        Assert.Equal(1, Gm.wingame);
+        Assert.True(until());
     }
 
     /// <summary>The hero walks onto every chest on the ground (its trigger picks it up).</summary>
@@ -145,6 +146,10 @@ public class LevelTests
         Assert.Equal("die", Gm.player.animator.currentState);
         Host.Run(2); // the die clip's CallLose
         Assert.True(Gm.canvasUi.hs.gameObject.activeSelf);
+        Play.Tap("HS"); // a revive when time ran out gives 20 s, counted down once
+        Assert.Equal(20f, Gm.timeCount);
+        Host.Run(1.05f);
+        Assert.Equal("00 : 19", Gm.canvasUi.txtTime.text);
 
         Play.Level("map1");
         Gm.endGame = true; // the level is over: the timer stands still
@@ -300,9 +305,11 @@ public class LevelTests
     {
         Play.Level("map1");
         Gm.gold = 40;
-        Gm.timeCount = 1;
-        Host.Run(3.5f); // time runs out, the hero dies, its clip calls the loss
+        Gm.player._hp = 60;
+        WalkToNextWave(); // the wave's skeletons come for the hero, who stands still
+        float fell = LastStrike();
         Assert.True(Shows("Watch a video to revive?"));
+        Assert.True(Time.time - fell < 2, "the die clip calls the loss, the strikes that follow miss the dead hero");
         Assert.Equal(0f, Time.timeScale);
 
         Play.Tap("HS");
@@ -310,12 +317,10 @@ public class LevelTests
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(Gm.player.Hp / 2, Gm.player._hp);
         Assert.Equal(PlayerControl.PlayerState.idle, Gm.player.playerState);
-        Assert.Equal(20f, Gm.timeCount);
-        Host.Run(1.05f);
-        Assert.Equal("00 : 19", Gm.canvasUi.txtTime.text);
 
-        Gm.timeCount = 1;
-        Host.Run(3.5f);
+        Gm.player._hp = 30;
+        LastStrike();
+        Host.Run(2);
         Assert.False(Gm.canvasUi.hs.gameObject.activeSelf);
         Assert.True(Gm.canvasUi.EndGame.objLose.activeSelf);
         Assert.False(Gm.canvasUi.EndGame.objWin.activeSelf);
@@ -323,6 +328,16 @@ public class LevelTests
         Assert.Equal(40f, PlayerPrefs.GetFloat("gold"));
         Assert.Equal(new[] { "EndAllLevel", "LoseLevel1" }, Firebase.Analytics.FirebaseAnalytics.events.Skip(2));
         Play.NoErrors();
+    }
+
+    /// <summary>Plays until the enemies' strikes bring the hero down; the time it fell.</summary>
+    static float LastStrike()
+    {
+        for (int i = 0; i < 3600 && Gm.player._hp > 0; i++) Host.Frame();
+        Assert.True(Gm.player._hp <= 0);
+        float fell = Time.time;
+        for (int i = 0; i < 600 && !Gm.canvasUi.hs.gameObject.activeSelf && !Gm.canvasUi.EndGame.gameObject.activeSelf; i++) Host.Frame();
+        return fell;
     }
 
     [Fact] // B7 rules: an unfinished ad revives nobody; defence revives only the fallen; the offer comes once
@@ -411,6 +426,10 @@ public class LevelTests
         Assert.Equal(1f, Time.timeScale);
         Assert.False(tur.gameObject.activeSelf);
 
+        ClearWaves(() => Host.Objects.Any(g => g.activeInHierarchy && g.GetComponent<E2Control>() != null));
+        Host.Run(0.3f);
+        Play.Tap("Skill1Bt"); // cast as the last enemy comes in: it does not see the hero and wanders
+        Host.Run(2);
         ClearWaves();
         Host.Run(3.1f);
         Assert.True(Shows("This is a starting gift for you."));

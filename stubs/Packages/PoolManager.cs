@@ -69,14 +69,14 @@ namespace PathologicalGames
                 t.parent = transform;
                 prefabOf[t] = prefab;
             }
-            t.gameObject.SendMessage("OnSpawned", this);
+            t.gameObject.SendMessage("OnSpawned", this, SendMessageOptions.DontRequireReceiver);
             return t;
         }
 
         public void Despawn(Transform t)
         {
             if (!prefabOf.ContainsKey(t) || despawned.Contains(t)) return;
-            t.gameObject.SendMessage("OnDespawned", this);
+            t.gameObject.SendMessage("OnDespawned", this, SendMessageOptions.DontRequireReceiver);
             t.gameObject.SetActive(false);
             despawned.Add(t);
         }

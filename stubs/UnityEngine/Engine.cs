@@ -184,9 +184,10 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        // The game's layers (its tags and layers are scene data): 11 blocks the hero, 12 is what enemies look for.
+        // The game's layers (its tags and layers are scene data): 11 blocks the hero, 12 is what enemies look for;
+        // the strikes' hit boxes are on layers of their own.
         static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "",
-            "edie", "enemy", "enemyknock", "wall", "player", "playerskill", "dash", "knockdown" };
+            "edie", "enemy", "enemyknock", "wall", "player", "playerskill", "dash", "knockdown", "playerattack", "enemyattack" };
         public static int NameToLayer(string name) => Array.IndexOf(names, name);
     }
 }

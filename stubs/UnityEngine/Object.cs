@@ -46,6 +46,8 @@ namespace UnityEngine
 
     public class ScriptableObject : Object { }
 
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
     public sealed class GameObject : Object
     {
         [NonSerialized] internal List<Component> components = new List<Component>();
@@ -112,14 +114,15 @@ namespace UnityEngine
 
         public void SendMessage(string methodName) => SendMessage(methodName, null, true);
         public void SendMessage(string methodName, object value) => SendMessage(methodName, value, false);
-        void SendMessage(string methodName, object value, bool noArg)
+        public void SendMessage(string methodName, object value, SendMessageOptions options) => SendMessage(methodName, value, false, options);
+        void SendMessage(string methodName, object value, bool noArg, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             if (!activeInHierarchy) return;
             bool received = false;
             foreach (Component c in components.ToArray())
                 if (c is MonoBehaviour mb && !c.destroyed)
                     received |= Messages.Call(mb, methodName, value, noArg);
-            if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
         public static GameObject Find(string name) =>

@@ -1,5 +1,6 @@
 // Stand-in for Unity's 2D physics: axis-aligned box colliders, BoxCast as an overlap test, and trigger
-// messages (OnTriggerEnter2D on the first frame two colliders overlap, OnTriggerStay2D after).
+// messages (OnTriggerEnter2D on the first frame two colliders overlap, OnTriggerStay2D after) between
+// layers that the layer collision matrix lets meet.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,6 +47,10 @@ namespace UnityEngine
     public static class Physics2D
     {
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+        /// <summary>The layer collision matrix (the project's Physics 2D settings): pairs of layers that never meet.</summary>
+        static readonly bool[,] ignored = new bool[32, 32];
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) => ignored[layer1, layer2] = ignored[layer2, layer1] = ignore;
 
         static IEnumerable<Collider2D> Active() => Host.objects.ToArray()
             .Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider2D>()
@@ -72,7 +77,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < all.Length; j++)
                 {
                     Collider2D a = all[i], b = all[j];
-                    if (a.gameObject == b.gameObject || !(a.isTrigger || b.isTrigger)) continue;
+                    if (a.gameObject == b.gameObject || !(a.isTrigger || b.isTrigger) || ignored[a.gameObject.layer, b.gameObject.layer]) continue;
                     var (min, max) = b.Box;
                     if (a.Overlaps(min, max)) now.Add((a, b));
                 }
