@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A map on the level-select screen; tapping it opens the map's popup.
+/// A map on the level-select screen; tapping it opens the map's popup once the map is unlocked
+/// (CanvasUi.Win raises "unlocklv" when the highest unlocked map is won).
 /// </summary>
 public class OpenScenes : MonoBehaviour
 {
@@ -12,6 +13,7 @@ public class OpenScenes : MonoBehaviour
 
     public void OpenMap()
     {
+        if (w.mapIndex > PlayerPrefs.GetInt("unlocklv", 1)) return;
         MainMenuControl.Instance.selectLevel.SelectMap(w, nameScenes);
     }
 }

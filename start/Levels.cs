@@ -19,19 +19,19 @@ public static partial class Scenes
         return w;
     }
 
-    /// <summary>The enemy prefabs (Resources "Enemy/NAME"), in GameManager.enemyBase / indexEnemy order.</summary>
-    static readonly string[] enemies = { "E1", "E2", "E3", "E4", "E5", "Boss1" };
+    /// <summary>The enemy prefabs (Resources "Enemy/NAME", named after their element as the map popup reads them),
+    /// in GameManager.enemyBase / indexEnemy order.</summary>
+    static readonly string[] enemies = { "E1-normal", "E2-water", "E3-fire", "E4-tree", "E5-fire", "Boss1" };
     static readonly string[] enemyData = { "Skeleton1", "Skeleton2", "Skeleton3", "Snake1", "Snake2", "Boss1" };
-    static readonly int[] enemyElements = { 0, 3, 4, 1, 0, 4 };
+    static readonly int[] enemyElements = { 0, 3, 4, 1, 4, 4 };
 
-    /// <summary>Builds a map's WaveDetails object: waves, missions, chests, rewards, enemies.</summary>
+    /// <summary>Builds a map's WaveDetails object: waves, missions, chests, rewards, its enemies (the slots' idE index them).</summary>
     static WaveDetails Waves(string map)
     {
         var w = Build.Add<WaveDetails>(Build.Obj("Wave" + map));
         w.waveManager = Build.Add<WaveManager>(w.gameObject);
         w.mapIndex = map == "mapTur" ? 0 : int.Parse(map.Substring(3));
         w.typePlay = map == "map2" ? WaveDetails.TypePlay.def : map == "mapTur" ? WaveDetails.TypePlay.tur : WaveDetails.TypePlay.normal;
-        foreach (string e in enemies) w.EnemyList.Add((GameObject)Resources.Load("Enemy/" + e));
 
         // A slot: enemy index, count, delay, rate, hp scale.
         Slot S(int id, int count, float delay = 0, float rate = 0, float hp = 1) =>
@@ -39,25 +39,29 @@ public static partial class Scenes
         MiniWave M(float delay, params Slot[] slots) => new MiniWave { timeDelay = delay, listSlot = new List<Slot>(slots) };
         Wave W(float delay, float min, float max, params MiniWave[] minis) => new Wave { timeDelay = delay, minPosCamera = min, maxPosCamera = max, listMiniWave = new List<MiniWave>(minis) };
         var waves = w.waveManager.ListWave;
-        int[] missions;
+        int[] missions, enemyIndex;
         switch (map)
         {
             case "mapTur":
+                enemyIndex = new[] { 0, 1 };
                 waves.Add(W(0, 1, 5, M(0, S(0, 2, hp: 0.5f))));
                 waves.Add(W(1, 9, 13, M(0, S(0, 1, hp: 0.5f)), M(3, S(1, 1, hp: 0.5f))));
                 missions = new[] { 1, 2, 3 };
                 break;
             case "map1":
+                enemyIndex = new[] { 0, 1, 2, 3 };
                 waves.Add(W(0, 1, 5, M(0, S(0, 2), S(1, 1, 0.5f))));
                 waves.Add(W(1, 9, 13, M(0, S(2, 1)), M(4, S(3, 1))));
                 missions = new[] { 0, 4, 5 };
                 break;
             default:
-                waves.Add(W(0, 1, 5, M(0, S(4, 1), S(0, 1, 1f))));
-                waves.Add(W(1, 9, 13, M(0, S(5, 1, hp: 0.3f))));
+                enemyIndex = new[] { 4, 0, 5 };
+                waves.Add(W(0, 1, 5, M(0, S(0, 1), S(1, 1, 1f))));
+                waves.Add(W(1, 9, 13, M(0, S(2, 1, hp: 0.3f))));
                 missions = new[] { 0, 1, 3 };
                 break;
         }
+        foreach (int e in enemyIndex) w.EnemyList.Add((GameObject)Resources.Load("Enemy/" + enemies[e]));
         float[] missionValues = { 50, 1, 10, 300, 2, 120 };
         foreach (int id in missions) w.infoMission.Add(new ListMission { idMission = id, valueMission = missionValues[id] });
         w.infoChest.Add(new ListChest { idChest = 0, dropChance = 60 });
@@ -67,7 +71,7 @@ public static partial class Scenes
         w.infoRewarded.Add(new ListRewarded { id = 101, count = 500 });
         w.infoRewarded.Add(new ListRewarded { id = 106, count = 5 });
         var used = new SortedSet<int>();
-        foreach (Wave wave in waves) foreach (MiniWave m in wave.listMiniWave) foreach (Slot s in m.listSlot) used.Add(enemyElements[s.idE]);
+        foreach (Wave wave in waves) foreach (MiniWave m in wave.listMiniWave) foreach (Slot s in m.listSlot) used.Add(enemyElements[enemyIndex[s.idE]]);
         w.enemyElement.AddRange(used);
         return w;
     }

@@ -339,13 +339,13 @@ public static partial class Scenes
             var t = Build.Ui("ItemShop" + i, shop.obj.transform).transform;
             var item = t.gameObject.AddComponent<itemShopControl>();
             item.name = Build.Text("name", t);
-            item.txtstar1 = Build.Text("txtstar1", t);
-            item.txtstar2 = Build.Text("txtstar2", t);
             item.prices = Tmp("prices", t);
             item.txtGach = Tmp("txtGach", t);
             item.imgChest = Build.Image("imgChest", t);
             item.imgBg = Build.Image("imgBg", t);
             item.star = new[] { Build.Image("star1", t).gameObject, Build.Image("star2", t).gameObject };
+            item.txtstar1 = Build.Text("txtstar1", item.star[0].transform);
+            item.txtstar2 = Build.Text("txtstar2", item.star[1].transform);
             Build.Button("BuyItem" + i, t, item, "Buy");
             return item;
         }).ToArray();

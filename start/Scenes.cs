@@ -53,7 +53,11 @@ public static partial class Scenes
     static BaseInventoryData[] Items(string kind)
     {
         var items = new BaseInventoryData[5];
-        for (int i = 0; i < items.Length; i++) items[i] = Build.Data<BaseInventoryData>("Database/Inventory/" + kind + i);
+        for (int i = 0; i < items.Length; i++)
+        {
+            items[i] = Build.Data<BaseInventoryData>("Database/Inventory/" + kind + i);
+            items[i].spr = Build.Sprite(kind + i); // the item's picture (art: a blank placeholder)
+        }
         return items;
     }
 }

@@ -94,7 +94,7 @@ public class HeroAndEnemyTests
     public void AttackTapsChainTheComboAndEachSwingHitsTheEnemyInFront()
     {
         Play.Level("map1");
-        var e = Spawn<E1Control>("E1", 1);
+        var e = Spawn<E1Control>("E1-normal", 1);
         Play.Tap("AttackBt");
         Host.Run(0.3f);
         Assert.True(Live("slash1"));
@@ -114,7 +114,7 @@ public class HeroAndEnemyTests
     public void ASkillKnocksTheEnemyDownAndWaitsForItsCooldown()
     {
         Play.Level("map1");
-        var e = Spawn<E1Control>("E1", 1);
+        var e = Spawn<E1Control>("E1-normal", 1);
         Play.Tap("Skill1Bt");
         Host.Run(0.4f);
         Assert.Equal(PlayerControl.PlayerState.skill, Hero.playerState);
@@ -145,7 +145,7 @@ public class HeroAndEnemyTests
     public void DashDodgesFastAndHasATwoSecondCooldown()
     {
         Play.Level("map1");
-        var e = Spawn<E1Control>("E1", 1);
+        var e = Spawn<E1Control>("E1-normal", 1);
         RunUntil(() => e.animator.currentState == "attack", 3);
         Host.Run(0.1f); // the strike lands 0.25 s into the clip: the hero dashes through it
         float x0 = Hero.transform.position.x, hp = Hero._hp;
@@ -207,7 +207,7 @@ public class HeroAndEnemyTests
         Assert.Equal(500, Hero._hp);
         Hero.valueInventory.evadePer = 0;
 
-        var e = Spawn<E1Control>("E1", 3);
+        var e = Spawn<E1Control>("E1-normal", 3);
         Hero.valueInventory.reflectDamage = 50;
         Hero.hit(45, e);
         Assert.Equal(460, Hero._hp);
@@ -231,7 +231,7 @@ public class HeroAndEnemyTests
         Host.Run(1);
         Hero.valueInventory.heallingConstant = 20;
         Hero.valueInventory.heallingConstantKilled = 30;
-        var e = Spawn<E1Control>("E1", 1);
+        var e = Spawn<E1Control>("E1-normal", 1);
         Play.Tap("AttackBt");
         Host.Run(0.5f);
         Assert.Equal(420, Hero._hp);
@@ -248,7 +248,7 @@ public class HeroAndEnemyTests
         Hero.hit(105, null);
         Host.Run(1);
         Hero.valueInventory.heallingPerDamage = 50;
-        var e = Spawn<E1Control>("E1", 1);
+        var e = Spawn<E1Control>("E1-normal", 1);
         Play.Tap("AttackBt");
         Host.Run(0.5f);
         Assert.Equal(425, Hero._hp);
@@ -304,7 +304,7 @@ public class HeroAndEnemyTests
     public void AnEnemyTakesItsWaveScalesShowsAnHpBarAndGoesBackToThePool()
     {
         Play.Level("map1");
-        var e = Spawn<E1Control>("E1", 3, hpScale: 2, speedScale: 2);
+        var e = Spawn<E1Control>("E1-normal", 3, hpScale: 2, speedScale: 2);
         Assert.Equal(1.5f * 2, e.agent.maxSpeed);
         e.Hitnormal(100, false, Hero);
         Assert.Equal(0.75f, EnemyBar(e).size.x, 3);
@@ -313,7 +313,7 @@ public class HeroAndEnemyTests
         Assert.Empty(e.posBar.GetComponentsInChildren<BarInGame>());
         e.Hitnormal(10000, false, Hero);
         Assert.False(e.gameObject.activeSelf);
-        Assert.Same(e.transform, PoolPlayer.Instance.CreateE("E1"));
+        Assert.Same(e.transform, PoolPlayer.Instance.CreateE("E1-normal"));
         Play.NoErrors();
     }
 
@@ -321,7 +321,7 @@ public class HeroAndEnemyTests
     public void MeleeEnemiesChaseTheHeroAndStrikeIt()
     {
         Play.Level("map1");
-        foreach (var (name, skin, slash) in new[] { ("E1", "normal", "attack"), ("E2", "water", "slashE2"), ("E3", "fire", "slash1E3") })
+        foreach (var (name, skin, slash) in new[] { ("E1-normal", "normal", "attack"), ("E2-water", "water", "slashE2"), ("E3-fire", "fire", "slash1E3") })
         {
             var e = Spawn<EnemyControl>(name, 3);
             Assert.Equal(skin, e.ske.initialSkinName);
@@ -341,7 +341,7 @@ public class HeroAndEnemyTests
     public void HitsStaggerTheEnemyThenKnockItUpAndFireBurnsIt()
     {
         Play.Level("map1");
-        var e = Spawn<E1Control>("E1", 1);
+        var e = Spawn<E1Control>("E1-normal", 1);
         Host.Run(0.7f);
         e.Hitnormal(10, false, Hero);
         Assert.Equal(EnemyControl.EnemyState.hit, e.enemyState);
@@ -375,7 +375,7 @@ public class HeroAndEnemyTests
     public void ElementsCritsAndOneHitKillsChangeTheDamage()
     {
         Play.Level("map1");
-        var snake = Spawn<E4Control>("E4", 3);
+        var snake = Spawn<E4Control>("E4-tree", 3);
         var boss = Spawn<Boss1Control>("Boss1", 5);
         snake.HitFireTime(10, 2, Hero);
         boss.HitFireTime(10, 2, Hero);
@@ -387,7 +387,7 @@ public class HeroAndEnemyTests
         boss.Hitnormal(40, false, Hero);
         Assert.True(Shown("24"), "fire resists the hero: (40 - 20% armor) x 0.75");
 
-        var e = Spawn<E1Control>("E1", 1);
+        var e = Spawn<E1Control>("E1-normal", 1);
         Hero.valueInventory.critChance = 100;
         Hero.hitNormalE(new ValueCheckKnockCustomPlayer1 { e = e, namskill = "attack1" });
         Assert.True(Shown("75!"), "a crit deals 150%");
@@ -421,7 +421,7 @@ public class HeroAndEnemyTests
     public void TheArcherKeepsAwayAndItsStunShotFreezesTheHero()
     {
         Play.Level("map1");
-        var e = Spawn<E4Control>("E4", 2);
+        var e = Spawn<E4Control>("E4-tree", 2);
         float hp = Hero._hp;
         bool lobbed = false;
         RunUntil(() => { lobbed |= Live("bullet1E4(Clone)"); return Hero.animator.speed == 0; }, 12);
@@ -439,7 +439,7 @@ public class HeroAndEnemyTests
     public void TheShieldSnakeBlocksFiveHitsAndRenewsItsShield()
     {
         Play.Level("map1");
-        var e = Spawn<E5Control>("E5", 4);
+        var e = Spawn<E5Control>("E5-fire", 4);
         Host.Run(6.1f);
         Assert.True(e.shieldAnim.gameObject.activeSelf);
         for (int i = 0; i < 5; i++) e.Hitnormal(50, false, Hero);
@@ -495,7 +495,7 @@ public class HeroAndEnemyTests
         var statue = (ObjDefControl)GameManager.Instance.objDefControl;
         Assert.True(statue.gameObject.activeSelf);
         Assert.Equal(3, statue.transform.position.x);
-        var e = Spawn<E1Control>("E1", statue.transform.position.x - Hero.transform.position.x + 4);
+        var e = Spawn<E1Control>("E1-normal", statue.transform.position.x - Hero.transform.position.x + 4);
         float hero = Hero._hp;
         RunUntil(() => statue._hp < 150, 10);
         Assert.Equal(120, statue._hp);
@@ -517,7 +517,7 @@ public class HeroAndEnemyTests
     {
         Play.Level("map1");
         var cam = GameManager.Instance.camControl;
-        var e = Spawn<E1Control>("E1", 1);
+        var e = Spawn<E1Control>("E1-normal", 1);
         Play.Tap("AttackBt");
         Host.Run(0.25f);
         Assert.True(cam.camera.orthographicSize < 3.6f);
@@ -543,7 +543,7 @@ public class HeroAndEnemyTests
     public void BarsShowTheNewValueAtOnceAndTrailTheOldOne()
     {
         Play.Level("map2");
-        var e = Spawn<E1Control>("E1", 6);
+        var e = Spawn<E1Control>("E1-normal", 6);
         e.Hitnormal(100, false, Hero);
         var bar = e.posBar.GetComponentsInChildren<BarInGame>()[0];
         Assert.Equal(0.5f, bar.spr.size.x, 3);

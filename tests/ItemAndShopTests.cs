@@ -446,6 +446,7 @@ public class ItemAndShopTests
         Assert.Equal("4 Jewel Epic", e[3].name.text);
         Play.Tap("OpenGem");
         Assert.Equal(("Gems Pack #1", "500<sprite=1>", "2.99$", false), (e[0].name.text, e[0].txtGach.text, e[0].prices.text, e[0].star[0].activeSelf));
+        Assert.False(e[0].txtstar1.gameObject.activeInHierarchy);                // the star counts hide with their stars
         Play.Tap("OpenGold");
         Assert.Equal(("Gold Pack #4", "100000<sprite=0>", "2500<sprite=1>"), (e[3].name.text, e[3].txtGach.text, e[3].prices.text));
         Assert.Equal("shoptab0", shop.bt[4].imgBt.sprite.name);

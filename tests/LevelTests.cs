@@ -100,9 +100,9 @@ public class LevelTests
 
         WalkToNextWave();
         Assert.Equal(5f, Gm.camControl.clampx[1]);
-        Assert.Equal(new[] { "E1", "E1" }, Field());
+        Assert.Equal(new[] { "E1-normal", "E1-normal" }, Field());
         Host.Run(0.6f); // the E2 slot's spawn delay
-        Assert.Equal(new[] { "E1", "E1", "E2" }, Field());
+        Assert.Equal(new[] { "E1-normal", "E1-normal", "E2-water" }, Field());
         Host.Run(0.6f);
 
         for (int k = 0; k < 10 && Field().Length > 0; k++) if (Foes().Length > 0) Strike(Foes()[0]); else Host.Run(0.5f);
@@ -112,11 +112,11 @@ public class LevelTests
         WalkToNextWave();
         Assert.Empty(Field());
         Host.Run(1.7f); // the wave's delay, then the spawn clip
-        Assert.Equal(new[] { "E3" }, Field());
+        Assert.Equal(new[] { "E3-fire" }, Field());
         Strike(Foes()[0]);
         float killed = Time.time;
         while (Field().Length == 0 && Time.time < killed + 5) Host.Frame();
-        Assert.Equal(new[] { "E4" }, Field());
+        Assert.Equal(new[] { "E4-tree" }, Field());
         Assert.True(Time.time < killed + 2, "the field was cleared: the next mini-wave comes after the wave's delay, not 4 s on");
         Host.Run(0.7f);
         Strike(Foes()[0]);

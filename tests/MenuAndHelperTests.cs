@@ -131,8 +131,9 @@ public class MenuAndHelperTests
         Assert.Equal(new[] { "Health remain more than 50%", "Perform roll 2 times", "Complete level within 120 seconds" },
             pop.tMission.Select(t => t.text));
         Assert.Equal(new[] { "element0", "element1", "element3", "element4" }, pop.elementImg.Select(i => i.sprite.name));
-        Assert.Equal("enemy5", pop.enemyImg[5].sprite.name);                    // Boss1
-        Assert.Equal(InventoryDatabase.Instance.Weapon[0].spr, pop.r[0].ava.sprite);
+        // the map's own enemies, each with its icon: E1-normal, E2-water, E3-fire, E4-tree
+        Assert.Equal(new[] { 0, 14, 7, 3 }, pop.enemyImg.Where(i => i.gameObject.activeSelf).Select(i => System.Array.IndexOf(pop.enemySpr, i.sprite)));
+        Assert.Equal("Weapon0", pop.r[0].ava.sprite.name);                      // the item's picture
         Assert.True(pop.r[0].star.gameObject.activeSelf);                        // an item shows its star
         Assert.False(pop.r[1].star.gameObject.activeSelf);                       // gold has none
         Assert.False(pop.r[3].gameObject.activeSelf);                            // three rewards only
@@ -140,8 +141,12 @@ public class MenuAndHelperTests
         Play.Tap("CloseSelectMap");
         Assert.False(pop.gameObject.activeSelf);
         Play.Tap("OpenMap2");
+        Assert.False(pop.gameObject.activeSelf);                                 // locked until map 1 is won
+        PlayerPrefs.SetInt("unlocklv", 2);
+        Play.Tap("OpenMap2");
         Assert.Equal("Statue's HP more than 50%", pop.tMission[0].text);
         Assert.Equal(2, pop.elementImg.Count(i => i.gameObject.activeSelf));
+        Assert.Equal(new[] { 4, 0, 5 }, pop.enemyImg.Where(i => i.gameObject.activeSelf).Select(i => System.Array.IndexOf(pop.enemySpr, i.sprite))); // E5-fire, E1-normal, Boss1
         Play.Tap("Fight");
         Assert.Equal(2f, PlayerPrefs.GetFloat("indexslmap"));
         Host.Run(5);
