@@ -311,8 +311,8 @@ public static partial class Scenes
         e._FillPhaseColor = new Color(0, 0, 0, 0); e._tintColor = Color.white;
         m.Transit("idle", "run", "move=1").Transit("run", "idle", "move=0")
          .Transit("idle|run|hit", "attack", index == 3 ? "attack&!skill" : "attack")
-         .Transit("idle|run|attack", "hit", "hit").Transit("hit", "idle", "!hit&move=0").Transit("hit", "run", "!hit&move=1")
-         .Transit("attack", "idle", "!attack&move=0").Transit("attack", "run", "!attack&move=1")
+         .Transit("idle|run|attack|skill", "hit", "hit").Transit("hit", "idle", "!hit&move=0").Transit("hit", "run", "!hit&move=1")
+         .Transit("attack|skill", "idle", "!attack&move=0").Transit("attack|skill", "run", "!attack&move=1")
          .Transit("knockup", "idle", "!knockdown&move=0");
         if (index < 5)
         {

@@ -432,6 +432,8 @@ public class HeroAndEnemyTests
         Assert.False(Live("bullet2E4(Clone)"));
         Host.Run(1.1f);
         Assert.Equal(1, Hero.animator.speed);
+        RunUntil(() => Live("bullet1E4(Clone)"), 8);
+        Assert.True(Live("bullet1E4(Clone)"), "it shoots on after its skill shot");
         Play.NoErrors();
     }
 
@@ -501,14 +503,15 @@ public class HeroAndEnemyTests
         Assert.Equal(120, statue._hp);
         Assert.Equal(hero, Hero._hp);
         Assert.Equal(0.8f, statue.bardef.spr.size.x, 3);
-        statue.hit(1000, e);
+        RunUntil(() => statue._hp == 0, 20);
         Assert.Equal(0, statue._hp);
         Host.Frame();
         Assert.True(GameManager.Instance.canvasUi.hs.gameObject.activeSelf);
-        e.Hitnormal(100000, false, Hero); // its strike would meet the revived statue at once
         Play.Tap("HS");
         Assert.Equal(75, statue._hp);
         Assert.Equal(LayerMask.NameToLayer("player"), statue.gameObject.layer);
+        Host.Run(0.1f);
+        Assert.Equal(75, statue._hp);
         Play.NoErrors();
     }
 

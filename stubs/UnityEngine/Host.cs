@@ -1,5 +1,5 @@
 // The host's side of the engine stand-in: what Unity's player does. The start (or a test) registers how
-// each scene is built and which objects the Resources paths give, then runs frames: triggers, Start,
+// each scene is built and which objects the Resources paths give, then runs frames: triggers (while time runs), Start,
 // Update, invokes, coroutines, LateUpdate, scene loads and destruction, in that order.
 using System;
 using System.Collections;
@@ -229,7 +229,7 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.Advance(step);
-            Safe(Physics2D.SendTriggers);
+            if (Time.timeScale > 0) Safe(Physics2D.SendTriggers);
             foreach (MonoBehaviour mb in Running())
                 if (!mb.started && Runs(mb)) { mb.started = true; Safe(() => Messages.Call(mb, "Start", null, true)); }
             foreach (MonoBehaviour mb in Running())
