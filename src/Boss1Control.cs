@@ -833,8 +833,7 @@ public class Boss1Control : EnemyControl
     }
 
     /// <summary>
-    /// Every tick deals at least 1 damage. A burn can push HP to 0 or below without calling
-    /// CallDie.
+    /// Every tick deals at least 1 damage. A tick that takes HP to 0 or below calls CallDie.
     /// </summary>
     IEnumerator HitDamageFire(float dama, bool isIncrease = false)
     {
@@ -861,6 +860,10 @@ public class Boss1Control : EnemyControl
             tintColor = new Color32((byte)255, (byte)174, (byte)0, (byte)1);
             StopCoroutine("ChangeTintConlor");
             StartCoroutine("ChangeTintConlor");
+            if (hp <= 0)
+            {
+                CallDie();
+            }
             yield return new WaitForSeconds(0.5f / (isIncrease ? 2 : 1));
         }
 

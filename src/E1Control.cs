@@ -625,7 +625,7 @@ public class E1Control : EnemyControl
     {
         base.Stun(_damage, time, isCrit, player);
         // The pre-stun animation is saved so OutStun can resume a knockdown.
-        lastAnim = currentAnim;
+        if (currentAnim != "stun") lastAnim = currentAnim;
         currentAnim = "stun";
         // Animator speed 0 freezes the pose. CallKnockDown and CallDie use speed 0 to detect a
         // stun.

@@ -682,7 +682,7 @@ public class E2Control : EnemyControl
     public override void Stun(float _damage, float time, bool isCrit, PlayerControl player)
     {
         base.Stun(_damage, time, isCrit, player);
-        lastAnim = currentAnim;
+        if (currentAnim != "stun") lastAnim = currentAnim;
         currentAnim = "stun";
         // The stun freezes the current animation pose by setting the animator speed to 0. OutStun
         // and the knockdown and death paths set it back to 1.
@@ -750,7 +750,7 @@ public class E2Control : EnemyControl
 
     void MoveRandom()
     {
-        if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal)
+        if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
         {
             if (!isMoveToPlayer)
             {
@@ -770,8 +770,7 @@ public class E2Control : EnemyControl
             }
         }else
         {
-            // Outside normal mode an invalid destination falls back to heading for the defended
-            // object.
+            // In defence mode the enemy heads for the defended object.
             agent.SetDestination(GameManager.Instance.objDefControl.transform.position);
         }
     }

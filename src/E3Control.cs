@@ -707,7 +707,7 @@ public class E3Control : EnemyControl
         base.Stun(_damage, time, isCrit, player);
         // The animation in progress is saved so OutStun can resume a knockdown that was
         // interrupted mid-air.
-        lastAnim = currentAnim;
+        if (currentAnim != "stun") lastAnim = currentAnim;
         currentAnim = "stun";
         // The Animator is frozen rather than switched to another state; animator.speed == 0
         // elsewhere is how a stun is detected.

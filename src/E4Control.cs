@@ -707,7 +707,7 @@ public class E4Control : EnemyControl
     public override void Stun(float _damage, float time, bool isCrit = false, PlayerControl player = null)
     {
         base.Stun(_damage, time, isCrit, player);
-        lastAnim = currentAnim;
+        if (currentAnim != "stun") lastAnim = currentAnim;
         currentAnim = "stun";
         animator.speed = 0;
         enemyState = EnemyState.stun;

@@ -714,7 +714,7 @@ public class E5Control : EnemyControl
     public override void Stun(float _damage, float time, bool isCrit, PlayerControl player)
     {
         base.Stun(_damage, time, isCrit, player);
-        lastAnim = currentAnim;
+        if (currentAnim != "stun") lastAnim = currentAnim;
         currentAnim = "stun";
         animator.speed = 0;
         enemyState = EnemyState.stun;

@@ -138,6 +138,12 @@ public class HeroAndEnemyTests
         float x = shot.position.x;
         Host.Run(0.3f);
         Assert.NotEqual(x, shot.position.x); // the projectile flies
+
+        Host.Run(2);
+        var e3 = Spawn<E1Control>("E1-normal", 1);
+        Play.Tap("Skill3Bt");
+        RunUntil(() => e3.posBar.GetComponentsInChildren<BarInGame>().Length > 0, 2);
+        Assert.True(EnemyBar(e3).size.x < 0.3f, "skill3 deals its own 300% of the hero's 50, and a burn");
         Play.NoErrors();
     }
 
@@ -334,6 +340,13 @@ public class HeroAndEnemyTests
             e.Hitnormal(100000, false, Hero);
             Host.Run(1.5f);
         }
+
+        Play.Level("mapTur"); // out of sight of the hero it wanders: the tutorial's hidden statue does not draw it
+        var w = Spawn<E2Control>("E2-water", 9);
+        Vector2 statue = GameManager.Instance.objDefControl.transform.position;
+        float near = float.MaxValue;
+        RunUntil(() => { near = System.Math.Min(near, Vector2.Distance(w.transform.position, statue)); return false; }, 6);
+        Assert.True(near > 1);
         Play.NoErrors();
     }
 
@@ -351,6 +364,9 @@ public class HeroAndEnemyTests
         Assert.Equal(EnemyControl.EnemyState.knockdown, e.enemyState);
         Host.Run(0.2f);
         Assert.True(e.animator.transform.localPosition.y > 0, "knocked into the air");
+        e.Stun(0, 0.2f, false, null);
+        e.Stun(0, 0.2f, false, null); // stunned again in the air: the fall still ends on the ground
+        Host.Run(0.25f);
         RunUntil(() => e.enemyState == EnemyControl.EnemyState.knockup, 2);
         Assert.Equal(0, e.animator.transform.localPosition.y);
         Host.Run(0.6f);
