@@ -977,7 +977,6 @@ public class Player1Control : PlayerControl {
     }
     public void hitKnockDown (ValueCheckKnockCustomPlayer value) {
 
-		// Unlike the other overloads, this heal stacks even when the depth check fails.
 		if (CheckExactly (value.e.transform.position, value.miny, value.maxy, value.pos)) {
             if (Random.Range(0f, 100f) < valueInventory.critChance)
             {
@@ -995,7 +994,6 @@ public class Player1Control : PlayerControl {
 
             }
 
-		}
         if (healling == 0) {
             if (valueInventory.heallingConstant > 0)
             {
@@ -1006,6 +1004,7 @@ public class Player1Control : PlayerControl {
 				healling += Hp * valueInventory.heallingPerHealth / 100f;
             }
         }
+		}
     }
     public void Healling () {
         // Lifesteal converts the accumulated sumDamage into heal, then zeroes it so it is not
@@ -1086,7 +1085,7 @@ public class Player1Control : PlayerControl {
     }
     /// <summary>
     /// Multiplier per move: attack2 is 110%, attack3 is 130%, and skills scale by their value as a
-    /// percentage. skill3 uses damageSkill2 here. Unknown names give a flat 1.
+    /// percentage. Unknown names give a flat 1.
     /// </summary>
     private float GetCurDamage (string value = null) {
 		if (value == null) {
@@ -1103,7 +1102,7 @@ public class Player1Control : PlayerControl {
 			case "skill2":
 				return Damage * (damageSkill2 / 100) * (1 + valueInventory.increaseSkillDamage / 100f);
 			case "skill3":
-				return Damage * (damageSkill2 / 100) * (1 + valueInventory.increaseSkillDamage / 100f);
+				return Damage * (damageSkill3 / 100) * (1 + valueInventory.increaseSkillDamage / 100f);
 			case "passive1":
                     return Damage * (damagePassiveSkill1 / 100) * (1 + valueInventory.increaseSkillDamage / 100f);
 			case "passive2":
@@ -1126,7 +1125,7 @@ public class Player1Control : PlayerControl {
 			case "skill2":
 				return Damage * (damageSkill2 / 100) * (1 + valueInventory.increaseSkillDamage / 100f);
 			case "skill3":
-				return Damage * (damageSkill2 / 100) * (1 + valueInventory.increaseSkillDamage / 100f);
+				return Damage * (damageSkill3 / 100) * (1 + valueInventory.increaseSkillDamage / 100f);
 			case "passive1":
 				return Damage * (damagePassiveSkill1 / 100) * (1 + valueInventory.increaseSkillDamage / 100f);
 			case "passive2":
