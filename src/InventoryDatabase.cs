@@ -242,6 +242,8 @@ public class InventoryDatabase : MonoBehaviour
                     break;
             }
         }
+        // An item never gets more bonuses than its template has properties to pick from.
+        countProperty = Mathf.Min(countProperty, listIdNormal.Count + listIdRare.Count + listIdSEpic.Count + listIdLegend.Count);
         float randomBaseValue = UnityEngine.Random.Range(0f, 1f);
         ValueProperties[] valueProperties = new ValueProperties[countProperty];
         for (int j=0; j<countProperty; j++)

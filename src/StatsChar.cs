@@ -198,6 +198,10 @@ public class StatsChar : MonoBehaviour
 
             //Up lv
             slChar.basePlayer.levelChar += 1;
+            if (slChar.basePlayer.levelChar >= 19)
+            {
+                btnUpgrade.SetActive(false);
+            }
 
             //level
             txtLvl.text = "Lvl. " + (slChar.basePlayer.levelChar + 1);

@@ -119,6 +119,11 @@ public class ItemAndShopTests
         int count = AllItems().Count();
         Db.CreateRndInventory();
         Assert.Equal(count + 1, AllItems().Count());
+
+        Db.Weapon[0].baseProperties = Db.Weapon[0].baseProperties.Take(1).ToArray(); // fewer properties than bonuses rolled
+        var rolls = System.Threading.Tasks.Task.Run(() => Enumerable.Range(0, 10).Select(i => Db.CreateInventory(0, 0, 1)).ToList());
+        Assert.True(rolls.Wait(5000), "the roll ends");
+        Assert.All(rolls.Result, b => Assert.Single(b.ArrayProperties));
         Play.NoErrors();
     }
 
@@ -345,6 +350,10 @@ public class ItemAndShopTests
         MainMenuControl.Instance.Gold = 1000;
         Assert.Equal(Color.white, Stats.txtPriceUpgrade.color);
 
+        Hero(new Dictionary<string, int> { { "jigplayer1", 400 } }, () => { PlayerPrefs.SetString("player1", "{\"levelChar\":18}"); PlayerPrefs.SetFloat("gold", 40000); });
+        Play.Tap("UpgradeChar");
+        Assert.Equal(("Lvl. 20", false), (Stats.txtLvl.text, Stats.btnUpgrade.activeSelf));
+        Assert.False(Host.Tap("UpgradeChar"), "no upgrade past level 20");
         Hero(save: () => PlayerPrefs.SetString("player1", "{\"levelChar\":19}"));
         Assert.Equal(("Lvl. 20", false), (Stats.txtLvl.text, Stats.btnUpgrade.activeSelf));
         Play.NoErrors();
