@@ -165,7 +165,10 @@ public class WaveDetails : MonoBehaviour {
 						// wait are counted against the right total.
 						countE += waveManager.ListWave [indexWave].listMiniWave [indexMiniWave].listSlot [i].countE;
 					}
-					yield return new WaitForSeconds (waveManager.ListWave [indexWave].timeDelay);
+					// The wave's delay comes before its first mini-wave only.
+					if (indexMiniWave == 0) {
+						yield return new WaitForSeconds (waveManager.ListWave [indexWave].timeDelay);
+					}
 
 					CreateMiniWaveNow (waveManager.ListWave [indexWave].listMiniWave [indexMiniWave]);
 					

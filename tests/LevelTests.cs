@@ -117,7 +117,7 @@ public class LevelTests
         float killed = Time.time;
         while (Field().Length == 0 && Time.time < killed + 5) Host.Frame();
         Assert.Equal(new[] { "E4-tree" }, Field());
-        Assert.True(Time.time < killed + 2, "the field was cleared: the next mini-wave comes after the wave's delay, not 4 s on");
+        Assert.True(Time.time < killed + 0.5f, "the field was cleared: the next mini-wave comes at once");
         Host.Run(0.7f);
         Strike(Foes()[0]);
         Assert.Equal(1, Gm.wingame);
