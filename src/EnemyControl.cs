@@ -224,8 +224,8 @@ public class EnemyControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Same stepping as ChangeColor, for the tint, with alpha forced to 1. The loop ends only when
-    /// the whole colour, alpha included, equals _tintColor.
+    /// Same stepping as ChangeColor, for the tint, with alpha forced to 1. The loop ends when the
+    /// colour channels reach _tintColor, which is then applied whole.
     /// </summary>
     protected virtual IEnumerator ChangeTintConlor()
     {
@@ -236,7 +236,7 @@ public class EnemyControl : MonoBehaviour
         _mat.SetPropertyBlock(_block);
 
         yield return new WaitForSeconds(0.02f);
-        if (tintColor == _tintColor)
+        if (tintColor == new Color(_tintColor.r, _tintColor.g, _tintColor.b, 1))
         {
             tintColor = _tintColor;
 

@@ -30,9 +30,9 @@ public class MoveBackGroundControl : MonoBehaviour
     {
         if (LastPos != Camera.main.transform.position)
         {
-            // The offset change is the camera's x movement times smoothDeltaTime times speed, so a
-            // larger speed scrolls the texture faster.
-            mar.mainTextureOffset += new Vector2((Camera.main.transform.position.x - LastPos.x) * Time.smoothDeltaTime * speed, 0.0f);
+            // The offset change is the camera's x movement times speed, so a larger speed scrolls
+            // the texture faster.
+            mar.mainTextureOffset += new Vector2((Camera.main.transform.position.x - LastPos.x) * speed, 0.0f);
 
             // Snaps the offset back to 0 once it reaches ±1, which keeps the value small. This
             // relies on the texture tiling so the jump can't be seen. Any part of the step beyond

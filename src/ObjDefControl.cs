@@ -11,7 +11,7 @@ public class ObjDefControl : PlayerControl {
         // Restores half HP and moves back to the player layer it left on reaching zero.
         _hp = Hp/2;
         gameObject.layer = LayerMask.NameToLayer("player");
-        GameManager.Instance.canvasUi.hpplayer.Change(_hp/Hp);
+        bardef.Init(_hp, 150, 0);
 
         Transform ef = PoolPlayer.Instance.CreatePlayer("skill3Player1");
         ef.GetComponent<HitKnockDown>().Init(null,null,string.Empty);

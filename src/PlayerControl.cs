@@ -73,12 +73,10 @@ public class PlayerControl : MonoBehaviour {
 		FillPhaseColor.g = Mathf.MoveTowards(FillPhaseColor.g, _FillPhaseColor.g, 0.08f);
 		FillPhaseColor.b = Mathf.MoveTowards(FillPhaseColor.b, _FillPhaseColor.b, 0.08f);
 		FillPhaseColor.a=0;
-		_block.SetColor(_fillPhase,FillPhaseColor);
-		_mat.SetPropertyBlock(_block);
-		// The property IDs are set after the first SetColor, so the very first pass writes through
-		// whatever _fillPhase held before, zero on a fresh instance.
 		_fillPhase=Shader.PropertyToID("_Black");
 		_color=Shader.PropertyToID("_Color");
+		_block.SetColor(_fillPhase,FillPhaseColor);
+		_mat.SetPropertyBlock(_block);
 		yield return new WaitForSeconds(.02f);
 		// Only the red channel is compared; green and blue are snapped to the target when red
 		// arrives.
@@ -112,14 +110,15 @@ public class PlayerControl : MonoBehaviour {
 		// Skipped at full health, so no heal text is shown then.
 		if(valueInventory.heallingConstantKilled>0 && _hp<Hp)
 		{
+			float oldHp=_hp;
 			_hp+=valueInventory.heallingConstantKilled;
 			// Clamps so the heal never lifts health above the maximum.
 			if(_hp>Hp)
 			{
 				_hp=Hp;
 			}
-			// The text shows the healling field, not the amount just added.
-			GameManager.Instance.CreateTextHpHealling(transform.position,healling);
+			// The text shows the amount just added.
+			GameManager.Instance.CreateTextHpHealling(transform.position,_hp-oldHp);
 			// The health bar takes a fraction from 0 to 1.
 			GameManager.Instance.canvasUi.hpplayer.Change(_hp/Hp);
 		}

@@ -15,14 +15,14 @@ public class RewardedInSelectMap : MonoBehaviour
         ava.SetNativeSize();
         if(s == null)
         {
-            if (star.gameObject.activeInHierarchy)
+            if (star.gameObject.activeSelf)
             {
                 star.gameObject.SetActive(false);
             }
         }
         else
         {
-            if (!star.gameObject.activeInHierarchy)
+            if (!star.gameObject.activeSelf)
             {
                 star.gameObject.SetActive(true);
             }

@@ -32,12 +32,12 @@ public class TurMenuControl : MonoBehaviour
         if (PlayerPrefs.GetInt("turMenu") == 0)
         {
             PlayerPrefs.SetInt("turMenu", 1);
+            Init(0);
         }
         else
         {
             Destroy(gameObject);
         }
-        Init(0);
     }
 
 

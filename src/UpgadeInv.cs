@@ -419,6 +419,7 @@ public class UpgadeInv : MonoBehaviour
         {
             itemInventories[i].gameObject.SetActive(false);
         }
+        btUpgrade.sprite = sprUpgrade[0];
         animResult.Play("resultupgraderun");
 
     }
