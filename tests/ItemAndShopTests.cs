@@ -121,9 +121,11 @@ public class ItemAndShopTests
         Assert.Equal(count + 1, AllItems().Count());
 
         Db.Weapon[0].baseProperties = Db.Weapon[0].baseProperties.Take(1).ToArray(); // fewer properties than bonuses rolled
-        var rolls = System.Threading.Tasks.Task.Run(() => Enumerable.Range(0, 10).Select(i => Db.CreateInventory(0, 0, 1)).ToList());
-        Assert.True(rolls.Wait(5000), "the roll ends");
-        Assert.All(rolls.Result, b => Assert.Single(b.ArrayProperties));
+        var rolls = new List<BaseInventory>();
+        var roll = new System.Threading.Thread(() => { for (int i = 0; i < 10; i++) rolls.Add(Db.CreateInventory(0, 0, 1)); }) { IsBackground = true };
+        roll.Start();
+        Assert.True(roll.Join(5000), "the roll ends");
+        Assert.All(rolls, b => Assert.Single(b.ArrayProperties));
         Play.NoErrors();
     }
 
