@@ -1,4 +1,4 @@
-// Sections C (the hero) and D (enemies and the world) of JOBS.md, played on the level scenes as the start builds them.
+// The hero, the enemies and the world, played on the level scenes as the start builds them.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -43,7 +43,7 @@ public class HeroAndEnemyTests
 
     static SpriteRenderer EnemyBar(EnemyControl e) => e.posBar.GetComponentsInChildren<BarInGame>()[0].spr;
 
-    [Fact] // C1
+    [Fact]
     public void HeroSpawnsWithItsSavedLevelAndGearAndStartsTheClock()
     {
         Open("map1", () => new BasePlayer { levelChar = 1, idWeapon = InventoryDatabase.Instance.CreateInventoryTur().id });
@@ -59,7 +59,7 @@ public class HeroAndEnemyTests
         Play.NoErrors();
     }
 
-    [Fact] // C2
+    [Fact]
     public void KeysAndJoystickMoveTheHeroInsideTheArenaWithTheCameraFollowing()
     {
         Play.Level("map1");
@@ -90,7 +90,7 @@ public class HeroAndEnemyTests
         Play.NoErrors();
     }
 
-    [Fact] // C3
+    [Fact]
     public void AttackTapsChainTheComboAndEachSwingHitsTheEnemyInFront()
     {
         Play.Level("map1");
@@ -110,7 +110,7 @@ public class HeroAndEnemyTests
         Play.NoErrors();
     }
 
-    [Fact] // C4
+    [Fact]
     public void ASkillKnocksTheEnemyDownAndWaitsForItsCooldown()
     {
         Play.Level("map1");
@@ -147,7 +147,7 @@ public class HeroAndEnemyTests
         Play.NoErrors();
     }
 
-    [Fact] // C5
+    [Fact]
     public void DashDodgesFastAndHasATwoSecondCooldown()
     {
         Play.Level("map1");
@@ -176,7 +176,7 @@ public class HeroAndEnemyTests
         Play.NoErrors();
     }
 
-    [Fact] // C6
+    [Fact]
     public void HitsLowerTheBarTheThirdKnocksDownAndDeathOffersARevive()
     {
         Play.Level("map1");
@@ -200,7 +200,7 @@ public class HeroAndEnemyTests
         Play.NoErrors();
     }
 
-    [Fact] // C6: armor, evasion, reflection, stun
+    [Fact] // armor, evasion, reflection, stun
     public void DamageRulesArmorEvasionReflectAndStun()
     {
         Play.Level("map1");
@@ -229,7 +229,7 @@ public class HeroAndEnemyTests
         Play.NoErrors();
     }
 
-    [Fact] // C7
+    [Fact]
     public void TheHeroHealsPerHitAndOnAKill()
     {
         Play.Level("map1");
@@ -247,7 +247,7 @@ public class HeroAndEnemyTests
         Play.NoErrors();
     }
 
-    [Fact] // C7: lifesteal, per second, the cap at full health
+    [Fact] // lifesteal, per second, the cap at full health
     public void LifestealAndRegenerationHealUpToFullHealthOnly()
     {
         Play.Level("map1");
@@ -269,7 +269,7 @@ public class HeroAndEnemyTests
         Play.NoErrors();
     }
 
-    [Fact] // C8
+    [Fact]
     public void ReviveGivesHalfHealthAndABlast()
     {
         Play.Level("map1");
@@ -284,7 +284,7 @@ public class HeroAndEnemyTests
         Play.NoErrors();
     }
 
-    [Fact] // C9
+    [Fact]
     public void TheHeroPicksUpGoldAndChestsOnItsLane()
     {
         Play.Level("map1");
@@ -306,7 +306,7 @@ public class HeroAndEnemyTests
         Play.NoErrors();
     }
 
-    [Fact] // D1
+    [Fact]
     public void AnEnemyTakesItsWaveScalesShowsAnHpBarAndGoesBackToThePool()
     {
         Play.Level("map1");
@@ -323,7 +323,7 @@ public class HeroAndEnemyTests
         Play.NoErrors();
     }
 
-    [Fact] // D2
+    [Fact]
     public void MeleeEnemiesChaseTheHeroAndStrikeIt()
     {
         Play.Level("map1");
@@ -350,7 +350,7 @@ public class HeroAndEnemyTests
         Play.NoErrors();
     }
 
-    [Fact] // D3
+    [Fact]
     public void HitsStaggerTheEnemyThenKnockItUpAndFireBurnsIt()
     {
         Play.Level("map1");
@@ -387,7 +387,7 @@ public class HeroAndEnemyTests
         Play.NoErrors();
     }
 
-    [Fact] // D3: element counters, crits, one-hit kills
+    [Fact] // element counters, crits, one-hit kills
     public void ElementsCritsAndOneHitKillsChangeTheDamage()
     {
         Play.Level("map1");
@@ -413,7 +413,7 @@ public class HeroAndEnemyTests
         Play.NoErrors();
     }
 
-    [Fact] // D4
+    [Fact]
     public void KilledEnemiesDropGoldScoreAndDebrisAndOpenTheWayOn()
     {
         Play.Level("map1");
@@ -433,7 +433,7 @@ public class HeroAndEnemyTests
         Play.NoErrors();
     }
 
-    [Fact] // D5
+    [Fact]
     public void TheArcherKeepsAwayAndItsStunShotFreezesTheHero()
     {
         Play.Level("map1");
@@ -453,7 +453,7 @@ public class HeroAndEnemyTests
         Play.NoErrors();
     }
 
-    [Fact] // D6
+    [Fact]
     public void TheShieldSnakeBlocksFiveHitsAndRenewsItsShield()
     {
         Play.Level("map1");
@@ -471,7 +471,7 @@ public class HeroAndEnemyTests
         Play.NoErrors();
     }
 
-    [Fact] // D7
+    [Fact]
     public void TheBossUsesASkillEveryFourthAttackAndDashesAtTheHeroWhenHurt()
     {
         Play.Level("map1");
@@ -491,7 +491,7 @@ public class HeroAndEnemyTests
         Play.NoErrors();
     }
 
-    [Fact] // D8
+    [Fact]
     public void TheBarrelBreaksOnTheFourthHitAndDropsGold()
     {
         Play.Level("map1");
@@ -506,7 +506,7 @@ public class HeroAndEnemyTests
         Play.NoErrors();
     }
 
-    [Fact] // D9
+    [Fact]
     public void InDefenceEnemiesAttackTheStatueWhichLosesAndRevives()
     {
         Play.Level("map2");
@@ -531,7 +531,7 @@ public class HeroAndEnemyTests
         Play.NoErrors();
     }
 
-    [Fact] // D10
+    [Fact]
     public void TheCameraShakesZoomsAndHighlightsAndTheBackgroundScrolls()
     {
         Play.Level("map1");
@@ -558,7 +558,7 @@ public class HeroAndEnemyTests
         Play.NoErrors();
     }
 
-    [Fact] // D11
+    [Fact]
     public void BarsShowTheNewValueAtOnceAndTrailTheOldOne()
     {
         Play.Level("map2");

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using Random = UnityEngine.Random;
 
-// Sections E (hero screen, items, skills) and F (chests and shop) of JOBS.md, through the main menu scene.
+// The hero screen, items, skills, chests and the shop, through the main menu scene.
 public class ItemAndShopTests
 {
     static InventoryDatabase Db => InventoryDatabase.Instance;
@@ -58,7 +58,7 @@ public class ItemAndShopTests
         return Grid.mainInfoInventory;
     }
 
-    [Fact] // E1
+    [Fact]
     public void TheInventoryIsSavedAndLoadedOnTheNextRun()
     {
         Hero();
@@ -79,7 +79,7 @@ public class ItemAndShopTests
         Play.NoErrors();
     }
 
-    [Fact] // E2
+    [Fact]
     public void CreateGearAddsARolledItemToTheBagUpToTheSlotLimit()
     {
         Hero(new Dictionary<string, int> { { "slotinventory", 2 } });
@@ -97,7 +97,7 @@ public class ItemAndShopTests
         Play.NoErrors();
     }
 
-    [Fact] // E2: the property roll, whatever it draws, and the other two ways to make an item
+    [Fact] // the property roll, whatever it draws, and the other two ways to make an item
     public void RolledItemsCarryDistinctPropertiesOfTheirTemplate()
     {
         Hero();
@@ -129,7 +129,7 @@ public class ItemAndShopTests
         Play.NoErrors();
     }
 
-    [Fact] // E3
+    [Fact]
     public void TheGridShowsEachItemWithItsFrameStarAndMarks()
     {
         Hero();
@@ -158,7 +158,7 @@ public class ItemAndShopTests
         Play.NoErrors();
     }
 
-    [Fact] // E4
+    [Fact]
     public void TappingAnItemShowsItsInfo()
     {
         Hero();
@@ -176,7 +176,7 @@ public class ItemAndShopTests
         Play.NoErrors();
     }
 
-    [Fact] // E5
+    [Fact]
     public void EquippingAndRemovingAnItemChangesTheHeroAndIsSaved()
     {
         Hero();
@@ -200,7 +200,7 @@ public class ItemAndShopTests
         Play.NoErrors();
     }
 
-    [Fact] // E5: swapping, a full bag, another hero's weapon
+    [Fact] // swapping, a full bag, another hero's weapon
     public void EquipSwapsTheOldItemBackAndRemoveNeedsRoomInTheBag()
     {
         Hero(new Dictionary<string, int> { { "slotinventory", 1 } });
@@ -226,7 +226,7 @@ public class ItemAndShopTests
         Play.NoErrors();
     }
 
-    [Fact] // E6
+    [Fact]
     public void ALockedItemCannotBeSoldAndAnUnlockedOneSellsForItsPrice()
     {
         Hero();
@@ -246,7 +246,7 @@ public class ItemAndShopTests
         Play.NoErrors();
     }
 
-    [Fact] // E7
+    [Fact]
     public void UpgradingAnItemSpendsGoldAndThreeCopies()
     {
         Hero(save: () => PlayerPrefs.SetFloat("gold", 1000));
@@ -283,7 +283,7 @@ public class ItemAndShopTests
         Play.NoErrors();
     }
 
-    [Fact] // E7: what may be spent, too little gold, too few copies, taking a copy back, a failed roll
+    [Fact] // what may be spent, too little gold, too few copies, taking a copy back, a failed roll
     public void UpgradeOffersOnlyLikeFreeCopiesAndNeedsThreeAndTheGold()
     {
         Hero(save: () => PlayerPrefs.SetFloat("gold", 999));
@@ -319,7 +319,7 @@ public class ItemAndShopTests
         Play.NoErrors();
     }
 
-    [Fact] // E8
+    [Fact]
     public void UpgradingTheHeroSpendsShardsAndGoldAndRaisesItsStats()
     {
         Hero(new Dictionary<string, int> { { "jigplayer1", 12 } }, () => PlayerPrefs.SetFloat("gold", 1500));
@@ -336,7 +336,7 @@ public class ItemAndShopTests
         Play.NoErrors();
     }
 
-    [Fact] // E8: shards or gold short, the last level, the price colour following the gold
+    [Fact] // shards or gold short, the last level, the price colour following the gold
     public void TheHeroIsNotUpgradedWithoutShardsAndGoldNorPastLevel20()
     {
         Hero(new Dictionary<string, int> { { "jigplayer1", 9 } }, () => PlayerPrefs.SetFloat("gold", 5000));
@@ -361,7 +361,7 @@ public class ItemAndShopTests
         Play.NoErrors();
     }
 
-    [Fact] // E9
+    [Fact]
     public void SkillsShowTheirInfoAndRiseWithASkillPoint()
     {
         Hero(save: () => PlayerPrefs.SetString("player1", "{\"skillPoint\":1}"));
@@ -397,7 +397,7 @@ public class ItemAndShopTests
         Play.NoErrors();
     }
 
-    [Fact] // F1
+    [Fact]
     public void AChestRollGrantsWhatItDrewAndKeepsTheStreak()
     {
         Hero();
@@ -419,7 +419,7 @@ public class ItemAndShopTests
         Play.NoErrors();
     }
 
-    [Fact] // F1: the reward numbering, a roll that does not count, an unknown chest
+    [Fact] // the reward numbering, a roll that does not count, an unknown chest
     public void RewardIdsNameTheirItemAndRollsWithoutStreakLeaveIt()
     {
         Hero();
@@ -441,7 +441,7 @@ public class ItemAndShopTests
         Play.NoErrors();
     }
 
-    [Fact] // F2
+    [Fact]
     public void ShopTabsFillTheFourEntries()
     {
         Shop();
@@ -466,7 +466,7 @@ public class ItemAndShopTests
         Play.NoErrors();
     }
 
-    [Fact] // F3
+    [Fact]
     public void BuyingAChestOpensItAndGrantsItsItems()
     {
         Shop(gold: 3000);
@@ -493,7 +493,7 @@ public class ItemAndShopTests
         Play.NoErrors();
     }
 
-    [Fact] // F3: a pack of four chests, paid in gems
+    [Fact] // a pack of four chests, paid in gems
     public void APackOfFourChestsOpensOneByOneAndSumsUp()
     {
         Shop(gem: 1200);
@@ -514,7 +514,7 @@ public class ItemAndShopTests
         Play.NoErrors();
     }
 
-    [Fact] // F4
+    [Fact]
     public void GoldIsBoughtWithGems()
     {
         Shop(gem: 500);
@@ -528,7 +528,7 @@ public class ItemAndShopTests
         Play.NoErrors();
     }
 
-    [Fact] // F5
+    [Fact]
     public void GemsAreBoughtFromTheStoreAndAddedOnlyWhenPaid()
     {
         Shop();

@@ -66,7 +66,7 @@ public class LevelTests
 
     static bool Shows(string text) => Host.ScreenTexts().Contains(text);
 
-    [Fact] // B1
+    [Fact]
     public void LevelShowsItsIntroThenTheHeroWalksInAndTheStatueStands()
     {
         Play.Menu();
@@ -90,7 +90,7 @@ public class LevelTests
         Play.NoErrors();
     }
 
-    [Fact] // B2
+    [Fact]
     public void WavesStartWhereTheCameraArrivesAndTheLastKillWins()
     {
         Play.Level("map1");
@@ -131,7 +131,7 @@ public class LevelTests
         Play.NoErrors();
     }
 
-    [Fact] // B3
+    [Fact]
     public void TimerShowsMinutesAndSecondsAndTheHeroDiesAtZero()
     {
         Play.Level("map1");
@@ -159,7 +159,7 @@ public class LevelTests
         Play.NoErrors();
     }
 
-    [Fact] // B4
+    [Fact]
     public void AKillShowsItsDamageCountsTheComboAndRaisesTheScore()
     {
         Play.Level("map1");
@@ -181,7 +181,7 @@ public class LevelTests
         Play.NoErrors();
     }
 
-    [Fact] // B4 rules: multiplier tiers, the 4 s timeout, slow motion on a run of big hits, damage-number rounding
+    [Fact] // multiplier tiers, the 4 s timeout, slow motion on a run of big hits, damage-number rounding
     public void ComboTiersScaleTheScoreAndLapseAfterFourSeconds()
     {
         Play.Level("map1");
@@ -215,7 +215,7 @@ public class LevelTests
         Play.NoErrors();
     }
 
-    [Fact] // B5
+    [Fact]
     public void TheLastWaveDropsAChestThatTheHeroPicksUp()
     {
         Play.Level("map1");
@@ -233,7 +233,7 @@ public class LevelTests
         Play.NoErrors();
     }
 
-    [Fact] // B5 rules: at most three chests a level, by weight; no weights, no chest
+    [Fact] // at most three chests a level, by weight; no weights, no chest
     public void ChestDropsAreCappedAtThreeAndFollowTheWeights()
     {
         Play.Level("map1");
@@ -249,7 +249,7 @@ public class LevelTests
         Play.NoErrors();
     }
 
-    [Fact] // B6
+    [Fact]
     public void WinningSavesStarsScoreGoldAndTheNextMapAndRevealsTheChests()
     {
         Play.Level("map1");
@@ -282,7 +282,7 @@ public class LevelTests
         Play.NoErrors();
     }
 
-    [Fact] // B6 rules: stars and high score only rise; an older map unlocks nothing
+    [Fact] // stars and high score only rise; an older map unlocks nothing
     public void ReplayingAWorseRunKeepsTheBestAndTheUnlock()
     {
         Play.Fresh(new Dictionary<string, int> { { "turgameplay", 1 }, { "turMenu", 1 }, { "countstarWavemap1", 3 }, { "highscoreWavemap1", 99999 }, { "unlocklv", 5 } });
@@ -300,7 +300,7 @@ public class LevelTests
         Play.NoErrors();
     }
 
-    [Fact] // B7
+    [Fact]
     public void FirstLossOffersARevivalByAdSecondLossShowsTheLoseScreen()
     {
         Play.Level("map1");
@@ -340,7 +340,7 @@ public class LevelTests
         return fell;
     }
 
-    [Fact] // B7 rules: an unfinished ad revives nobody; defence revives only the fallen; the offer comes once
+    [Fact] // an unfinished ad revives nobody; defence revives only the fallen; the offer comes once
     public void ReviveNeedsAFinishedAdAndRevivesOnlyWhatFellAndOnlyOnce()
     {
         Play.Level("map2");
@@ -368,7 +368,7 @@ public class LevelTests
         Play.NoErrors();
     }
 
-    [Fact] // B8
+    [Fact]
     public void PauseFreezesPlayResumeGoesOnReplayReloadsHomeGoesToTheMenu()
     {
         Play.Level("map1");
@@ -397,7 +397,7 @@ public class LevelTests
         Play.NoErrors();
     }
 
-    [Fact] // B9
+    [Fact]
     public void LevelTutorialWalksThroughItsStepsAndGivesTheFirstWeapon()
     {
         Play.Boot();
@@ -443,7 +443,7 @@ public class LevelTests
         Play.NoErrors();
     }
 
-    [Fact] // B10
+    [Fact]
     public void MissionTextsNameEachGoalForBothKindsOfMap()
     {
         Play.Level("map1");
@@ -463,7 +463,7 @@ public class LevelTests
         Play.NoErrors();
     }
 
-    [Fact] // B6 rules: each mission's check against the level's state, at its boundary
+    [Fact] // each mission's check against the level's state, at its boundary
     public void MissionChecksReadTheLevelStateAtTheirBoundaries()
     {
         Play.Level("map2");

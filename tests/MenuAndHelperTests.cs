@@ -1,5 +1,5 @@
-// Jobs A3-A6 (sound effects, main menu, map select, menu tutorial) and G1-G5 (effect and helper scripts).
-// The G scripts sit in no scene of the start, so each test builds the objects a scene would hold.
+// Sound effects, main menu, map select, menu tutorial, and the effect and helper scripts.
+// The effect and helper scripts sit in no scene of the start, so each test builds the objects a scene would hold.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -20,7 +20,7 @@ public class MenuAndHelperTests
 
     // ---- A. Start and menus ----
 
-    [Fact] // A3
+    [Fact]
     public void ButtonSoundPlaysThenGoesBackToThePoolAndIsReused()
     {
         Play.Menu();
@@ -39,7 +39,7 @@ public class MenuAndHelperTests
         Play.NoErrors();
     }
 
-    [Fact] // A3: the hero's and the enemies' sounds pick their clip and respect the sound flag
+    [Fact] // the hero's and the enemies' sounds pick their clip and respect the sound flag
     public void PlayerAndEnemySoundsPickTheirClipAndRespectTheSoundFlag()
     {
         Play.Level("map1");
@@ -65,7 +65,7 @@ public class MenuAndHelperTests
         Play.NoErrors();
     }
 
-    [Fact] // A4
+    [Fact]
     public void MainMenuShowsSavedMoneyOpensTabsAndCountsTowardNewAmounts()
     {
         Play.Menu();
@@ -104,7 +104,7 @@ public class MenuAndHelperTests
         Play.NoErrors();
     }
 
-    [Fact] // A4: panels shrink on screens narrower than 16:9
+    [Fact] // panels shrink on screens narrower than 16:9
     public void MenuScalesPanelsOnNarrowScreens()
     {
         Play.Menu();
@@ -117,7 +117,7 @@ public class MenuAndHelperTests
         Play.NoErrors();
     }
 
-    [Fact] // A5
+    [Fact]
     public void MapPopupShowsTheMapAndFightLoadsIt()
     {
         Play.Menu();
@@ -154,7 +154,7 @@ public class MenuAndHelperTests
         Play.NoErrors();
     }
 
-    [Fact] // A5: the map select starts on the last map played
+    [Fact] // the map select starts on the last map played
     public void MapSelectStartsOnTheSavedMap()
     {
         Play.Menu();
@@ -171,7 +171,7 @@ public class MenuAndHelperTests
         Play.NoErrors();
     }
 
-    [Fact] // A6
+    [Fact]
     public void MenuTutorialWalksToEquipTheFirstWeaponOnce()
     {
         Play.Boot(new Dictionary<string, int> { { "turgameplay", 1 }, { "turMenu", 1 } });
@@ -221,7 +221,7 @@ public class MenuAndHelperTests
         return go;
     }
 
-    [Fact] // G1
+    [Fact]
     public void CartoonFxHelpersStopMoveRotateAndRemoveTheirEffects()
     {
         Play.Fresh();
@@ -288,7 +288,7 @@ public class MenuAndHelperTests
         Play.NoErrors();
     }
 
-    [Fact] // G1: a reused effect gets its full time again; a duration of 0 never stops it
+    [Fact] // a reused effect gets its full time again; a duration of 0 never stops it
     public void AutoStopRestartsOnEnableAndZeroNeverStops()
     {
         Play.Fresh();
@@ -324,7 +324,7 @@ public class MenuAndHelperTests
         return go;
     }
 
-    [Fact] // G2
+    [Fact]
     public void PoolScriptsSpawnReuseAndReport()
     {
         Play.Fresh();
@@ -372,7 +372,7 @@ public class MenuAndHelperTests
         Play.NoErrors();
     }
 
-    [Fact] // G2: the wait test spawns an effect, waits while it lives, spawns another it despawns after 2 s
+    [Fact] // the wait test spawns an effect, waits while it lives, spawns another it despawns after 2 s
     public void ParticleWaitTestWaitsForTheEffectThenDespawnsTheNext()
     {
         Play.Fresh();
@@ -395,7 +395,7 @@ public class MenuAndHelperTests
         Play.NoErrors();
     }
 
-    [Fact] // G3
+    [Fact]
     public void Benchmark03MakesLabelsAndVertexShakeBShakesAndFollowsItsText()
     {
         Play.Fresh();
@@ -431,7 +431,7 @@ public class MenuAndHelperTests
         Play.NoErrors();
     }
 
-    [Fact] // G4
+    [Fact]
     public void DraggableTransformFollowsTheMouse()
     {
         Play.Fresh();
@@ -453,7 +453,7 @@ public class MenuAndHelperTests
         Play.NoErrors();
     }
 
-    [Fact] // G5
+    [Fact]
     public void HelpersRelayEventsAndHideOrPoolTheirObjects()
     {
         Play.Level("map1");

@@ -3,7 +3,7 @@ using Xunit;
 
 public class MenuTests
 {
-    [Fact] // A2
+    [Fact]
     public void SoundSettingsToggleAndAreSavedReversed()
     {
         Play.Menu();

@@ -4,7 +4,7 @@ using Xunit;
 
 public class StartTests
 {
-    [Fact] // A1
+    [Fact]
     public void BootGoesToTheTutorialLevelOnANewProfileAndToTheMenuAfterIt()
     {
         Play.Boot();
