@@ -33,10 +33,10 @@ public class CFX3_AutoStopLoopedEffect : MonoBehaviour
 		// Child systems stop too, and any CFX3_Demo_Translate is disabled so the effect stops
 		// moving.
 		base.GetComponent<ParticleSystem>().Stop(withChildren: true);
-		CFX3_Demo_Translate component = base.gameObject.GetComponent<CFX3_Demo_Translate>();
-		if (component != null)
+		CFX3_Demo_Translate translate = base.gameObject.GetComponent<CFX3_Demo_Translate>();
+		if (translate != null)
 		{
-			component.enabled = false;
+			translate.enabled = false;
 		}
 	}
 }
