@@ -69,10 +69,10 @@ public class PoolAudio : MonoBehaviour
 			}
 		}
 
-		AudioClipControl obj = Object.Instantiate(GetObjectPlayer(name)).GetComponent<AudioClipControl>();
-		obj.gameObject.name = name;
-		obj.Init (indexSound);
-		player.Add (obj);
+		AudioClipControl newClip = Object.Instantiate(GetObjectPlayer(name)).GetComponent<AudioClipControl>();
+		newClip.gameObject.name = name;
+		newClip.Init (indexSound);
+		player.Add (newClip);
 
 	}
 
@@ -95,10 +95,10 @@ public class PoolAudio : MonoBehaviour
 			}
 		}
 
-		AudioClipControl obj = Object.Instantiate(GetObjectEnemy(name)).GetComponent<AudioClipControl>();
-		obj.gameObject.name = name;
-		obj.Init (indexSound);
-		enemy.Add (obj);
+		AudioClipControl newClip = Object.Instantiate(GetObjectEnemy(name)).GetComponent<AudioClipControl>();
+		newClip.gameObject.name = name;
+		newClip.Init (indexSound);
+		enemy.Add (newClip);
 	}
 
 	public void CreateFx( string name , int indexSound = 0 ){
@@ -121,10 +121,10 @@ public class PoolAudio : MonoBehaviour
 		}
 
 
-		AudioClipControl obj = Object.Instantiate(GetObjectFx(name)).GetComponent<AudioClipControl>();
-		obj.gameObject.name = name;
-		obj.Init (indexSound);
-		fx.Add (obj);
+		AudioClipControl newClip = Object.Instantiate(GetObjectFx(name)).GetComponent<AudioClipControl>();
+		newClip.gameObject.name = name;
+		newClip.Init (indexSound);
+		fx.Add (newClip);
 	}
 
 	/// <summary>
