@@ -43,10 +43,10 @@ public class PoolPlayer : MonoBehaviour {
 		// register.
 		if(gold.Count<=0)
 		{	
-			GameObject a=Instantiate(g);
-			a.name="gold";
-			gold.Add(a.transform);
-			return a.transform;
+			GameObject created=Instantiate(g);
+			created.name="gold";
+			gold.Add(created.transform);
+			return created.transform;
 		}
 		else
 		{
@@ -60,20 +60,20 @@ public class PoolPlayer : MonoBehaviour {
 					return gold[i];
 				}
 			}
-			GameObject a=Instantiate(g);
-			a.name="gold";
-			gold.Add(a.transform);
-			return a.transform;		
+			GameObject created=Instantiate(g);
+			created.name="gold";
+			gold.Add(created.transform);
+			return created.transform;		
 		}
 	}
 	public Transform CreateUIElement()
 	{
 		if(uiElemnt.Count<=0)
 		{	
-			GameObject a=Instantiate(iconElement);
-			a.name=iconElement.name;
-			uiElemnt.Add(a.transform);
-			return a.transform;
+			GameObject created=Instantiate(iconElement);
+			created.name=iconElement.name;
+			uiElemnt.Add(created.transform);
+			return created.transform;
 		}
 		else
 		{
@@ -85,20 +85,20 @@ public class PoolPlayer : MonoBehaviour {
 					return uiElemnt[i];
 				}
 			}
-			GameObject a=Instantiate(iconElement);
-			a.name=iconElement.name;
-			uiElemnt.Add(a.transform);
-			return a.transform;		
+			GameObject created=Instantiate(iconElement);
+			created.name=iconElement.name;
+			uiElemnt.Add(created.transform);
+			return created.transform;		
 		}
 	}
 	public Transform CreateUIHp()
 	{
 		if(uiHp.Count<=0)
 		{	
-			GameObject a=Instantiate(hp);
-			a.name=hp.name;
-			uiHp.Add(a.transform);
-			return a.transform;
+			GameObject created=Instantiate(hp);
+			created.name=hp.name;
+			uiHp.Add(created.transform);
+			return created.transform;
 		}
 		else
 		{
@@ -110,10 +110,10 @@ public class PoolPlayer : MonoBehaviour {
 					return uiHp[i];
 				}
 			}
-			GameObject a=Instantiate(hp);
-			a.name=hp.name;
-			uiHp.Add(a.transform);
-			return a.transform;		
+			GameObject created=Instantiate(hp);
+			created.name=hp.name;
+			uiHp.Add(created.transform);
+			return created.transform;		
 		}
 	}
 
@@ -123,11 +123,11 @@ public class PoolPlayer : MonoBehaviour {
 		{	
 			// Prefabs load from Resources under "Player/"; a missing name gives null and
 			// Instantiate throws.
-			GameObject a=(GameObject)Instantiate(Resources.Load("Player/"+name));
+			GameObject created=(GameObject)Instantiate(Resources.Load("Player/"+name));
 			// The object's name is set to the key so the reuse search can match it by name.
-			a.name=name;
-			player.Add(a.transform);
-			return a.transform;
+			created.name=name;
+			player.Add(created.transform);
+			return created.transform;
 		}
 		else
 		{
@@ -141,20 +141,20 @@ public class PoolPlayer : MonoBehaviour {
 					return player[i];
 				}
 			}
-			GameObject a=(GameObject)Instantiate(Resources.Load("Player/"+name));
-			a.name=name;
-			player.Add(a.transform);
-			return a.transform;			
+			GameObject created=(GameObject)Instantiate(Resources.Load("Player/"+name));
+			created.name=name;
+			player.Add(created.transform);
+			return created.transform;			
 		}
 	}
 	public Transform CreateE(string name)
 	{
 		if(enemy.Count<=0)
 		{	
-			GameObject a=(GameObject)Instantiate(Resources.Load("Enemy/"+name));
-			a.name=name;
-			enemy.Add(a.transform);
-			return a.transform;
+			GameObject created=(GameObject)Instantiate(Resources.Load("Enemy/"+name));
+			created.name=name;
+			enemy.Add(created.transform);
+			return created.transform;
 		}
 		else
 		{
@@ -166,10 +166,10 @@ public class PoolPlayer : MonoBehaviour {
 					return enemy[i];
 				}
 			}
-			GameObject a=(GameObject)Instantiate(Resources.Load("Enemy/"+name));
-			a.name=name;
-			enemy.Add(a.transform);
-			return a.transform;			
+			GameObject created=(GameObject)Instantiate(Resources.Load("Enemy/"+name));
+			created.name=name;
+			enemy.Add(created.transform);
+			return created.transform;			
 		}
 	}
 	public Transform CreatTxt(string name,Transform Par)
@@ -177,10 +177,10 @@ public class PoolPlayer : MonoBehaviour {
 		if(texthp.Count<=0)
 		{	
 			// New text objects are parented to Par, but reused ones keep their old parent.
-			GameObject a=(GameObject)Instantiate(Resources.Load(name),Par);
-			a.name=name;
-			texthp.Add(a.transform);
-			return a.transform;
+			GameObject created=(GameObject)Instantiate(Resources.Load(name),Par);
+			created.name=name;
+			texthp.Add(created.transform);
+			return created.transform;
 		}
 		else
 		{
@@ -192,10 +192,10 @@ public class PoolPlayer : MonoBehaviour {
 					return texthp[i];
 				}
 			}
-			GameObject a=(GameObject)Instantiate(Resources.Load(name),Par);
-			a.name=name;
-			texthp.Add(a.transform);
-			return a.transform;			
+			GameObject created=(GameObject)Instantiate(Resources.Load(name),Par);
+			created.name=name;
+			texthp.Add(created.transform);
+			return created.transform;			
 		}
 	}
 
