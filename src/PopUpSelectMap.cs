@@ -172,8 +172,8 @@ public class PopUpSelectMap : MonoBehaviour
                     r[i].gameObject.SetActive(true);
                 }
                 // Only the reward id is used here; the reward count is not shown in this preview.
-                var t = OpenBox.Instance.GetInfoItem(waveDetails.infoRewarded[i].id);
-                r[i].Init(t.sprIvn, t.sprStar);
+                var item = OpenBox.Instance.GetInfoItem(waveDetails.infoRewarded[i].id);
+                r[i].Init(item.sprIvn, item.sprStar);
             }
             else
             {
