@@ -135,24 +135,24 @@ public class WaveDetails : MonoBehaviour {
 			if (indexMiniWave == 0) {
 				if (GameManager.Instance.countBox == 0 && indexWave == waveManager.ListWave.Count-1) {
 					createBox = true;
-					int j = 0;
+					int enemyTotal = 0;
 					for (int i = 0; i < waveManager.ListWave [indexWave].listMiniWave.Count; i++) {
-						for (int c = 0; c < waveManager.ListWave [indexWave].listMiniWave [i].listSlot.Count; c++) {
-							j += waveManager.ListWave [indexWave].listMiniWave [i].listSlot [c].countE;
+						for (int j = 0; j < waveManager.ListWave [indexWave].listMiniWave [i].listSlot.Count; j++) {
+							enemyTotal += waveManager.ListWave [indexWave].listMiniWave [i].listSlot [j].countE;
 						}
 					}
 					// Random.Range with ints excludes the upper bound; if the wave has no enemies
 					// this returns 0.
-					indexCreate = Random.Range (0, j);
+					indexCreate = Random.Range (0, enemyTotal);
 				}else if(Random.Range(0,100)<70){
 					createBox = true;
-					int j =0;
+					int enemyTotal =0;
 					for (int i = 0; i < waveManager.ListWave [indexWave].listMiniWave.Count; i++) {
-						for (int c = 0; c < waveManager.ListWave [indexWave].listMiniWave [i].listSlot.Count; c++) {
-							j += waveManager.ListWave [indexWave].listMiniWave [i].listSlot [c].countE;
+						for (int j = 0; j < waveManager.ListWave [indexWave].listMiniWave [i].listSlot.Count; j++) {
+							enemyTotal += waveManager.ListWave [indexWave].listMiniWave [i].listSlot [j].countE;
 						}
 					}
-					indexCreate = Random.Range(0, j);
+					indexCreate = Random.Range(0, enemyTotal);
 				}else{
 					createBox = false;
 				}
