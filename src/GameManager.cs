@@ -155,9 +155,9 @@ public class GameManager : MonoBehaviour
                 total += waveDetails.infoChest[i].dropChance;
             }
 
-            float cc = 0;
+            float roll = 0;
 
-            cc = Random.Range(0, total);
+            roll = Random.Range(0, total);
 
             total = 0;
 
@@ -165,7 +165,7 @@ public class GameManager : MonoBehaviour
             {
                 total += waveDetails.infoChest[i].dropChance;
 
-                if (cc <= total)
+                if (roll <= total)
                 {
                     //creat box
                     var chest = Instantiate(canvasUi.bo);
