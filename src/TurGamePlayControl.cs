@@ -112,7 +112,7 @@ public class TurGamePlayControl : MonoBehaviour {
                 Init(7);
                 break;
             case 8:
-                BaseInventory b = InventoryDatabase.Instance.CreateInventoryTur();
+                BaseInventory gift = InventoryDatabase.Instance.CreateInventoryTur();
                 // Records in PlayerPrefs that the tutorial is finished.
                 PlayerPrefs.SetInt("turgameplay", 1);
                 // Destroy takes effect at the end of the frame, so the scene load below still
