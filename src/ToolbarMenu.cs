@@ -88,7 +88,7 @@ public class ToolbarMenu : MonoBehaviour {
                 // slot lower.
                 line[i].localPosition = new Vector3(0, sizeTrs - (i + 2) * sizeBt, 0);
 
-                img[i].transform.localPosition = new Vector3(0, sizeTrs - ((float)i + 1f) * sizeBt, 0);
+                img[i].transform.localPosition = new Vector3(0, sizeTrs - (i + 1f) * sizeBt, 0);
 
                 bt[i].SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, sizeBt * 2);
 
@@ -104,7 +104,7 @@ public class ToolbarMenu : MonoBehaviour {
             {
                 line[i].localPosition = new Vector3(0, sizeTrs - (i + 2) * sizeBt, 0);
 
-                img[i].transform.localPosition = new Vector3(0, sizeTrs - ((float)i + 1.5f) * sizeBt, 0);
+                img[i].transform.localPosition = new Vector3(0, sizeTrs - (i + 1.5f) * sizeBt, 0);
 
                 bt[i].SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, sizeBt);
 
@@ -151,7 +151,7 @@ public class ToolbarMenu : MonoBehaviour {
                 {
                     line[i].localPosition = new Vector3(0, Mathf.Lerp(line[i].localPosition.y, sizeTrs - (i + 2) * sizeBt, 0.3f), 0);
 
-                    img[i].transform.localPosition = new Vector3(0, Mathf.Lerp(img[i].transform.localPosition.y, sizeTrs - ((float)i + 1f) * sizeBt, 0.3f), 0);
+                    img[i].transform.localPosition = new Vector3(0, Mathf.Lerp(img[i].transform.localPosition.y, sizeTrs - (i + 1f) * sizeBt, 0.3f), 0);
 
                     bt[i].SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, sizeBt * 2);
 
@@ -172,7 +172,7 @@ public class ToolbarMenu : MonoBehaviour {
                 {
                     line[i].localPosition = new Vector3(0, Mathf.Lerp(line[i].localPosition.y, sizeTrs - (i + 2) * sizeBt, 0.3f), 0);
 
-                    img[i].transform.localPosition = new Vector3(0, Mathf.Lerp(img[i].transform.localPosition.y, sizeTrs - ((float)i + 1.5f) * sizeBt, 0.3f), 0);
+                    img[i].transform.localPosition = new Vector3(0, Mathf.Lerp(img[i].transform.localPosition.y, sizeTrs - (i + 1.5f) * sizeBt, 0.3f), 0);
 
                     bt[i].SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, sizeBt);
 
