@@ -51,7 +51,7 @@ public class LoadingControl : MonoBehaviour {
 		anim.Play ("loadingfadein", 0, 0);
 		iscountIn = false;
 		iscountOut = false;
-		textLoading.text = ((int)0) + "%";
+		textLoading.text = 0 + "%";
 	}
 
 	void EndFadeIn(){
