@@ -46,7 +46,7 @@ public class GameManager : MonoBehaviour
 
         // The bottom-left screen corner in world space; x is the left edge, used to place the
         // player just off screen.
-        sizeScreen = (Vector2)Camera.main.ScreenToWorldPoint(Vector2.zero);
+        sizeScreen = Camera.main.ScreenToWorldPoint(Vector2.zero);
         player.transform.position = new Vector3(transform.position.x + sizeScreen.x - 1, 0);
         player.gameObject.SetActive(false);
     }
