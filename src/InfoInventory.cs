@@ -53,7 +53,7 @@ public class InfoInventory : MonoBehaviour
 			}
 		}
 		// Computed once before the switch, so every item type uses the same comparison figure.
-		int num = SelectChar.Instance.CheckValueInventory(b);
+		int comparison = SelectChar.Instance.CheckValueInventory(b);
 		switch (b.typeInventory)
 		{
 		case 0:
@@ -68,27 +68,27 @@ public class InfoInventory : MonoBehaviour
 			{
 				txtPriceSell.text = InventoryDatabase.Instance.Weapon[b.indexInventory].priceSell[b.curStar] + "<sprite=0>";
 			}
-			// num is the comparison result from CheckValueInventory. Positive shows as green
-			// "(+num)", negative as red "(num)", and zero shows no suffix.
-			if (num >= 1)
+			// comparison is the result from CheckValueInventory. Positive shows as green
+			// "(+comparison)", negative as red "(comparison)", and zero shows no suffix.
+			if (comparison >= 1)
 			{
 				txtValue.text = string.Concat(new object[]
 				{
 					"<sprite=4>",
 					Math.Round(InventoryDatabase.Instance.Weapon[b.indexInventory].baseValue[b.curStar].Value[0] + b.baseValue * (InventoryDatabase.Instance.Weapon[b.indexInventory].baseValue[b.curStar].Value[1] - InventoryDatabase.Instance.Weapon[b.indexInventory].baseValue[b.curStar].Value[0]), 0),
 					" <color=green>(+",
-					num,
+					comparison,
 					")</color>"
 				});
 			}
-			else if (num <= -1)
+			else if (comparison <= -1)
 			{
 				txtValue.text = string.Concat(new object[]
 				{
 					"<sprite=4>",
 					Math.Round(InventoryDatabase.Instance.Weapon[b.indexInventory].baseValue[b.curStar].Value[0] + b.baseValue * (InventoryDatabase.Instance.Weapon[b.indexInventory].baseValue[b.curStar].Value[1] - InventoryDatabase.Instance.Weapon[b.indexInventory].baseValue[b.curStar].Value[0]), 0),
 					" <color=red>(",
-					num,
+					comparison,
 					")</color>"
 				});
 			}
@@ -163,25 +163,25 @@ public class InfoInventory : MonoBehaviour
 			{
 				txtPriceSell.text = InventoryDatabase.Instance.Armor[b.indexInventory].priceSell[b.curStar] + "<sprite=0>";
 			}
-			if (num >= 1)
+			if (comparison >= 1)
 			{
 				txtValue.text = string.Concat(new object[]
 				{
 					"<sprite=3>",
 					Math.Round(InventoryDatabase.Instance.Armor[b.indexInventory].baseValue[b.curStar].Value[0] + b.baseValue * (InventoryDatabase.Instance.Armor[b.indexInventory].baseValue[b.curStar].Value[1] - InventoryDatabase.Instance.Armor[b.indexInventory].baseValue[b.curStar].Value[0]), 0),
 					" <color=green>(+",
-					num,
+					comparison,
 					")</color>"
 				});
 			}
-			else if (num <= -1)
+			else if (comparison <= -1)
 			{
 				txtValue.text = string.Concat(new object[]
 				{
 					"<sprite=3>",
 					Math.Round(InventoryDatabase.Instance.Armor[b.indexInventory].baseValue[b.curStar].Value[0] + b.baseValue * (InventoryDatabase.Instance.Armor[b.indexInventory].baseValue[b.curStar].Value[1] - InventoryDatabase.Instance.Armor[b.indexInventory].baseValue[b.curStar].Value[0]), 0),
 					" <color=red>(",
-					num,
+					comparison,
 					")</color>"
 				});
 			}
@@ -234,25 +234,25 @@ public class InfoInventory : MonoBehaviour
 			{
 				txtPriceSell.text = InventoryDatabase.Instance.Ring[b.indexInventory].priceSell[b.curStar] + "<sprite=0>";
 			}
-			if (num >= 1)
+			if (comparison >= 1)
 			{
 				txtValue.text = string.Concat(new object[]
 				{
 					"<sprite=7>",
 					Math.Round(InventoryDatabase.Instance.Ring[b.indexInventory].baseValue[b.curStar].Value[0] + b.baseValue * (InventoryDatabase.Instance.Ring[b.indexInventory].baseValue[b.curStar].Value[1] - InventoryDatabase.Instance.Ring[b.indexInventory].baseValue[b.curStar].Value[0]), 0),
 					" <color=green>(+",
-					num,
+					comparison,
 					")</color>"
 				});
 			}
-			else if (num <= -1)
+			else if (comparison <= -1)
 			{
 				txtValue.text = string.Concat(new object[]
 				{
 					"<sprite=7>",
 					Math.Round(InventoryDatabase.Instance.Ring[b.indexInventory].baseValue[b.curStar].Value[0] + b.baseValue * (InventoryDatabase.Instance.Ring[b.indexInventory].baseValue[b.curStar].Value[1] - InventoryDatabase.Instance.Ring[b.indexInventory].baseValue[b.curStar].Value[0]), 0),
 					" <color=red>(",
-					num,
+					comparison,
 					")</color>"
 				});
 			}
@@ -305,25 +305,25 @@ public class InfoInventory : MonoBehaviour
 			{
 				txtPriceSell.text = InventoryDatabase.Instance.Accessory[b.indexInventory].priceSell[b.curStar] + "<sprite=0>";
 			}
-			if (num >= 1)
+			if (comparison >= 1)
 			{
 				txtValue.text = string.Concat(new object[]
 				{
 					"<sprite=5>",
 					Math.Round(InventoryDatabase.Instance.Accessory[b.indexInventory].baseValue[b.curStar].Value[0] + b.baseValue * (InventoryDatabase.Instance.Accessory[b.indexInventory].baseValue[b.curStar].Value[1] - InventoryDatabase.Instance.Accessory[b.indexInventory].baseValue[b.curStar].Value[0]), 0),
 					" <color=green>(+",
-					num,
+					comparison,
 					")</color>"
 				});
 			}
-			else if (num <= -1)
+			else if (comparison <= -1)
 			{
 				txtValue.text = string.Concat(new object[]
 				{
 					"<sprite=5>",
 					Math.Round(InventoryDatabase.Instance.Accessory[b.indexInventory].baseValue[b.curStar].Value[0] + b.baseValue * (InventoryDatabase.Instance.Accessory[b.indexInventory].baseValue[b.curStar].Value[1] - InventoryDatabase.Instance.Accessory[b.indexInventory].baseValue[b.curStar].Value[0]), 0),
 					" <color=red>(",
-					num,
+					comparison,
 					")</color>"
 				});
 			}
