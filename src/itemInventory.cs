@@ -274,12 +274,12 @@ public class itemInventory : MonoBehaviour
 		{
 			// A result of 0 ends the tap with no change, -1 removes this item from the upgrade
 			// selection, and any other result adds it.
-			int num = SelectChar.Instance.upgadeInv.CheckInList(idG);
-			if (num == 0)
+			int listStatus = SelectChar.Instance.upgadeInv.CheckInList(idG);
+			if (listStatus == 0)
 			{
 				return;
 			}
-			if (num == -1)
+			if (listStatus == -1)
 			{
 				switch (typeG)
 				{
@@ -287,11 +287,11 @@ public class itemInventory : MonoBehaviour
 				{
 					// The tapped item is found again by id in the current list. If it is no longer
 					// there, the tap does nothing.
-					for (int j = 0; j < InventoryDatabase.Instance.listWeapon.listInventory.Count; j++)
+					for (int i = 0; i < InventoryDatabase.Instance.listWeapon.listInventory.Count; i++)
 					{
-						if (InventoryDatabase.Instance.listWeapon.listInventory[j].id == idG)
+						if (InventoryDatabase.Instance.listWeapon.listInventory[i].id == idG)
 						{
-							SelectChar.Instance.upgadeInv.RemoveInventory(InventoryDatabase.Instance.listWeapon.listInventory[j]);
+							SelectChar.Instance.upgadeInv.RemoveInventory(InventoryDatabase.Instance.listWeapon.listInventory[i]);
 							break;
 						}
 					}
@@ -299,11 +299,11 @@ public class itemInventory : MonoBehaviour
 				}
 				case 1:
 				{
-					for (int k = 0; k < InventoryDatabase.Instance.listArmor.listInventory.Count; k++)
+					for (int i = 0; i < InventoryDatabase.Instance.listArmor.listInventory.Count; i++)
 					{
-						if (InventoryDatabase.Instance.listArmor.listInventory[k].id == idG)
+						if (InventoryDatabase.Instance.listArmor.listInventory[i].id == idG)
 						{
-							SelectChar.Instance.upgadeInv.RemoveInventory(InventoryDatabase.Instance.listArmor.listInventory[k]);
+							SelectChar.Instance.upgadeInv.RemoveInventory(InventoryDatabase.Instance.listArmor.listInventory[i]);
 							break;
 						}
 					}
@@ -311,11 +311,11 @@ public class itemInventory : MonoBehaviour
 				}
 				case 2:
 				{
-					for (int l = 0; l < InventoryDatabase.Instance.listRing.listInventory.Count; l++)
+					for (int i = 0; i < InventoryDatabase.Instance.listRing.listInventory.Count; i++)
 					{
-						if (InventoryDatabase.Instance.listRing.listInventory[l].id == idG)
+						if (InventoryDatabase.Instance.listRing.listInventory[i].id == idG)
 						{
-							SelectChar.Instance.upgadeInv.RemoveInventory(InventoryDatabase.Instance.listRing.listInventory[l]);
+							SelectChar.Instance.upgadeInv.RemoveInventory(InventoryDatabase.Instance.listRing.listInventory[i]);
 							break;
 						}
 					}
@@ -323,11 +323,11 @@ public class itemInventory : MonoBehaviour
 				}
 				case 3:
 				{
-					for (int m = 0; m < InventoryDatabase.Instance.listAccessory.listInventory.Count; m++)
+					for (int i = 0; i < InventoryDatabase.Instance.listAccessory.listInventory.Count; i++)
 					{
-						if (InventoryDatabase.Instance.listAccessory.listInventory[m].id == idG)
+						if (InventoryDatabase.Instance.listAccessory.listInventory[i].id == idG)
 						{
-							SelectChar.Instance.upgadeInv.RemoveInventory(InventoryDatabase.Instance.listAccessory.listInventory[m]);
+							SelectChar.Instance.upgadeInv.RemoveInventory(InventoryDatabase.Instance.listAccessory.listInventory[i]);
 							break;
 						}
 					}
@@ -340,11 +340,11 @@ public class itemInventory : MonoBehaviour
 			{
 			case 0:
 			{
-				for (int n = 0; n < InventoryDatabase.Instance.listWeapon.listInventory.Count; n++)
+				for (int i = 0; i < InventoryDatabase.Instance.listWeapon.listInventory.Count; i++)
 				{
-					if (InventoryDatabase.Instance.listWeapon.listInventory[n].id == idG)
+					if (InventoryDatabase.Instance.listWeapon.listInventory[i].id == idG)
 					{
-						SelectChar.Instance.upgadeInv.AddInventory(InventoryDatabase.Instance.listWeapon.listInventory[n]);
+						SelectChar.Instance.upgadeInv.AddInventory(InventoryDatabase.Instance.listWeapon.listInventory[i]);
 						break;
 					}
 				}
@@ -352,11 +352,11 @@ public class itemInventory : MonoBehaviour
 			}
 			case 1:
 			{
-				for (int num2 = 0; num2 < InventoryDatabase.Instance.listArmor.listInventory.Count; num2++)
+				for (int i = 0; i < InventoryDatabase.Instance.listArmor.listInventory.Count; i++)
 				{
-					if (InventoryDatabase.Instance.listArmor.listInventory[num2].id == idG)
+					if (InventoryDatabase.Instance.listArmor.listInventory[i].id == idG)
 					{
-						SelectChar.Instance.upgadeInv.AddInventory(InventoryDatabase.Instance.listArmor.listInventory[num2]);
+						SelectChar.Instance.upgadeInv.AddInventory(InventoryDatabase.Instance.listArmor.listInventory[i]);
 						break;
 					}
 				}
@@ -364,11 +364,11 @@ public class itemInventory : MonoBehaviour
 			}
 			case 2:
 			{
-				for (int num3 = 0; num3 < InventoryDatabase.Instance.listRing.listInventory.Count; num3++)
+				for (int i = 0; i < InventoryDatabase.Instance.listRing.listInventory.Count; i++)
 				{
-					if (InventoryDatabase.Instance.listRing.listInventory[num3].id == idG)
+					if (InventoryDatabase.Instance.listRing.listInventory[i].id == idG)
 					{
-						SelectChar.Instance.upgadeInv.AddInventory(InventoryDatabase.Instance.listRing.listInventory[num3]);
+						SelectChar.Instance.upgadeInv.AddInventory(InventoryDatabase.Instance.listRing.listInventory[i]);
 						break;
 					}
 				}
@@ -376,11 +376,11 @@ public class itemInventory : MonoBehaviour
 			}
 			case 3:
 			{
-				for (int num4 = 0; num4 < InventoryDatabase.Instance.listAccessory.listInventory.Count; num4++)
+				for (int i = 0; i < InventoryDatabase.Instance.listAccessory.listInventory.Count; i++)
 				{
-					if (InventoryDatabase.Instance.listAccessory.listInventory[num4].id == idG)
+					if (InventoryDatabase.Instance.listAccessory.listInventory[i].id == idG)
 					{
-						SelectChar.Instance.upgadeInv.AddInventory(InventoryDatabase.Instance.listAccessory.listInventory[num4]);
+						SelectChar.Instance.upgadeInv.AddInventory(InventoryDatabase.Instance.listAccessory.listInventory[i]);
 						break;
 					}
 				}
@@ -395,11 +395,11 @@ public class itemInventory : MonoBehaviour
 			{
 			case 0:
 			{
-				for (int num6 = 0; num6 < InventoryDatabase.Instance.listWeapon.listInventory.Count; num6++)
+				for (int i = 0; i < InventoryDatabase.Instance.listWeapon.listInventory.Count; i++)
 				{
-					if (InventoryDatabase.Instance.listWeapon.listInventory[num6].id == idG)
+					if (InventoryDatabase.Instance.listWeapon.listInventory[i].id == idG)
 					{
-						SelectChar.Instance.inventoryControl.mainInfoInventory.Init(InventoryDatabase.Instance.listWeapon.listInventory[num6]);
+						SelectChar.Instance.inventoryControl.mainInfoInventory.Init(InventoryDatabase.Instance.listWeapon.listInventory[i]);
 						break;
 					}
 				}
@@ -407,11 +407,11 @@ public class itemInventory : MonoBehaviour
 			}
 			case 1:
 			{
-				for (int num7 = 0; num7 < InventoryDatabase.Instance.listArmor.listInventory.Count; num7++)
+				for (int i = 0; i < InventoryDatabase.Instance.listArmor.listInventory.Count; i++)
 				{
-					if (InventoryDatabase.Instance.listArmor.listInventory[num7].id == idG)
+					if (InventoryDatabase.Instance.listArmor.listInventory[i].id == idG)
 					{
-						SelectChar.Instance.inventoryControl.mainInfoInventory.Init(InventoryDatabase.Instance.listArmor.listInventory[num7]);
+						SelectChar.Instance.inventoryControl.mainInfoInventory.Init(InventoryDatabase.Instance.listArmor.listInventory[i]);
 						break;
 					}
 				}
@@ -419,11 +419,11 @@ public class itemInventory : MonoBehaviour
 			}
 			case 2:
 			{
-				for (int num8 = 0; num8 < InventoryDatabase.Instance.listRing.listInventory.Count; num8++)
+				for (int i = 0; i < InventoryDatabase.Instance.listRing.listInventory.Count; i++)
 				{
-					if (InventoryDatabase.Instance.listRing.listInventory[num8].id == idG)
+					if (InventoryDatabase.Instance.listRing.listInventory[i].id == idG)
 					{
-						SelectChar.Instance.inventoryControl.mainInfoInventory.Init(InventoryDatabase.Instance.listRing.listInventory[num8]);
+						SelectChar.Instance.inventoryControl.mainInfoInventory.Init(InventoryDatabase.Instance.listRing.listInventory[i]);
 						break;
 					}
 				}
@@ -431,11 +431,11 @@ public class itemInventory : MonoBehaviour
 			}
 			case 3:
 			{
-				for (int num9 = 0; num9 < InventoryDatabase.Instance.listAccessory.listInventory.Count; num9++)
+				for (int i = 0; i < InventoryDatabase.Instance.listAccessory.listInventory.Count; i++)
 				{
-					if (InventoryDatabase.Instance.listAccessory.listInventory[num9].id == idG)
+					if (InventoryDatabase.Instance.listAccessory.listInventory[i].id == idG)
 					{
-						SelectChar.Instance.inventoryControl.mainInfoInventory.Init(InventoryDatabase.Instance.listAccessory.listInventory[num9]);
+						SelectChar.Instance.inventoryControl.mainInfoInventory.Init(InventoryDatabase.Instance.listAccessory.listInventory[i]);
 						break;
 					}
 				}
