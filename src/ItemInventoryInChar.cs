@@ -53,49 +53,49 @@ public class ItemInventoryInChar : MonoBehaviour
 			// These loops do not stop at the first match, so if two items share an id, the last
 			// one in the list sets the sprites. An id found in no list leaves the previous sprites
 			// on a visible icon.
-			for (int num2 = 0; num2 < InventoryDatabase.Instance.listWeapon.listInventory.Count; num2++)
+			for (int i = 0; i < InventoryDatabase.Instance.listWeapon.listInventory.Count; i++)
 			{
-				if (InventoryDatabase.Instance.listWeapon.listInventory[num2].id == id)
+				if (InventoryDatabase.Instance.listWeapon.listInventory[i].id == id)
 				{
-					inventory.sprite = InventoryDatabase.Instance.Weapon[InventoryDatabase.Instance.listWeapon.listInventory[num2].indexInventory].spr;
+					inventory.sprite = InventoryDatabase.Instance.Weapon[InventoryDatabase.Instance.listWeapon.listInventory[i].indexInventory].spr;
 					// The star sprite is indexed by curStar directly, as in itemInventory.Init.
-					star.sprite = InventoryDatabase.Instance.sprStar[InventoryDatabase.Instance.listWeapon.listInventory[num2].curStar];
+					star.sprite = InventoryDatabase.Instance.sprStar[InventoryDatabase.Instance.listWeapon.listInventory[i].curStar];
 				}
 			}
 			break;
 		}
 		case 1:
 		{
-			for (int num3 = 0; num3 < InventoryDatabase.Instance.listArmor.listInventory.Count; num3++)
+			for (int i = 0; i < InventoryDatabase.Instance.listArmor.listInventory.Count; i++)
 			{
-				if (InventoryDatabase.Instance.listArmor.listInventory[num3].id == id)
+				if (InventoryDatabase.Instance.listArmor.listInventory[i].id == id)
 				{
-					inventory.sprite = InventoryDatabase.Instance.Armor[InventoryDatabase.Instance.listArmor.listInventory[num3].indexInventory].spr;
-					star.sprite = InventoryDatabase.Instance.sprStar[InventoryDatabase.Instance.listArmor.listInventory[num3].curStar];
+					inventory.sprite = InventoryDatabase.Instance.Armor[InventoryDatabase.Instance.listArmor.listInventory[i].indexInventory].spr;
+					star.sprite = InventoryDatabase.Instance.sprStar[InventoryDatabase.Instance.listArmor.listInventory[i].curStar];
 				}
 			}
 			break;
 		}
 		case 2:
 		{
-			for (int num4 = 0; num4 < InventoryDatabase.Instance.listRing.listInventory.Count; num4++)
+			for (int i = 0; i < InventoryDatabase.Instance.listRing.listInventory.Count; i++)
 			{
-				if (InventoryDatabase.Instance.listRing.listInventory[num4].id == id)
+				if (InventoryDatabase.Instance.listRing.listInventory[i].id == id)
 				{
-					inventory.sprite = InventoryDatabase.Instance.Ring[InventoryDatabase.Instance.listRing.listInventory[num4].indexInventory].spr;
-					star.sprite = InventoryDatabase.Instance.sprStar[InventoryDatabase.Instance.listRing.listInventory[num4].curStar];
+					inventory.sprite = InventoryDatabase.Instance.Ring[InventoryDatabase.Instance.listRing.listInventory[i].indexInventory].spr;
+					star.sprite = InventoryDatabase.Instance.sprStar[InventoryDatabase.Instance.listRing.listInventory[i].curStar];
 				}
 			}
 			break;
 		}
 		case 3:
 		{
-			for (int num5 = 0; num5 < InventoryDatabase.Instance.listAccessory.listInventory.Count; num5++)
+			for (int i = 0; i < InventoryDatabase.Instance.listAccessory.listInventory.Count; i++)
 			{
-				if (InventoryDatabase.Instance.listAccessory.listInventory[num5].id == id)
+				if (InventoryDatabase.Instance.listAccessory.listInventory[i].id == id)
 				{
-					inventory.sprite = InventoryDatabase.Instance.Accessory[InventoryDatabase.Instance.listAccessory.listInventory[num5].indexInventory].spr;
-					star.sprite = InventoryDatabase.Instance.sprStar[InventoryDatabase.Instance.listAccessory.listInventory[num5].curStar];
+					inventory.sprite = InventoryDatabase.Instance.Accessory[InventoryDatabase.Instance.listAccessory.listInventory[i].indexInventory].spr;
+					star.sprite = InventoryDatabase.Instance.sprStar[InventoryDatabase.Instance.listAccessory.listInventory[i].curStar];
 				}
 			}
 			break;
@@ -117,11 +117,11 @@ public class ItemInventoryInChar : MonoBehaviour
 		{
 		case 0:
 		{
-			for (int j = 0; j < InventoryDatabase.Instance.listWeapon.listInventory.Count; j++)
+			for (int i = 0; i < InventoryDatabase.Instance.listWeapon.listInventory.Count; i++)
 			{
-				if (InventoryDatabase.Instance.listWeapon.listInventory[j].id == idInv)
+				if (InventoryDatabase.Instance.listWeapon.listInventory[i].id == idInv)
 				{
-					SelectChar.Instance.statsChar.infoInventory.Init(InventoryDatabase.Instance.listWeapon.listInventory[j]);
+					SelectChar.Instance.statsChar.infoInventory.Init(InventoryDatabase.Instance.listWeapon.listInventory[i]);
 					break;
 				}
 			}
@@ -129,11 +129,11 @@ public class ItemInventoryInChar : MonoBehaviour
 		}
 		case 1:
 		{
-			for (int k = 0; k < InventoryDatabase.Instance.listArmor.listInventory.Count; k++)
+			for (int i = 0; i < InventoryDatabase.Instance.listArmor.listInventory.Count; i++)
 			{
-				if (InventoryDatabase.Instance.listArmor.listInventory[k].id == idInv)
+				if (InventoryDatabase.Instance.listArmor.listInventory[i].id == idInv)
 				{
-					SelectChar.Instance.statsChar.infoInventory.Init(InventoryDatabase.Instance.listArmor.listInventory[k]);
+					SelectChar.Instance.statsChar.infoInventory.Init(InventoryDatabase.Instance.listArmor.listInventory[i]);
 					break;
 				}
 			}
@@ -141,11 +141,11 @@ public class ItemInventoryInChar : MonoBehaviour
 		}
 		case 2:
 		{
-			for (int l = 0; l < InventoryDatabase.Instance.listRing.listInventory.Count; l++)
+			for (int i = 0; i < InventoryDatabase.Instance.listRing.listInventory.Count; i++)
 			{
-				if (InventoryDatabase.Instance.listRing.listInventory[l].id == idInv)
+				if (InventoryDatabase.Instance.listRing.listInventory[i].id == idInv)
 				{
-					SelectChar.Instance.statsChar.infoInventory.Init(InventoryDatabase.Instance.listRing.listInventory[l]);
+					SelectChar.Instance.statsChar.infoInventory.Init(InventoryDatabase.Instance.listRing.listInventory[i]);
 					break;
 				}
 			}
@@ -153,11 +153,11 @@ public class ItemInventoryInChar : MonoBehaviour
 		}
 		case 3:
 		{
-			for (int m = 0; m < InventoryDatabase.Instance.listAccessory.listInventory.Count; m++)
+			for (int i = 0; i < InventoryDatabase.Instance.listAccessory.listInventory.Count; i++)
 			{
-				if (InventoryDatabase.Instance.listAccessory.listInventory[m].id == idInv)
+				if (InventoryDatabase.Instance.listAccessory.listInventory[i].id == idInv)
 				{
-					SelectChar.Instance.statsChar.infoInventory.Init(InventoryDatabase.Instance.listAccessory.listInventory[m]);
+					SelectChar.Instance.statsChar.infoInventory.Init(InventoryDatabase.Instance.listAccessory.listInventory[i]);
 					break;
 				}
 			}
