@@ -16,7 +16,7 @@ public class SkillCharControl : MonoBehaviour
 	{
 		for (int i = 0; i < this.listSkillUi.Length; i++)
 		{
-			this.listSkillUi[i].transform.localPosition = new Vector3((float)this.sizeUIW, (float)(-(float)i - 0.5f) * (float)this.sizeUiH, 0f);
+			this.listSkillUi[i].transform.localPosition = new Vector3(this.sizeUIW, (float)(-(float)i - 0.5f) * this.sizeUiH, 0f);
 		}
 		this.infoskill.ForceClose();
 		this.isMove = false;
@@ -44,31 +44,31 @@ public class SkillCharControl : MonoBehaviour
 			case 0:
 				if (result.Contains("value"))
 				{
-					result = result.Replace("value", playerB.valueSkillActive[indexSkill].valueSkill[(int)player.levelSkill1].Value + playerB.valueSkillActive[indexSkill].stringvalua);
+					result = result.Replace("value", playerB.valueSkillActive[indexSkill].valueSkill[player.levelSkill1].Value + playerB.valueSkillActive[indexSkill].stringvalua);
 				}
 				if (result.Contains("cooldown"))
 				{
-					result = result.Replace("cooldown", playerB.valueSkillActive[indexSkill].valueSkill[(int)player.levelSkill1].CoolDown + playerB.valueSkillActive[indexSkill].stringcooldown);
+					result = result.Replace("cooldown", playerB.valueSkillActive[indexSkill].valueSkill[player.levelSkill1].CoolDown + playerB.valueSkillActive[indexSkill].stringcooldown);
 				}
 				break;
 			case 1:
 				if (result.Contains("value"))
 				{
-					result = result.Replace("value", playerB.valueSkillActive[indexSkill].valueSkill[(int)player.levelSkill2].Value + playerB.valueSkillActive[indexSkill].stringvalua);
+					result = result.Replace("value", playerB.valueSkillActive[indexSkill].valueSkill[player.levelSkill2].Value + playerB.valueSkillActive[indexSkill].stringvalua);
 				}
 				if (result.Contains("cooldown"))
 				{
-					result = result.Replace("cooldown", playerB.valueSkillActive[indexSkill].valueSkill[(int)player.levelSkill2].CoolDown + playerB.valueSkillActive[indexSkill].stringcooldown);
+					result = result.Replace("cooldown", playerB.valueSkillActive[indexSkill].valueSkill[player.levelSkill2].CoolDown + playerB.valueSkillActive[indexSkill].stringcooldown);
 				}
 				break;
 			case 2:
 				if (result.Contains("value"))
 				{
-					result = result.Replace("value", playerB.valueSkillActive[indexSkill].valueSkill[(int)player.levelSkill3].Value + playerB.valueSkillActive[indexSkill].stringvalua);
+					result = result.Replace("value", playerB.valueSkillActive[indexSkill].valueSkill[player.levelSkill3].Value + playerB.valueSkillActive[indexSkill].stringvalua);
 				}
 				if (result.Contains("cooldown"))
 				{
-					result = result.Replace("cooldown", playerB.valueSkillActive[indexSkill].valueSkill[(int)player.levelSkill3].CoolDown + playerB.valueSkillActive[indexSkill].stringcooldown);
+					result = result.Replace("cooldown", playerB.valueSkillActive[indexSkill].valueSkill[player.levelSkill3].CoolDown + playerB.valueSkillActive[indexSkill].stringcooldown);
 				}
 				break;
 			}
@@ -82,21 +82,21 @@ public class SkillCharControl : MonoBehaviour
 			case 0:
 				if (result.Contains("value"))
 				{
-					result = result.Replace("value", playerB.valueSkillPassive[indexSkill].valueSkill[(int)player.levelPassiveSkill1].Value + playerB.valueSkillPassive[indexSkill].stringvalua);
+					result = result.Replace("value", playerB.valueSkillPassive[indexSkill].valueSkill[player.levelPassiveSkill1].Value + playerB.valueSkillPassive[indexSkill].stringvalua);
 				}
 				if (result.Contains("cooldown"))
 				{
-					result = result.Replace("cooldown", playerB.valueSkillPassive[indexSkill].valueSkill[(int)player.levelPassiveSkill1].CoolDown + playerB.valueSkillPassive[indexSkill].stringcooldown);
+					result = result.Replace("cooldown", playerB.valueSkillPassive[indexSkill].valueSkill[player.levelPassiveSkill1].CoolDown + playerB.valueSkillPassive[indexSkill].stringcooldown);
 				}
 				break;
 			case 1:
 				if (result.Contains("value"))
 				{
-					result = result.Replace("value", playerB.valueSkillPassive[indexSkill].valueSkill[(int)player.levelPassiveSkill2].Value + playerB.valueSkillPassive[indexSkill].stringvalua);
+					result = result.Replace("value", playerB.valueSkillPassive[indexSkill].valueSkill[player.levelPassiveSkill2].Value + playerB.valueSkillPassive[indexSkill].stringvalua);
 				}
 				if (result.Contains("cooldown"))
 				{
-					result = result.Replace("cooldown", playerB.valueSkillPassive[indexSkill].valueSkill[(int)player.levelPassiveSkill2].CoolDown + playerB.valueSkillPassive[indexSkill].stringcooldown);
+					result = result.Replace("cooldown", playerB.valueSkillPassive[indexSkill].valueSkill[player.levelPassiveSkill2].CoolDown + playerB.valueSkillPassive[indexSkill].stringcooldown);
 				}
 				break;
 			}
@@ -121,8 +121,8 @@ public class SkillCharControl : MonoBehaviour
 				{
 					// Each frame covers 30% of the remaining distance, so a 100-unit gap shrinks
 					// to 70, then 49. The speed therefore depends on frame rate.
-					this.listSkillUi[i].transform.localPosition = new Vector3((float)this.sizeUIW, Mathf.Lerp(this.listSkillUi[i].transform.localPosition.y, (float)(-(float)i - 0.5f) * (float)this.sizeUiH, 0.3f), 0f);
-					if (!this.isMove && Mathf.Abs(this.listSkillUi[i].transform.localPosition.y - (float)(-(float)i - 0.5f) * (float)this.sizeUiH) > 0.3f)
+					this.listSkillUi[i].transform.localPosition = new Vector3(this.sizeUIW, Mathf.Lerp(this.listSkillUi[i].transform.localPosition.y, (float)(-(float)i - 0.5f) * this.sizeUiH, 0.3f), 0f);
+					if (!this.isMove && Mathf.Abs(this.listSkillUi[i].transform.localPosition.y - (float)(-(float)i - 0.5f) * this.sizeUiH) > 0.3f)
 					{
 						this.isMove = true;
 					}
@@ -130,8 +130,8 @@ public class SkillCharControl : MonoBehaviour
 				else
 				{
 					// sizeInfo / 2 is integer division, so a sizeInfo of 201 gives 100.
-					this.listSkillUi[i].transform.localPosition = new Vector3((float)this.sizeUIW, Mathf.Lerp(this.listSkillUi[i].transform.localPosition.y, (float)(-(float)i - 0.5f) * (float)this.sizeUiH - (float)(this.sizeInfo / (this.ismax ? 2 : 1)), 0.3f), 0f);
-					if (!this.isMove && Mathf.Abs(this.listSkillUi[i].transform.localPosition.y - ((float)(-(float)i - 0.5f) * (float)this.sizeUiH - (float)(this.sizeInfo / (this.ismax ? 2 : 1)))) > 0.3f)
+					this.listSkillUi[i].transform.localPosition = new Vector3(this.sizeUIW, Mathf.Lerp(this.listSkillUi[i].transform.localPosition.y, (float)(-(float)i - 0.5f) * this.sizeUiH - this.sizeInfo / (this.ismax ? 2 : 1), 0.3f), 0f);
+					if (!this.isMove && Mathf.Abs(this.listSkillUi[i].transform.localPosition.y - ((float)(-(float)i - 0.5f) * this.sizeUiH - this.sizeInfo / (this.ismax ? 2 : 1))) > 0.3f)
 					{
 						this.isMove = true;
 					}
@@ -163,13 +163,13 @@ public class SkillCharControl : MonoBehaviour
 				this.ismax = true;
 				// Labels are 1-based: a stored level of 2 reads "3", and the next level reads
 				// level + 2.
-				this.infoskill.InitMax((float)this.slChar.basePlayer.levelSkill1 + 1f + string.Empty, this.slChar.player.valueSkillActive[0].valueSkill[(int)this.slChar.basePlayer.levelSkill1].Value + this.slChar.player.valueSkillActive[0].stringvalua, this.slChar.player.valueSkillActive[0].valueSkill[(int)this.slChar.basePlayer.levelSkill1].CoolDown + this.slChar.player.valueSkillActive[0].stringcooldown, true, Vector3.zero);
+				this.infoskill.InitMax(this.slChar.basePlayer.levelSkill1 + 1f + string.Empty, this.slChar.player.valueSkillActive[0].valueSkill[this.slChar.basePlayer.levelSkill1].Value + this.slChar.player.valueSkillActive[0].stringvalua, this.slChar.player.valueSkillActive[0].valueSkill[this.slChar.basePlayer.levelSkill1].CoolDown + this.slChar.player.valueSkillActive[0].stringcooldown, true, Vector3.zero);
 				return;
 			}
 			this.ismax = false;
 			// Closing calls pass true with Vector3.zero, and opening calls pass false with the
 			// panel position.
-			this.infoskill.Init((float)this.slChar.basePlayer.levelSkill1 + 1f + string.Empty, this.slChar.player.valueSkillActive[0].valueSkill[(int)this.slChar.basePlayer.levelSkill1].Value + this.slChar.player.valueSkillActive[0].stringvalua, this.slChar.player.valueSkillActive[0].valueSkill[(int)this.slChar.basePlayer.levelSkill1].CoolDown + this.slChar.player.valueSkillActive[0].stringcooldown, (float)this.slChar.basePlayer.levelSkill1 + 2f + string.Empty, this.slChar.player.valueSkillActive[0].valueSkill[(int)(this.slChar.basePlayer.levelSkill1 + 1)].Value + this.slChar.player.valueSkillActive[0].stringvalua, this.slChar.player.valueSkillActive[0].valueSkill[(int)(this.slChar.basePlayer.levelSkill1 + 1)].CoolDown + this.slChar.player.valueSkillActive[0].stringcooldown, true, Vector3.zero);
+			this.infoskill.Init(this.slChar.basePlayer.levelSkill1 + 1f + string.Empty, this.slChar.player.valueSkillActive[0].valueSkill[this.slChar.basePlayer.levelSkill1].Value + this.slChar.player.valueSkillActive[0].stringvalua, this.slChar.player.valueSkillActive[0].valueSkill[this.slChar.basePlayer.levelSkill1].CoolDown + this.slChar.player.valueSkillActive[0].stringcooldown, this.slChar.basePlayer.levelSkill1 + 2f + string.Empty, this.slChar.player.valueSkillActive[0].valueSkill[this.slChar.basePlayer.levelSkill1 + 1].Value + this.slChar.player.valueSkillActive[0].stringvalua, this.slChar.player.valueSkillActive[0].valueSkill[this.slChar.basePlayer.levelSkill1 + 1].CoolDown + this.slChar.player.valueSkillActive[0].stringcooldown, true, Vector3.zero);
 		}
 		else
 		{
@@ -181,11 +181,11 @@ public class SkillCharControl : MonoBehaviour
 				// Row n (counting from 1) ends at y = -n * sizeUiH, and the panel goes half of
 				// sizeInfo below that edge. With sizeUiH = 100 and sizeInfo = 200 this gives -200
 				// here, -300 for the second skill and -600 for the fifth.
-				this.infoskill.InitMax((float)this.slChar.basePlayer.levelSkill1 + 1f + string.Empty, this.slChar.player.valueSkillActive[0].valueSkill[(int)this.slChar.basePlayer.levelSkill1].Value + this.slChar.player.valueSkillActive[0].stringvalua, this.slChar.player.valueSkillActive[0].valueSkill[(int)this.slChar.basePlayer.levelSkill1].CoolDown + this.slChar.player.valueSkillActive[0].stringcooldown, false, new Vector3((float)this.sizeUIW, (float)(-(float)this.sizeUiH - this.sizeInfo / 2), 0f));
+				this.infoskill.InitMax(this.slChar.basePlayer.levelSkill1 + 1f + string.Empty, this.slChar.player.valueSkillActive[0].valueSkill[this.slChar.basePlayer.levelSkill1].Value + this.slChar.player.valueSkillActive[0].stringvalua, this.slChar.player.valueSkillActive[0].valueSkill[this.slChar.basePlayer.levelSkill1].CoolDown + this.slChar.player.valueSkillActive[0].stringcooldown, false, new Vector3(this.sizeUIW, (float)(-(float)this.sizeUiH - this.sizeInfo / 2), 0f));
 				return;
 			}
 			this.ismax = false;
-			this.infoskill.Init((float)this.slChar.basePlayer.levelSkill1 + 1f + string.Empty, this.slChar.player.valueSkillActive[0].valueSkill[(int)this.slChar.basePlayer.levelSkill1].Value + this.slChar.player.valueSkillActive[0].stringvalua, this.slChar.player.valueSkillActive[0].valueSkill[(int)this.slChar.basePlayer.levelSkill1].CoolDown + this.slChar.player.valueSkillActive[0].stringcooldown, (float)this.slChar.basePlayer.levelSkill1 + 2f + string.Empty, this.slChar.player.valueSkillActive[0].valueSkill[(int)(this.slChar.basePlayer.levelSkill1 + 1)].Value + this.slChar.player.valueSkillActive[0].stringvalua, this.slChar.player.valueSkillActive[0].valueSkill[(int)(this.slChar.basePlayer.levelSkill1 + 1)].CoolDown + this.slChar.player.valueSkillActive[0].stringcooldown, false, new Vector3((float)this.sizeUIW, (float)(-(float)this.sizeUiH - this.sizeInfo / 2), 0f));
+			this.infoskill.Init(this.slChar.basePlayer.levelSkill1 + 1f + string.Empty, this.slChar.player.valueSkillActive[0].valueSkill[this.slChar.basePlayer.levelSkill1].Value + this.slChar.player.valueSkillActive[0].stringvalua, this.slChar.player.valueSkillActive[0].valueSkill[this.slChar.basePlayer.levelSkill1].CoolDown + this.slChar.player.valueSkillActive[0].stringcooldown, this.slChar.basePlayer.levelSkill1 + 2f + string.Empty, this.slChar.player.valueSkillActive[0].valueSkill[this.slChar.basePlayer.levelSkill1 + 1].Value + this.slChar.player.valueSkillActive[0].stringvalua, this.slChar.player.valueSkillActive[0].valueSkill[this.slChar.basePlayer.levelSkill1 + 1].CoolDown + this.slChar.player.valueSkillActive[0].stringcooldown, false, new Vector3(this.sizeUIW, (float)(-(float)this.sizeUiH - this.sizeInfo / 2), 0f));
 		}
 	}
 
@@ -199,11 +199,11 @@ public class SkillCharControl : MonoBehaviour
 			if (this.slChar.basePlayer.levelSkill2 == 2)
 			{
 				this.ismax = true;
-				this.infoskill.InitMax((float)this.slChar.basePlayer.levelSkill2 + 1f + string.Empty, this.slChar.player.valueSkillActive[1].valueSkill[(int)this.slChar.basePlayer.levelSkill2].Value + this.slChar.player.valueSkillActive[1].stringvalua, this.slChar.player.valueSkillActive[1].valueSkill[(int)this.slChar.basePlayer.levelSkill2].CoolDown + this.slChar.player.valueSkillActive[1].stringcooldown, true, Vector3.zero);
+				this.infoskill.InitMax(this.slChar.basePlayer.levelSkill2 + 1f + string.Empty, this.slChar.player.valueSkillActive[1].valueSkill[this.slChar.basePlayer.levelSkill2].Value + this.slChar.player.valueSkillActive[1].stringvalua, this.slChar.player.valueSkillActive[1].valueSkill[this.slChar.basePlayer.levelSkill2].CoolDown + this.slChar.player.valueSkillActive[1].stringcooldown, true, Vector3.zero);
 				return;
 			}
 			this.ismax = false;
-			this.infoskill.Init((float)this.slChar.basePlayer.levelSkill2 + 1f + string.Empty, this.slChar.player.valueSkillActive[1].valueSkill[(int)this.slChar.basePlayer.levelSkill2].Value + this.slChar.player.valueSkillActive[1].stringvalua, this.slChar.player.valueSkillActive[1].valueSkill[(int)this.slChar.basePlayer.levelSkill2].CoolDown + this.slChar.player.valueSkillActive[1].stringcooldown, (float)this.slChar.basePlayer.levelSkill2 + 2f + string.Empty, this.slChar.player.valueSkillActive[1].valueSkill[(int)(this.slChar.basePlayer.levelSkill2 + 1)].Value + this.slChar.player.valueSkillActive[1].stringvalua, this.slChar.player.valueSkillActive[1].valueSkill[(int)(this.slChar.basePlayer.levelSkill2 + 1)].CoolDown + this.slChar.player.valueSkillActive[1].stringcooldown, true, Vector3.zero);
+			this.infoskill.Init(this.slChar.basePlayer.levelSkill2 + 1f + string.Empty, this.slChar.player.valueSkillActive[1].valueSkill[this.slChar.basePlayer.levelSkill2].Value + this.slChar.player.valueSkillActive[1].stringvalua, this.slChar.player.valueSkillActive[1].valueSkill[this.slChar.basePlayer.levelSkill2].CoolDown + this.slChar.player.valueSkillActive[1].stringcooldown, this.slChar.basePlayer.levelSkill2 + 2f + string.Empty, this.slChar.player.valueSkillActive[1].valueSkill[this.slChar.basePlayer.levelSkill2 + 1].Value + this.slChar.player.valueSkillActive[1].stringvalua, this.slChar.player.valueSkillActive[1].valueSkill[this.slChar.basePlayer.levelSkill2 + 1].CoolDown + this.slChar.player.valueSkillActive[1].stringcooldown, true, Vector3.zero);
 		}
 		else
 		{
@@ -212,11 +212,11 @@ public class SkillCharControl : MonoBehaviour
 			if (this.slChar.basePlayer.levelSkill2 == 2)
 			{
 				this.ismax = true;
-				this.infoskill.InitMax((float)this.slChar.basePlayer.levelSkill2 + 1f + string.Empty, this.slChar.player.valueSkillActive[1].valueSkill[(int)this.slChar.basePlayer.levelSkill2].Value + this.slChar.player.valueSkillActive[1].stringvalua, this.slChar.player.valueSkillActive[1].valueSkill[(int)this.slChar.basePlayer.levelSkill2].CoolDown + this.slChar.player.valueSkillActive[1].stringcooldown, false, new Vector3((float)this.sizeUIW, (float)(-2 * this.sizeUiH - this.sizeInfo / 2), 0f));
+				this.infoskill.InitMax(this.slChar.basePlayer.levelSkill2 + 1f + string.Empty, this.slChar.player.valueSkillActive[1].valueSkill[this.slChar.basePlayer.levelSkill2].Value + this.slChar.player.valueSkillActive[1].stringvalua, this.slChar.player.valueSkillActive[1].valueSkill[this.slChar.basePlayer.levelSkill2].CoolDown + this.slChar.player.valueSkillActive[1].stringcooldown, false, new Vector3(this.sizeUIW, -2 * this.sizeUiH - this.sizeInfo / 2, 0f));
 				return;
 			}
 			this.ismax = false;
-			this.infoskill.Init((float)this.slChar.basePlayer.levelSkill2 + 1f + string.Empty, this.slChar.player.valueSkillActive[1].valueSkill[(int)this.slChar.basePlayer.levelSkill2].Value + this.slChar.player.valueSkillActive[1].stringvalua, this.slChar.player.valueSkillActive[1].valueSkill[(int)this.slChar.basePlayer.levelSkill2].CoolDown + this.slChar.player.valueSkillActive[1].stringcooldown, (float)this.slChar.basePlayer.levelSkill2 + 2f + string.Empty, this.slChar.player.valueSkillActive[1].valueSkill[(int)(this.slChar.basePlayer.levelSkill2 + 1)].Value + this.slChar.player.valueSkillActive[1].stringvalua, this.slChar.player.valueSkillActive[1].valueSkill[(int)(this.slChar.basePlayer.levelSkill2 + 1)].CoolDown + this.slChar.player.valueSkillActive[1].stringcooldown, false, new Vector3((float)this.sizeUIW, (float)(-2 * this.sizeUiH - this.sizeInfo / 2), 0f));
+			this.infoskill.Init(this.slChar.basePlayer.levelSkill2 + 1f + string.Empty, this.slChar.player.valueSkillActive[1].valueSkill[this.slChar.basePlayer.levelSkill2].Value + this.slChar.player.valueSkillActive[1].stringvalua, this.slChar.player.valueSkillActive[1].valueSkill[this.slChar.basePlayer.levelSkill2].CoolDown + this.slChar.player.valueSkillActive[1].stringcooldown, this.slChar.basePlayer.levelSkill2 + 2f + string.Empty, this.slChar.player.valueSkillActive[1].valueSkill[this.slChar.basePlayer.levelSkill2 + 1].Value + this.slChar.player.valueSkillActive[1].stringvalua, this.slChar.player.valueSkillActive[1].valueSkill[this.slChar.basePlayer.levelSkill2 + 1].CoolDown + this.slChar.player.valueSkillActive[1].stringcooldown, false, new Vector3(this.sizeUIW, -2 * this.sizeUiH - this.sizeInfo / 2, 0f));
 		}
 	}
 
@@ -230,11 +230,11 @@ public class SkillCharControl : MonoBehaviour
 			if (this.slChar.basePlayer.levelSkill3 == 2)
 			{
 				this.ismax = true;
-				this.infoskill.InitMax((float)this.slChar.basePlayer.levelSkill3 + 1f + string.Empty, this.slChar.player.valueSkillActive[2].valueSkill[(int)this.slChar.basePlayer.levelSkill3].Value + this.slChar.player.valueSkillActive[2].stringvalua, this.slChar.player.valueSkillActive[2].valueSkill[(int)this.slChar.basePlayer.levelSkill3].CoolDown + this.slChar.player.valueSkillActive[2].stringcooldown, true, Vector3.zero);
+				this.infoskill.InitMax(this.slChar.basePlayer.levelSkill3 + 1f + string.Empty, this.slChar.player.valueSkillActive[2].valueSkill[this.slChar.basePlayer.levelSkill3].Value + this.slChar.player.valueSkillActive[2].stringvalua, this.slChar.player.valueSkillActive[2].valueSkill[this.slChar.basePlayer.levelSkill3].CoolDown + this.slChar.player.valueSkillActive[2].stringcooldown, true, Vector3.zero);
 				return;
 			}
 			this.ismax = false;
-			this.infoskill.Init((float)this.slChar.basePlayer.levelSkill3 + 1f + string.Empty, this.slChar.player.valueSkillActive[2].valueSkill[(int)this.slChar.basePlayer.levelSkill3].Value + this.slChar.player.valueSkillActive[2].stringvalua, this.slChar.player.valueSkillActive[2].valueSkill[(int)this.slChar.basePlayer.levelSkill3].CoolDown + this.slChar.player.valueSkillActive[2].stringcooldown, (float)this.slChar.basePlayer.levelSkill3 + 2f + string.Empty, this.slChar.player.valueSkillActive[2].valueSkill[(int)(this.slChar.basePlayer.levelSkill3 + 1)].Value + this.slChar.player.valueSkillActive[2].stringvalua, this.slChar.player.valueSkillActive[2].valueSkill[(int)(this.slChar.basePlayer.levelSkill3 + 1)].CoolDown + this.slChar.player.valueSkillActive[2].stringcooldown, true, Vector3.zero);
+			this.infoskill.Init(this.slChar.basePlayer.levelSkill3 + 1f + string.Empty, this.slChar.player.valueSkillActive[2].valueSkill[this.slChar.basePlayer.levelSkill3].Value + this.slChar.player.valueSkillActive[2].stringvalua, this.slChar.player.valueSkillActive[2].valueSkill[this.slChar.basePlayer.levelSkill3].CoolDown + this.slChar.player.valueSkillActive[2].stringcooldown, this.slChar.basePlayer.levelSkill3 + 2f + string.Empty, this.slChar.player.valueSkillActive[2].valueSkill[this.slChar.basePlayer.levelSkill3 + 1].Value + this.slChar.player.valueSkillActive[2].stringvalua, this.slChar.player.valueSkillActive[2].valueSkill[this.slChar.basePlayer.levelSkill3 + 1].CoolDown + this.slChar.player.valueSkillActive[2].stringcooldown, true, Vector3.zero);
 		}
 		else
 		{
@@ -243,11 +243,11 @@ public class SkillCharControl : MonoBehaviour
 			if (this.slChar.basePlayer.levelSkill3 == 2)
 			{
 				this.ismax = true;
-				this.infoskill.InitMax((float)this.slChar.basePlayer.levelSkill3 + 1f + string.Empty, this.slChar.player.valueSkillActive[2].valueSkill[(int)this.slChar.basePlayer.levelSkill3].Value + this.slChar.player.valueSkillActive[2].stringvalua, this.slChar.player.valueSkillActive[2].valueSkill[(int)this.slChar.basePlayer.levelSkill3].CoolDown + this.slChar.player.valueSkillActive[2].stringcooldown, false, new Vector3((float)this.sizeUIW, (float)(-3 * this.sizeUiH - this.sizeInfo / 2), 0f));
+				this.infoskill.InitMax(this.slChar.basePlayer.levelSkill3 + 1f + string.Empty, this.slChar.player.valueSkillActive[2].valueSkill[this.slChar.basePlayer.levelSkill3].Value + this.slChar.player.valueSkillActive[2].stringvalua, this.slChar.player.valueSkillActive[2].valueSkill[this.slChar.basePlayer.levelSkill3].CoolDown + this.slChar.player.valueSkillActive[2].stringcooldown, false, new Vector3(this.sizeUIW, -3 * this.sizeUiH - this.sizeInfo / 2, 0f));
 				return;
 			}
 			this.ismax = false;
-			this.infoskill.Init((float)this.slChar.basePlayer.levelSkill3 + 1f + string.Empty, this.slChar.player.valueSkillActive[2].valueSkill[(int)this.slChar.basePlayer.levelSkill3].Value + this.slChar.player.valueSkillActive[2].stringvalua, this.slChar.player.valueSkillActive[2].valueSkill[(int)this.slChar.basePlayer.levelSkill3].CoolDown + this.slChar.player.valueSkillActive[2].stringcooldown, (float)this.slChar.basePlayer.levelSkill3 + 2f + string.Empty, this.slChar.player.valueSkillActive[2].valueSkill[(int)(this.slChar.basePlayer.levelSkill3 + 1)].Value + this.slChar.player.valueSkillActive[2].stringvalua, this.slChar.player.valueSkillActive[2].valueSkill[(int)(this.slChar.basePlayer.levelSkill3 + 1)].CoolDown + this.slChar.player.valueSkillActive[2].stringcooldown, false, new Vector3((float)this.sizeUIW, (float)(-3 * this.sizeUiH - this.sizeInfo / 2), 0f));
+			this.infoskill.Init(this.slChar.basePlayer.levelSkill3 + 1f + string.Empty, this.slChar.player.valueSkillActive[2].valueSkill[this.slChar.basePlayer.levelSkill3].Value + this.slChar.player.valueSkillActive[2].stringvalua, this.slChar.player.valueSkillActive[2].valueSkill[this.slChar.basePlayer.levelSkill3].CoolDown + this.slChar.player.valueSkillActive[2].stringcooldown, this.slChar.basePlayer.levelSkill3 + 2f + string.Empty, this.slChar.player.valueSkillActive[2].valueSkill[this.slChar.basePlayer.levelSkill3 + 1].Value + this.slChar.player.valueSkillActive[2].stringvalua, this.slChar.player.valueSkillActive[2].valueSkill[this.slChar.basePlayer.levelSkill3 + 1].CoolDown + this.slChar.player.valueSkillActive[2].stringcooldown, false, new Vector3(this.sizeUIW, -3 * this.sizeUiH - this.sizeInfo / 2, 0f));
 		}
 	}
 
@@ -262,13 +262,13 @@ public class SkillCharControl : MonoBehaviour
 			this.indexShow = 10;
 			this.isMove = true;
 			this.ismax = true;
-			this.infoskill.InitMax((float)this.slChar.basePlayer.levelPassiveSkill1 + 1f + string.Empty, this.slChar.player.valueSkillPassive[0].valueSkill[(int)this.slChar.basePlayer.levelPassiveSkill1].Value + this.slChar.player.valueSkillPassive[0].stringvalua, this.slChar.player.valueSkillPassive[0].valueSkill[(int)this.slChar.basePlayer.levelPassiveSkill1].CoolDown + this.slChar.player.valueSkillPassive[0].stringcooldown, true, Vector3.zero);
+			this.infoskill.InitMax(this.slChar.basePlayer.levelPassiveSkill1 + 1f + string.Empty, this.slChar.player.valueSkillPassive[0].valueSkill[this.slChar.basePlayer.levelPassiveSkill1].Value + this.slChar.player.valueSkillPassive[0].stringvalua, this.slChar.player.valueSkillPassive[0].valueSkill[this.slChar.basePlayer.levelPassiveSkill1].CoolDown + this.slChar.player.valueSkillPassive[0].stringcooldown, true, Vector3.zero);
 			return;
 		}
 		this.isMove = true;
 		this.indexShow = 3;
 		this.ismax = true;
-		this.infoskill.InitMax((float)this.slChar.basePlayer.levelPassiveSkill1 + 1f + string.Empty, this.slChar.player.valueSkillPassive[0].valueSkill[(int)this.slChar.basePlayer.levelPassiveSkill1].Value + this.slChar.player.valueSkillPassive[0].stringvalua, this.slChar.player.valueSkillPassive[0].valueSkill[(int)this.slChar.basePlayer.levelPassiveSkill1].CoolDown + this.slChar.player.valueSkillPassive[0].stringcooldown, false, new Vector3((float)this.sizeUIW, (float)(-4 * this.sizeUiH - this.sizeInfo / 2), 0f));
+		this.infoskill.InitMax(this.slChar.basePlayer.levelPassiveSkill1 + 1f + string.Empty, this.slChar.player.valueSkillPassive[0].valueSkill[this.slChar.basePlayer.levelPassiveSkill1].Value + this.slChar.player.valueSkillPassive[0].stringvalua, this.slChar.player.valueSkillPassive[0].valueSkill[this.slChar.basePlayer.levelPassiveSkill1].CoolDown + this.slChar.player.valueSkillPassive[0].stringcooldown, false, new Vector3(this.sizeUIW, -4 * this.sizeUiH - this.sizeInfo / 2, 0f));
 	}
 
 	public void ShowSkill5()
@@ -278,13 +278,13 @@ public class SkillCharControl : MonoBehaviour
 			this.indexShow = 10;
 			this.isMove = true;
 			this.ismax = true;
-			this.infoskill.InitMax((float)this.slChar.basePlayer.levelPassiveSkill2 + 1f + string.Empty, this.slChar.player.valueSkillPassive[1].valueSkill[(int)this.slChar.basePlayer.levelPassiveSkill2].Value + this.slChar.player.valueSkillPassive[1].stringvalua, this.slChar.player.valueSkillPassive[1].valueSkill[(int)this.slChar.basePlayer.levelPassiveSkill2].CoolDown + this.slChar.player.valueSkillPassive[1].stringcooldown, true, Vector3.zero);
+			this.infoskill.InitMax(this.slChar.basePlayer.levelPassiveSkill2 + 1f + string.Empty, this.slChar.player.valueSkillPassive[1].valueSkill[this.slChar.basePlayer.levelPassiveSkill2].Value + this.slChar.player.valueSkillPassive[1].stringvalua, this.slChar.player.valueSkillPassive[1].valueSkill[this.slChar.basePlayer.levelPassiveSkill2].CoolDown + this.slChar.player.valueSkillPassive[1].stringcooldown, true, Vector3.zero);
 			return;
 		}
 		this.isMove = true;
 		this.indexShow = 4;
 		this.ismax = true;
-		this.infoskill.InitMax((float)this.slChar.basePlayer.levelPassiveSkill2 + 1f + string.Empty, this.slChar.player.valueSkillPassive[1].valueSkill[(int)this.slChar.basePlayer.levelPassiveSkill2].Value + this.slChar.player.valueSkillPassive[1].stringvalua, this.slChar.player.valueSkillPassive[1].valueSkill[(int)this.slChar.basePlayer.levelPassiveSkill2].CoolDown + this.slChar.player.valueSkillPassive[1].stringcooldown, false, new Vector3((float)this.sizeUIW, (float)(-5 * this.sizeUiH - this.sizeInfo / 2), 0f));
+		this.infoskill.InitMax(this.slChar.basePlayer.levelPassiveSkill2 + 1f + string.Empty, this.slChar.player.valueSkillPassive[1].valueSkill[this.slChar.basePlayer.levelPassiveSkill2].Value + this.slChar.player.valueSkillPassive[1].stringvalua, this.slChar.player.valueSkillPassive[1].valueSkill[this.slChar.basePlayer.levelPassiveSkill2].CoolDown + this.slChar.player.valueSkillPassive[1].stringcooldown, false, new Vector3(this.sizeUIW, -5 * this.sizeUiH - this.sizeInfo / 2, 0f));
 	}
 
 	/// <summary>
@@ -354,12 +354,12 @@ public class SkillCharControl : MonoBehaviour
 	{
 		this.skillpointText.text = this.slChar.basePlayer.skillPoint.ToString();
 		// Active rows offer an upgrade only while at least one skill point is left.
-		this.listSkillUi[0].Init(this.slChar.player.valueSkillActive[0].spr, this.slChar.player.valueSkillActive[0].nameSkill, this.GetStringSkill(this.slChar.player, this.slChar.basePlayer, 0, true), (int)this.slChar.basePlayer.levelSkill1, true, false, (this.slChar.basePlayer.skillPoint > 0) ? true : false);
-		this.listSkillUi[1].Init(this.slChar.player.valueSkillActive[1].spr, this.slChar.player.valueSkillActive[1].nameSkill, this.GetStringSkill(this.slChar.player, this.slChar.basePlayer, 1, true), (int)this.slChar.basePlayer.levelSkill2, true, false, (this.slChar.basePlayer.skillPoint > 0) ? true : false);
-		this.listSkillUi[2].Init(this.slChar.player.valueSkillActive[2].spr, this.slChar.player.valueSkillActive[2].nameSkill, this.GetStringSkill(this.slChar.player, this.slChar.basePlayer, 2, true), (int)this.slChar.basePlayer.levelSkill3, true, false, (this.slChar.basePlayer.skillPoint > 0) ? true : false);
-		this.listSkillUi[3].Init(this.slChar.player.valueSkillPassive[0].spr, this.slChar.player.valueSkillPassive[0].nameSkill, this.GetStringSkill(this.slChar.player, this.slChar.basePlayer, 0, false), (int)this.slChar.basePlayer.levelPassiveSkill1, false, false, false);
+		this.listSkillUi[0].Init(this.slChar.player.valueSkillActive[0].spr, this.slChar.player.valueSkillActive[0].nameSkill, this.GetStringSkill(this.slChar.player, this.slChar.basePlayer, 0, true), this.slChar.basePlayer.levelSkill1, true, false, (this.slChar.basePlayer.skillPoint > 0) ? true : false);
+		this.listSkillUi[1].Init(this.slChar.player.valueSkillActive[1].spr, this.slChar.player.valueSkillActive[1].nameSkill, this.GetStringSkill(this.slChar.player, this.slChar.basePlayer, 1, true), this.slChar.basePlayer.levelSkill2, true, false, (this.slChar.basePlayer.skillPoint > 0) ? true : false);
+		this.listSkillUi[2].Init(this.slChar.player.valueSkillActive[2].spr, this.slChar.player.valueSkillActive[2].nameSkill, this.GetStringSkill(this.slChar.player, this.slChar.basePlayer, 2, true), this.slChar.basePlayer.levelSkill3, true, false, (this.slChar.basePlayer.skillPoint > 0) ? true : false);
+		this.listSkillUi[3].Init(this.slChar.player.valueSkillPassive[0].spr, this.slChar.player.valueSkillPassive[0].nameSkill, this.GetStringSkill(this.slChar.player, this.slChar.basePlayer, 0, false), this.slChar.basePlayer.levelPassiveSkill1, false, false, false);
 		// The second passive row stays locked until levelAwakenChar is above 0.
-		this.listSkillUi[4].Init(this.slChar.player.valueSkillPassive[1].spr, this.slChar.player.valueSkillPassive[1].nameSkill, this.GetStringSkill(this.slChar.player, this.slChar.basePlayer, 1, false), (int)this.slChar.basePlayer.levelPassiveSkill2, false, (this.slChar.basePlayer.levelAwakenChar > 0) ? false : true, false);
+		this.listSkillUi[4].Init(this.slChar.player.valueSkillPassive[1].spr, this.slChar.player.valueSkillPassive[1].nameSkill, this.GetStringSkill(this.slChar.player, this.slChar.basePlayer, 1, false), this.slChar.basePlayer.levelPassiveSkill2, false, (this.slChar.basePlayer.levelAwakenChar > 0) ? false : true, false);
 	}
 
 	/// <summary>
