@@ -59,7 +59,7 @@ public class InfoInventory : MonoBehaviour
 		case 0:
 			// The weapon frame is chosen by the weapon's CharacterItem value. Other item types
 			// always use frame 5.
-			imgFrame.sprite = InventoryDatabase.Instance.sprFrame[(int)InventoryDatabase.Instance.Weapon[b.indexInventory].CharacterItem];
+			imgFrame.sprite = InventoryDatabase.Instance.sprFrame[InventoryDatabase.Instance.Weapon[b.indexInventory].CharacterItem];
 			imgAva.sprite = InventoryDatabase.Instance.Weapon[b.indexInventory].spr;
 			imgStar.sprite = InventoryDatabase.Instance.sprStar[b.curStar];
 			txtName.text = InventoryDatabase.Instance.Weapon[b.indexInventory].nameInventory;
