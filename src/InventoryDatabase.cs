@@ -140,16 +140,16 @@ public class InventoryDatabase : MonoBehaviour
         BaseInventory baseInventory = new BaseInventory();
         int countProperty = 1;
         List<int> listId = new List<int>();
-        BaseInventoryData randomArmor = new BaseInventoryData();
-        randomArmor = Weapon[0];
-        for (int j = 0; j < randomArmor.baseProperties.Length; j++)
+        BaseInventoryData template = new BaseInventoryData();
+        template = Weapon[0];
+        for (int j = 0; j < template.baseProperties.Length; j++)
         {
-            int curQuality = randomArmor.baseProperties[j].IdQuality;
+            int curQuality = template.baseProperties[j].IdQuality;
 
             switch (curQuality)
             {
                 case 0:
-                    listId.Add(randomArmor.baseProperties[j].Id);
+                    listId.Add(template.baseProperties[j].Id);
                     break;
             }
         }
@@ -204,41 +204,41 @@ public class InventoryDatabase : MonoBehaviour
         List<int> listIdRare = new List<int>();
         List<int> listIdSEpic = new List<int>();
         List<int> listIdLegend = new List<int>();
-        BaseInventoryData randomArmor = new BaseInventoryData();
-        // A Type outside 0..3 leaves randomArmor as an empty BaseInventoryData. Its baseProperties
+        BaseInventoryData template = new BaseInventoryData();
+        // A Type outside 0..3 leaves template as an empty BaseInventoryData. Its baseProperties
         // is then whatever that type initialises.
         switch (Type)
         {
             case 0:
-                randomArmor = Weapon[indexe];
+                template = Weapon[indexe];
                 break;
             case 1:
-                randomArmor = Armor[indexe];
+                template = Armor[indexe];
                 break;
             case 2:
-                randomArmor = Ring[indexe];
+                template = Ring[indexe];
                 break;
             case 3:
-                randomArmor = Accessory[indexe];
+                template = Accessory[indexe];
                 break;
         }
-        for (int j = 0; j < randomArmor.baseProperties.Length; j++)
+        for (int j = 0; j < template.baseProperties.Length; j++)
         {
-            int curQuality = randomArmor.baseProperties[j].IdQuality;
+            int curQuality = template.baseProperties[j].IdQuality;
 
             switch (curQuality)
             {
                 case 0:
-                    listIdNormal.Add(randomArmor.baseProperties[j].Id);
+                    listIdNormal.Add(template.baseProperties[j].Id);
                     break;
                 case 1:
-                    listIdRare.Add(randomArmor.baseProperties[j].Id);
+                    listIdRare.Add(template.baseProperties[j].Id);
                     break;
                 case 2:
-                    listIdSEpic.Add(randomArmor.baseProperties[j].Id);
+                    listIdSEpic.Add(template.baseProperties[j].Id);
                     break;
                 case 3:
-                    listIdLegend.Add(randomArmor.baseProperties[j].Id);
+                    listIdLegend.Add(template.baseProperties[j].Id);
                     break;
             }
         }
@@ -2244,74 +2244,74 @@ public class InventoryDatabase : MonoBehaviour
     /// </summary>
     public int GetSlot()
     {
-        int temp = 0;
+        int unequipped = 0;
         for (int i = 0; i < listWeapon.listInventory.Count; i++)
         {
             if (!listWeapon.listInventory[i].isUse)
             {
-                temp++;
+                unequipped++;
             }
         }
         for (int i = 0; i < listArmor.listInventory.Count; i++)
         {
             if (!listArmor.listInventory[i].isUse)
             {
-                temp++;
+                unequipped++;
             }
         }
         for (int i = 0; i < listRing.listInventory.Count; i++)
         {
             if (!listRing.listInventory[i].isUse)
             {
-                temp++;
+                unequipped++;
             }
         }
         for (int i = 0; i < listAccessory.listInventory.Count; i++)
         {
             if (!listAccessory.listInventory[i].isUse)
             {
-                temp++;
+                unequipped++;
             }
         }
-        return temp;
+        return unequipped;
     }
     /// <summary>
     /// Returns true while there is room for one more unequipped item.
     /// </summary>
     public bool CheckCountSlot()
     {
-        int temp = 0;
+        int unequipped = 0;
         for (int i = 0; i < listWeapon.listInventory.Count; i++)
         {
             if (!listWeapon.listInventory[i].isUse)
             {
-                temp++;
+                unequipped++;
             }
         }
         for (int i = 0; i < listArmor.listInventory.Count; i++)
         {
             if (!listArmor.listInventory[i].isUse)
             {
-                temp++;
+                unequipped++;
             }
         }
         for (int i = 0; i < listRing.listInventory.Count; i++)
         {
             if (!listRing.listInventory[i].isUse)
             {
-                temp++;
+                unequipped++;
             }
         }
         for (int i = 0; i < listAccessory.listInventory.Count; i++)
         {
             if (!listAccessory.listInventory[i].isUse)
             {
-                temp++;
+                unequipped++;
             }
         }
         // The limit is read from the "slotinventory" pref and defaults to 51 when unset. Reaching
         // it, not only exceeding it, counts as full.
-        if (temp >= PlayerPrefs.GetInt("slotinventory", 51))
+        if (unequipped >= PlayerPrefs.GetInt("slotinventory", 51))
         {
             return false;
         }
