@@ -71,9 +71,9 @@ public class InventoryControl : MonoBehaviour
     /// </summary>
     public void Show(int index=4)
     {
-        int valueInventory = 0;
-        int ind = 0;
-        int ind2 = 0;
+        int matchingWeapons = 0;
+        int gridHeight = 0;
+        int filledCells = 0;
         oldindex = index;
         txtSlot.text = InventoryDatabase.Instance.GetSlot() + "/" + PlayerPrefs.GetInt("slotinventory", 51);
 
@@ -81,31 +81,31 @@ public class InventoryControl : MonoBehaviour
         {
 
             case 0:
-                ind2 = 0;
+                filledCells = 0;
                 // This is the grid height for 5 columns of 170-unit rows plus 10 units of padding,
                 // using ceil(count/5). For example, 12 items give 3 rows, so the height is
                 // 3*170+10 = 520. It counts equipped items too, even though those are skipped
                 // below.
-                ind = ((int)(InventoryDatabase.Instance.listWeapon.listInventory.Count / 5.0f) + (InventoryDatabase.Instance.listWeapon.listInventory.Count % 5.0f == 0 ? 0 : 1)) * 170 + 10;
-                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
-                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
+                gridHeight = ((int)(InventoryDatabase.Instance.listWeapon.listInventory.Count / 5.0f) + (InventoryDatabase.Instance.listWeapon.listInventory.Count % 5.0f == 0 ? 0 : 1)) * 170 + 10;
+                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
+                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
                 // Sorts the shared list in place, so the order comes from the item type's
                 // CompareTo. Other users of the list see the new order as well.
                 InventoryDatabase.Instance.listWeapon.listInventory.Sort();
                 for (int i = 0; i < InventoryDatabase.Instance.listWeapon.listInventory.Count; i++)
                 {
-                    // Skips equipped items. The cells pack from the front, and ind2 counts how
-                    // many are filled.
+                    // Skips equipped items. The cells pack from the front, and filledCells counts
+                    // how many are filled.
                     if (!InventoryDatabase.Instance.listWeapon.listInventory[i].isUse)
                     {
-                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listWeapon.listInventory[i]);
-                        ind2++;
+                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listWeapon.listInventory[i]);
+                        filledCells++;
                     }
                    
                 }
                 // Clears the leftover cells so that items from the previous tab don't stay on
                 // screen.
-                for (int i = ind2; i < listItemInventory.Count; i++)
+                for (int i = filledCells; i < listItemInventory.Count; i++)
                 {
                     listItemInventory[i].Init(null);
                 }
@@ -115,22 +115,22 @@ public class InventoryControl : MonoBehaviour
 
                 break;
             case 1:
-                ind2 = 0;
-                ind = ((int)(InventoryDatabase.Instance.listArmor.listInventory.Count / 5.0f) + (InventoryDatabase.Instance.listArmor.listInventory.Count % 5.0f == 0 ? 0 : 1)) * 170 + 10;
-                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
-                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
+                filledCells = 0;
+                gridHeight = ((int)(InventoryDatabase.Instance.listArmor.listInventory.Count / 5.0f) + (InventoryDatabase.Instance.listArmor.listInventory.Count % 5.0f == 0 ? 0 : 1)) * 170 + 10;
+                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
+                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
                 InventoryDatabase.Instance.listArmor.listInventory.Sort();
                 for (int i = 0; i < InventoryDatabase.Instance.listArmor.listInventory.Count; i++)
                 {
                     if (!InventoryDatabase.Instance.listArmor.listInventory[i].isUse)
                     {
-                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listArmor.listInventory[i]);
-                        ind2++;
+                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listArmor.listInventory[i]);
+                        filledCells++;
                     }
 
                   
                 }
-                for (int i = ind2; i < listItemInventory.Count; i++)
+                for (int i = filledCells; i < listItemInventory.Count; i++)
                 {
                     listItemInventory[i].Init(null);
                 }
@@ -140,22 +140,22 @@ public class InventoryControl : MonoBehaviour
 
                 break;
             case 2:
-                ind2 = 0;
-                ind = ((int)(InventoryDatabase.Instance.listRing.listInventory.Count / 5.0f) + (InventoryDatabase.Instance.listRing.listInventory.Count % 5.0f == 0 ? 0 : 1)) * 170 + 10;
-                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
-                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
+                filledCells = 0;
+                gridHeight = ((int)(InventoryDatabase.Instance.listRing.listInventory.Count / 5.0f) + (InventoryDatabase.Instance.listRing.listInventory.Count % 5.0f == 0 ? 0 : 1)) * 170 + 10;
+                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
+                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
                 InventoryDatabase.Instance.listRing.listInventory.Sort();
                 for (int i = 0; i < InventoryDatabase.Instance.listRing.listInventory.Count; i++)
                 {
                     if (!InventoryDatabase.Instance.listRing.listInventory[i].isUse)
                     {
-                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listRing.listInventory[i]);
-                        ind2++;
+                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listRing.listInventory[i]);
+                        filledCells++;
                     }
 
                    
                 }
-                for (int i = ind2; i < listItemInventory.Count; i++)
+                for (int i = filledCells; i < listItemInventory.Count; i++)
                 {
                     listItemInventory[i].Init(null);
                 }
@@ -165,21 +165,21 @@ public class InventoryControl : MonoBehaviour
 
                 break;
             case 3:
-                ind2 = 0;
-                ind = ((int)(InventoryDatabase.Instance.listAccessory.listInventory.Count / 5.0f) + (InventoryDatabase.Instance.listAccessory.listInventory.Count % 5.0f == 0 ? 0 : 1)) * 170 + 10;
-                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
-                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
+                filledCells = 0;
+                gridHeight = ((int)(InventoryDatabase.Instance.listAccessory.listInventory.Count / 5.0f) + (InventoryDatabase.Instance.listAccessory.listInventory.Count % 5.0f == 0 ? 0 : 1)) * 170 + 10;
+                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
+                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
                 InventoryDatabase.Instance.listAccessory.listInventory.Sort();
                 for (int i = 0; i < InventoryDatabase.Instance.listAccessory.listInventory.Count; i++)
                 {
                     if (!InventoryDatabase.Instance.listAccessory.listInventory[i].isUse)
                     {
-                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listAccessory.listInventory[i]);
-                        ind2++;
+                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listAccessory.listInventory[i]);
+                        filledCells++;
                     }
 
                 }
-                for (int i = ind2; i < listItemInventory.Count; i++)
+                for (int i = filledCells; i < listItemInventory.Count; i++)
                 {
                     listItemInventory[i].Init(null);
                 }
@@ -189,20 +189,20 @@ public class InventoryControl : MonoBehaviour
 
                 break;
             case 4:
-                valueInventory = 0;
-                ind2 = 0;
+                matchingWeapons = 0;
+                filledCells = 0;
                 // The combined view sizes the grid by the full slot capacity, not by the number of
                 // items. With 51 slots this gives 11 rows, so the height is 11*170+10 = 1880.
-                ind = ((int)(countSlot / 5.0f) + (countSlot % 5.0f == 0 ? 0 : 1)) * 170 + 10;
-                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
-                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
+                gridHeight = ((int)(countSlot / 5.0f) + (countSlot % 5.0f == 0 ? 0 : 1)) * 170 + 10;
+                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
+                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
                 InventoryDatabase.Instance.listWeapon.listInventory.Sort();
                 InventoryDatabase.Instance.listArmor.listInventory.Sort();
                 InventoryDatabase.Instance.listRing.listInventory.Sort();
                 InventoryDatabase.Instance.listAccessory.listInventory.Sort();
                 // Shows weapons for the current character's element first. The loop stops at the
                 // first mismatch, so this assumes the sort has placed all matching weapons at the
-                // front. valueInventory counts the matching weapons, whether equipped or not.
+                // front. matchingWeapons counts the matching weapons, whether equipped or not.
                 for (int i = 0; i < InventoryDatabase.Instance.listWeapon.listInventory.Count; i++)
                 {
 
@@ -210,10 +210,10 @@ public class InventoryControl : MonoBehaviour
                     {
                         if (!InventoryDatabase.Instance.listWeapon.listInventory[i].isUse)
                         {
-                            listItemInventory[ind2].Init(InventoryDatabase.Instance.listWeapon.listInventory[i]);
-                            ind2++;
+                            listItemInventory[filledCells].Init(InventoryDatabase.Instance.listWeapon.listInventory[i]);
+                            filledCells++;
                         }
-                        valueInventory++;
+                        matchingWeapons++;
                     }
                     else
                     {
@@ -225,8 +225,8 @@ public class InventoryControl : MonoBehaviour
 
                     if (!InventoryDatabase.Instance.listArmor.listInventory[i].isUse)
                     {
-                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listArmor.listInventory[i]);
-                        ind2++;
+                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listArmor.listInventory[i]);
+                        filledCells++;
                     }
 
 
@@ -236,8 +236,8 @@ public class InventoryControl : MonoBehaviour
 
                     if (!InventoryDatabase.Instance.listRing.listInventory[i].isUse)
                     {
-                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listRing.listInventory[i]);
-                        ind2++;
+                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listRing.listInventory[i]);
+                        filledCells++;
                     }
 
 
@@ -247,8 +247,8 @@ public class InventoryControl : MonoBehaviour
 
                     if (!InventoryDatabase.Instance.listAccessory.listInventory[i].isUse)
                     {
-                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listAccessory.listInventory[i]);
-                        ind2++;
+                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listAccessory.listInventory[i]);
+                        filledCells++;
                     }
 
 
@@ -256,21 +256,21 @@ public class InventoryControl : MonoBehaviour
 
                 // Appends the weapons from other elements last, starting after the matching block.
                 // The != check again relies on the sorted order.
-                for (int i = valueInventory; i < InventoryDatabase.Instance.listWeapon.listInventory.Count; i++)
+                for (int i = matchingWeapons; i < InventoryDatabase.Instance.listWeapon.listInventory.Count; i++)
                 {
                     if (InventoryDatabase.Instance.Weapon[InventoryDatabase.Instance.listWeapon.listInventory[i].indexInventory].CharacterItem != SelectChar.Instance.player.ElementCharacter)
                     {
 
                         if (!InventoryDatabase.Instance.listWeapon.listInventory[i].isUse)
                         {
-                            listItemInventory[ind2].Init(InventoryDatabase.Instance.listWeapon.listInventory[i]);
-                            ind2++;
+                            listItemInventory[filledCells].Init(InventoryDatabase.Instance.listWeapon.listInventory[i]);
+                            filledCells++;
                         }
 
                     }
                 }
                
-                for (int i = ind2; i < listItemInventory.Count; i++)
+                for (int i = filledCells; i < listItemInventory.Count; i++)
                 {
                     listItemInventory[i].Init(null);
                 }
@@ -280,11 +280,11 @@ public class InventoryControl : MonoBehaviour
 
                 break;
             default:
-                ind2 = 0;
-                valueInventory = 0;
-                ind = ((int)(countSlot / 5.0f) + (countSlot % 5.0f == 0 ? 0 : 1)) * 170 + 10;
-                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
-                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
+                filledCells = 0;
+                matchingWeapons = 0;
+                gridHeight = ((int)(countSlot / 5.0f) + (countSlot % 5.0f == 0 ? 0 : 1)) * 170 + 10;
+                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
+                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
                 InventoryDatabase.Instance.listWeapon.listInventory.Sort();
                 InventoryDatabase.Instance.listArmor.listInventory.Sort();
                 InventoryDatabase.Instance.listRing.listInventory.Sort();
@@ -296,11 +296,11 @@ public class InventoryControl : MonoBehaviour
                     {
                         if (!InventoryDatabase.Instance.listWeapon.listInventory[i].isUse)
                         {
-                            listItemInventory[ind2].Init(InventoryDatabase.Instance.listWeapon.listInventory[i]);
-                            ind2++;
+                            listItemInventory[filledCells].Init(InventoryDatabase.Instance.listWeapon.listInventory[i]);
+                            filledCells++;
                         }
                        
-                        valueInventory++;
+                        matchingWeapons++;
                     }
                     else
                     {
@@ -312,8 +312,8 @@ public class InventoryControl : MonoBehaviour
 
                     if (!InventoryDatabase.Instance.listArmor.listInventory[i].isUse)
                     {
-                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listArmor.listInventory[i]);
-                        ind2++;
+                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listArmor.listInventory[i]);
+                        filledCells++;
                     }
 
 
@@ -323,8 +323,8 @@ public class InventoryControl : MonoBehaviour
 
                     if (!InventoryDatabase.Instance.listRing.listInventory[i].isUse)
                     {
-                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listRing.listInventory[i]);
-                        ind2++;
+                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listRing.listInventory[i]);
+                        filledCells++;
                     }
 
 
@@ -334,27 +334,27 @@ public class InventoryControl : MonoBehaviour
 
                     if (!InventoryDatabase.Instance.listAccessory.listInventory[i].isUse)
                     {
-                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listAccessory.listInventory[i]);
-                        ind2++;
+                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listAccessory.listInventory[i]);
+                        filledCells++;
                     }
 
 
                 }
-                for (int i = valueInventory; i < InventoryDatabase.Instance.listWeapon.listInventory.Count; i++)
+                for (int i = matchingWeapons; i < InventoryDatabase.Instance.listWeapon.listInventory.Count; i++)
                 {
                     if (InventoryDatabase.Instance.Weapon[InventoryDatabase.Instance.listWeapon.listInventory[i].indexInventory].CharacterItem != SelectChar.Instance.player.ElementCharacter)
                     {
 
                         if (!InventoryDatabase.Instance.listWeapon.listInventory[i].isUse)
                         {
-                            listItemInventory[ind2].Init(InventoryDatabase.Instance.listWeapon.listInventory[i]);
-                            ind2++;
+                            listItemInventory[filledCells].Init(InventoryDatabase.Instance.listWeapon.listInventory[i]);
+                            filledCells++;
                         }
 
                     }
                 }
                
-                for (int i = ind2; i < listItemInventory.Count; i++)
+                for (int i = filledCells; i < listItemInventory.Count; i++)
                 {
                     listItemInventory[i].Init(null);
                 }
@@ -373,12 +373,12 @@ public class InventoryControl : MonoBehaviour
     /// </summary>
     public void Show(BaseInventory baseInventory,string []listInUpgrade)
     {
-        int ind = 0;
-        int ind2 = 0;
+        int gridHeight = 0;
+        int filledCells = 0;
         switch (baseInventory.typeInventory)
         {
             case 0:
-                ind2 = 0;
+                filledCells = 0;
                 InventoryDatabase.Instance.listWeapon.listInventory.Sort();
                 for (int i = 0; i < InventoryDatabase.Instance.listWeapon.listInventory.Count; i++)
                 {
@@ -398,8 +398,8 @@ public class InventoryControl : MonoBehaviour
                                     // in that list.
                                     if (CheckList(InventoryDatabase.Instance.listWeapon.listInventory[i].id, listInUpgrade))
                                     {
-                                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listWeapon.listInventory[i],true);
-                                        ind2++;
+                                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listWeapon.listInventory[i],true);
+                                        filledCells++;
                                     }
                                   
                                     
@@ -412,10 +412,10 @@ public class InventoryControl : MonoBehaviour
                 // Here the height comes from the number of matches, not from the list size,
                 // because only filtered items are shown. For example, 6 matches give 2*170+10 =
                 // 350.
-                ind = ((int)(ind2 / 5.0f) + (ind2 % 5.0f == 0 ? 0 : 1)) * 170 + 10;
-                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
-                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
-                for (int i = ind2; i < listItemInventory.Count; i++)
+                gridHeight = ((int)(filledCells / 5.0f) + (filledCells % 5.0f == 0 ? 0 : 1)) * 170 + 10;
+                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
+                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
+                for (int i = filledCells; i < listItemInventory.Count; i++)
                 {
                     listItemInventory[i].Init(null);
                 }
@@ -425,7 +425,7 @@ public class InventoryControl : MonoBehaviour
 
                 break;
             case 1:
-                ind2 = 0;
+                filledCells = 0;
                 InventoryDatabase.Instance.listArmor.listInventory.Sort();
                 for (int i = 0; i < InventoryDatabase.Instance.listArmor.listInventory.Count; i++)
                 {
@@ -440,8 +440,8 @@ public class InventoryControl : MonoBehaviour
                                     
                                     if (CheckList(InventoryDatabase.Instance.listArmor.listInventory[i].id, listInUpgrade))
                                     {
-                                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listArmor.listInventory[i],true);
-                                        ind2++;
+                                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listArmor.listInventory[i],true);
+                                        filledCells++;
                                     }
                                    
                                 }
@@ -449,10 +449,10 @@ public class InventoryControl : MonoBehaviour
                         }
                     }
                 }
-                ind = ((int)(ind2 / 5.0f) + (ind2 % 5.0f == 0 ? 0 : 1)) * 170 + 10;
-                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
-                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
-                for (int i = ind2; i < listItemInventory.Count; i++)
+                gridHeight = ((int)(filledCells / 5.0f) + (filledCells % 5.0f == 0 ? 0 : 1)) * 170 + 10;
+                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
+                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
+                for (int i = filledCells; i < listItemInventory.Count; i++)
                 {
                     listItemInventory[i].Init(null);
                 }
@@ -462,7 +462,7 @@ public class InventoryControl : MonoBehaviour
 
                 break;
             case 2:
-                ind2 = 0;
+                filledCells = 0;
                 InventoryDatabase.Instance.listRing.listInventory.Sort();
                 for (int i = 0; i < InventoryDatabase.Instance.listRing.listInventory.Count; i++)
                 {
@@ -477,8 +477,8 @@ public class InventoryControl : MonoBehaviour
                                    
                                     if (CheckList(InventoryDatabase.Instance.listRing.listInventory[i].id, listInUpgrade))
                                     {
-                                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listRing.listInventory[i], true);
-                                        ind2++;
+                                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listRing.listInventory[i], true);
+                                        filledCells++;
                                     }
                                    
                                 }
@@ -486,10 +486,10 @@ public class InventoryControl : MonoBehaviour
                         }
                     }
                 }
-                ind = ((int)(ind2 / 5.0f) + (ind2 % 5.0f == 0 ? 0 : 1)) * 170 + 10;
-                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
-                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
-                for (int i = ind2; i < listItemInventory.Count; i++)
+                gridHeight = ((int)(filledCells / 5.0f) + (filledCells % 5.0f == 0 ? 0 : 1)) * 170 + 10;
+                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
+                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
+                for (int i = filledCells; i < listItemInventory.Count; i++)
                 {
                     listItemInventory[i].Init(null);
                 }
@@ -499,7 +499,7 @@ public class InventoryControl : MonoBehaviour
 
                 break;
             case 3:
-                ind2 = 0;
+                filledCells = 0;
                 InventoryDatabase.Instance.listAccessory.listInventory.Sort();
                 for (int i = 0; i < InventoryDatabase.Instance.listAccessory.listInventory.Count; i++)
                 {
@@ -514,8 +514,8 @@ public class InventoryControl : MonoBehaviour
                                    
                                     if (CheckList(InventoryDatabase.Instance.listAccessory.listInventory[i].id, listInUpgrade))
                                     {
-                                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listAccessory.listInventory[i], true);
-                                        ind2++;
+                                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listAccessory.listInventory[i], true);
+                                        filledCells++;
                                     }
                                     
                                 }
@@ -523,10 +523,10 @@ public class InventoryControl : MonoBehaviour
                         }
                     }
                 }
-                ind = ((int)(ind2 / 5.0f) + (ind2 % 5.0f == 0 ? 0 : 1)) * 170 + 10;
-                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
-                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
-                for (int i = ind2; i < listItemInventory.Count; i++)
+                gridHeight = ((int)(filledCells / 5.0f) + (filledCells % 5.0f == 0 ? 0 : 1)) * 170 + 10;
+                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
+                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
+                for (int i = filledCells; i < listItemInventory.Count; i++)
                 {
                     listItemInventory[i].Init(null);
                 }
@@ -546,9 +546,9 @@ public class InventoryControl : MonoBehaviour
     /// </summary>
     public void ShowOld()
     {
-        int valueInventory = 0;
-        int ind = 0;
-        int ind2 = 0;
+        int matchingWeapons = 0;
+        int gridHeight = 0;
+        int filledCells = 0;
         int index = oldindex;
         txtSlot.text = InventoryDatabase.Instance.GetSlot() + "/" + PlayerPrefs.GetInt("slotinventory", 51);
 
@@ -556,21 +556,21 @@ public class InventoryControl : MonoBehaviour
         {
 
             case 0:
-                ind2 = 0;
-                ind = ((int)(InventoryDatabase.Instance.listWeapon.listInventory.Count / 5.0f) + (InventoryDatabase.Instance.listWeapon.listInventory.Count % 5.0f == 0 ? 0 : 1)) * 170 + 10;
-                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
-                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
+                filledCells = 0;
+                gridHeight = ((int)(InventoryDatabase.Instance.listWeapon.listInventory.Count / 5.0f) + (InventoryDatabase.Instance.listWeapon.listInventory.Count % 5.0f == 0 ? 0 : 1)) * 170 + 10;
+                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
+                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
                 InventoryDatabase.Instance.listWeapon.listInventory.Sort();
                 for (int i = 0; i < InventoryDatabase.Instance.listWeapon.listInventory.Count; i++)
                 {
                     if (!InventoryDatabase.Instance.listWeapon.listInventory[i].isUse)
                     {
-                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listWeapon.listInventory[i]);
-                        ind2++;
+                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listWeapon.listInventory[i]);
+                        filledCells++;
                     }
 
                 }
-                for (int i = ind2; i < listItemInventory.Count; i++)
+                for (int i = filledCells; i < listItemInventory.Count; i++)
                 {
                     listItemInventory[i].Init(null);
                 }
@@ -580,22 +580,22 @@ public class InventoryControl : MonoBehaviour
 
                 break;
             case 1:
-                ind2 = 0;
-                ind = ((int)(InventoryDatabase.Instance.listArmor.listInventory.Count / 5.0f) + (InventoryDatabase.Instance.listArmor.listInventory.Count % 5.0f == 0 ? 0 : 1)) * 170 + 10;
-                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
-                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
+                filledCells = 0;
+                gridHeight = ((int)(InventoryDatabase.Instance.listArmor.listInventory.Count / 5.0f) + (InventoryDatabase.Instance.listArmor.listInventory.Count % 5.0f == 0 ? 0 : 1)) * 170 + 10;
+                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
+                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
                 InventoryDatabase.Instance.listArmor.listInventory.Sort();
                 for (int i = 0; i < InventoryDatabase.Instance.listArmor.listInventory.Count; i++)
                 {
                     if (!InventoryDatabase.Instance.listArmor.listInventory[i].isUse)
                     {
-                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listArmor.listInventory[i]);
-                        ind2++;
+                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listArmor.listInventory[i]);
+                        filledCells++;
                     }
 
 
                 }
-                for (int i = ind2; i < listItemInventory.Count; i++)
+                for (int i = filledCells; i < listItemInventory.Count; i++)
                 {
                     listItemInventory[i].Init(null);
                 }
@@ -605,22 +605,22 @@ public class InventoryControl : MonoBehaviour
 
                 break;
             case 2:
-                ind2 = 0;
-                ind = ((int)(InventoryDatabase.Instance.listRing.listInventory.Count / 5.0f) + (InventoryDatabase.Instance.listRing.listInventory.Count % 5.0f == 0 ? 0 : 1)) * 170 + 10;
-                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
-                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
+                filledCells = 0;
+                gridHeight = ((int)(InventoryDatabase.Instance.listRing.listInventory.Count / 5.0f) + (InventoryDatabase.Instance.listRing.listInventory.Count % 5.0f == 0 ? 0 : 1)) * 170 + 10;
+                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
+                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
                 InventoryDatabase.Instance.listRing.listInventory.Sort();
                 for (int i = 0; i < InventoryDatabase.Instance.listRing.listInventory.Count; i++)
                 {
                     if (!InventoryDatabase.Instance.listRing.listInventory[i].isUse)
                     {
-                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listRing.listInventory[i]);
-                        ind2++;
+                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listRing.listInventory[i]);
+                        filledCells++;
                     }
 
 
                 }
-                for (int i = ind2; i < listItemInventory.Count; i++)
+                for (int i = filledCells; i < listItemInventory.Count; i++)
                 {
                     listItemInventory[i].Init(null);
                 }
@@ -630,21 +630,21 @@ public class InventoryControl : MonoBehaviour
 
                 break;
             case 3:
-                ind2 = 0;
-                ind = ((int)(InventoryDatabase.Instance.listAccessory.listInventory.Count / 5.0f) + (InventoryDatabase.Instance.listAccessory.listInventory.Count % 5.0f == 0 ? 0 : 1)) * 170 + 10;
-                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
-                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
+                filledCells = 0;
+                gridHeight = ((int)(InventoryDatabase.Instance.listAccessory.listInventory.Count / 5.0f) + (InventoryDatabase.Instance.listAccessory.listInventory.Count % 5.0f == 0 ? 0 : 1)) * 170 + 10;
+                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
+                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
                 InventoryDatabase.Instance.listAccessory.listInventory.Sort();
                 for (int i = 0; i < InventoryDatabase.Instance.listAccessory.listInventory.Count; i++)
                 {
                     if (!InventoryDatabase.Instance.listAccessory.listInventory[i].isUse)
                     {
-                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listAccessory.listInventory[i]);
-                        ind2++;
+                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listAccessory.listInventory[i]);
+                        filledCells++;
                     }
 
                 }
-                for (int i = ind2; i < listItemInventory.Count; i++)
+                for (int i = filledCells; i < listItemInventory.Count; i++)
                 {
                     listItemInventory[i].Init(null);
                 }
@@ -654,11 +654,11 @@ public class InventoryControl : MonoBehaviour
 
                 break;
             case 4:
-                valueInventory = 0;
-                ind2 = 0;
-                ind = ((int)(countSlot / 5.0f) + (countSlot % 5.0f == 0 ? 0 : 1)) * 170 + 10;
-                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
-                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
+                matchingWeapons = 0;
+                filledCells = 0;
+                gridHeight = ((int)(countSlot / 5.0f) + (countSlot % 5.0f == 0 ? 0 : 1)) * 170 + 10;
+                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
+                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
                 InventoryDatabase.Instance.listWeapon.listInventory.Sort();
                 InventoryDatabase.Instance.listArmor.listInventory.Sort();
                 InventoryDatabase.Instance.listRing.listInventory.Sort();
@@ -670,11 +670,11 @@ public class InventoryControl : MonoBehaviour
                     {
                         if (!InventoryDatabase.Instance.listWeapon.listInventory[i].isUse)
                         {
-                            listItemInventory[ind2].Init(InventoryDatabase.Instance.listWeapon.listInventory[i]);
-                            ind2++;
+                            listItemInventory[filledCells].Init(InventoryDatabase.Instance.listWeapon.listInventory[i]);
+                            filledCells++;
                         }
 
-                        valueInventory++;
+                        matchingWeapons++;
                     }
                     else
                     {
@@ -686,8 +686,8 @@ public class InventoryControl : MonoBehaviour
 
                     if (!InventoryDatabase.Instance.listArmor.listInventory[i].isUse)
                     {
-                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listArmor.listInventory[i]);
-                        ind2++;
+                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listArmor.listInventory[i]);
+                        filledCells++;
                     }
 
 
@@ -697,8 +697,8 @@ public class InventoryControl : MonoBehaviour
 
                     if (!InventoryDatabase.Instance.listRing.listInventory[i].isUse)
                     {
-                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listRing.listInventory[i]);
-                        ind2++;
+                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listRing.listInventory[i]);
+                        filledCells++;
                     }
 
 
@@ -708,27 +708,27 @@ public class InventoryControl : MonoBehaviour
 
                     if (!InventoryDatabase.Instance.listAccessory.listInventory[i].isUse)
                     {
-                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listAccessory.listInventory[i]);
-                        ind2++;
+                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listAccessory.listInventory[i]);
+                        filledCells++;
                     }
 
 
                 }
-                for (int i = valueInventory; i < InventoryDatabase.Instance.listWeapon.listInventory.Count; i++)
+                for (int i = matchingWeapons; i < InventoryDatabase.Instance.listWeapon.listInventory.Count; i++)
                 {
                     if (InventoryDatabase.Instance.Weapon[InventoryDatabase.Instance.listWeapon.listInventory[i].indexInventory].CharacterItem != SelectChar.Instance.player.ElementCharacter)
                     {
 
                         if (!InventoryDatabase.Instance.listWeapon.listInventory[i].isUse)
                         {
-                            listItemInventory[ind2].Init(InventoryDatabase.Instance.listWeapon.listInventory[i]);
-                            ind2++;
+                            listItemInventory[filledCells].Init(InventoryDatabase.Instance.listWeapon.listInventory[i]);
+                            filledCells++;
                         }
 
                     }
                 }
 
-                for (int i = ind2; i < listItemInventory.Count; i++)
+                for (int i = filledCells; i < listItemInventory.Count; i++)
                 {
                     listItemInventory[i].Init(null);
                 }
@@ -738,11 +738,11 @@ public class InventoryControl : MonoBehaviour
 
                 break;
             default:
-                ind2 = 0;
-                valueInventory = 0;
-                ind = ((int)(countSlot / 5.0f) + (countSlot % 5.0f == 0 ? 0 : 1)) * 170 + 10;
-                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
-                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ind);
+                filledCells = 0;
+                matchingWeapons = 0;
+                gridHeight = ((int)(countSlot / 5.0f) + (countSlot % 5.0f == 0 ? 0 : 1)) * 170 + 10;
+                content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
+                rectGrid.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, gridHeight);
                 InventoryDatabase.Instance.listWeapon.listInventory.Sort();
                 InventoryDatabase.Instance.listArmor.listInventory.Sort();
                 InventoryDatabase.Instance.listRing.listInventory.Sort();
@@ -754,11 +754,11 @@ public class InventoryControl : MonoBehaviour
                     {
                         if (!InventoryDatabase.Instance.listWeapon.listInventory[i].isUse)
                         {
-                            listItemInventory[ind2].Init(InventoryDatabase.Instance.listWeapon.listInventory[i]);
-                            ind2++;
+                            listItemInventory[filledCells].Init(InventoryDatabase.Instance.listWeapon.listInventory[i]);
+                            filledCells++;
                         }
 
-                        valueInventory++;
+                        matchingWeapons++;
                     }
                     else
                     {
@@ -770,8 +770,8 @@ public class InventoryControl : MonoBehaviour
 
                     if (!InventoryDatabase.Instance.listArmor.listInventory[i].isUse)
                     {
-                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listArmor.listInventory[i]);
-                        ind2++;
+                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listArmor.listInventory[i]);
+                        filledCells++;
                     }
 
 
@@ -781,8 +781,8 @@ public class InventoryControl : MonoBehaviour
 
                     if (!InventoryDatabase.Instance.listRing.listInventory[i].isUse)
                     {
-                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listRing.listInventory[i]);
-                        ind2++;
+                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listRing.listInventory[i]);
+                        filledCells++;
                     }
 
 
@@ -792,27 +792,27 @@ public class InventoryControl : MonoBehaviour
 
                     if (!InventoryDatabase.Instance.listAccessory.listInventory[i].isUse)
                     {
-                        listItemInventory[ind2].Init(InventoryDatabase.Instance.listAccessory.listInventory[i]);
-                        ind2++;
+                        listItemInventory[filledCells].Init(InventoryDatabase.Instance.listAccessory.listInventory[i]);
+                        filledCells++;
                     }
 
 
                 }
-                for (int i = valueInventory; i < InventoryDatabase.Instance.listWeapon.listInventory.Count; i++)
+                for (int i = matchingWeapons; i < InventoryDatabase.Instance.listWeapon.listInventory.Count; i++)
                 {
                     if (InventoryDatabase.Instance.Weapon[InventoryDatabase.Instance.listWeapon.listInventory[i].indexInventory].CharacterItem != SelectChar.Instance.player.ElementCharacter)
                     {
 
                         if (!InventoryDatabase.Instance.listWeapon.listInventory[i].isUse)
                         {
-                            listItemInventory[ind2].Init(InventoryDatabase.Instance.listWeapon.listInventory[i]);
-                            ind2++;
+                            listItemInventory[filledCells].Init(InventoryDatabase.Instance.listWeapon.listInventory[i]);
+                            filledCells++;
                         }
 
                     }
                 }
 
-                for (int i = ind2; i < listItemInventory.Count; i++)
+                for (int i = filledCells; i < listItemInventory.Count; i++)
                 {
                     listItemInventory[i].Init(null);
                 }
