@@ -48,7 +48,7 @@ public class BaseInventory : System.IComparable<BaseInventory> {
 	/// </summary>
 	public int CompareTo(BaseInventory other)
 	{
-		float tmp=0;
+		float difference=0;
 		switch(typeInventory)
 		{
 			case 0:
@@ -57,18 +57,18 @@ public class BaseInventory : System.IComparable<BaseInventory> {
 				{
 					if(InventoryDatabase.Instance.Weapon[other.indexInventory].CharacterItem==SelectChar.Instance.player.ElementCharacter)
 					{
-						tmp=
+						difference=
 						InventoryDatabase.Instance.Weapon[indexInventory].baseValue[curStar].Value[0]+
 						baseValue*(InventoryDatabase.Instance.Weapon[indexInventory].baseValue[curStar].Value[1]-InventoryDatabase.Instance.Weapon[indexInventory].baseValue[curStar].Value[0])
 						-
 						InventoryDatabase.Instance.Weapon[other.indexInventory].baseValue[other.curStar].Value[0]-
 						other.baseValue*(InventoryDatabase.Instance.Weapon[other.indexInventory].baseValue[other.curStar].Value[1]-InventoryDatabase.Instance.Weapon[other.indexInventory].baseValue[other.curStar].Value[0]);
-						if(tmp>0)
+						if(difference>0)
 						{
 							// A negative result puts the stronger item first.
 							return -1;
 						}
-						else if(tmp<0)
+						else if(difference<0)
 						{
 							return 1;
 						}else
@@ -98,17 +98,17 @@ public class BaseInventory : System.IComparable<BaseInventory> {
 					}
 					else
 					{
-					tmp=
+					difference=
 						InventoryDatabase.Instance.Weapon[indexInventory].baseValue[curStar].Value[0]+
 						baseValue*(InventoryDatabase.Instance.Weapon[indexInventory].baseValue[curStar].Value[1]-InventoryDatabase.Instance.Weapon[indexInventory].baseValue[curStar].Value[0])
 						-
 						InventoryDatabase.Instance.Weapon[other.indexInventory].baseValue[other.curStar].Value[0]-
 						other.baseValue*(InventoryDatabase.Instance.Weapon[other.indexInventory].baseValue[other.curStar].Value[1]-InventoryDatabase.Instance.Weapon[other.indexInventory].baseValue[other.curStar].Value[0]);
-						if(tmp>0)
+						if(difference>0)
 						{
 							return -1;
 						}
-						else if(tmp<0)
+						else if(difference<0)
 						{
 							return 1;
 						}else
@@ -119,17 +119,17 @@ public class BaseInventory : System.IComparable<BaseInventory> {
 				}
 			// Armour, rings and accessories compare by strength only.
 			case 1:
-				tmp=
+				difference=
 						InventoryDatabase.Instance.Armor[indexInventory].baseValue[curStar].Value[0]+
 						baseValue*(InventoryDatabase.Instance.Armor[indexInventory].baseValue[curStar].Value[1]-InventoryDatabase.Instance.Armor[indexInventory].baseValue[curStar].Value[0])
 						-
 						InventoryDatabase.Instance.Armor[other.indexInventory].baseValue[other.curStar].Value[0]-
 						other.baseValue*(InventoryDatabase.Instance.Armor[other.indexInventory].baseValue[other.curStar].Value[1]-InventoryDatabase.Instance.Armor[other.indexInventory].baseValue[other.curStar].Value[0]);
-						if(tmp>0)
+						if(difference>0)
 						{
 							return -1;
 						}
-						else if(tmp<0)
+						else if(difference<0)
 						{
 							return 1;
 						}else
@@ -137,17 +137,17 @@ public class BaseInventory : System.IComparable<BaseInventory> {
 						 	return 0;
 						}
 			case 2:
-			tmp=
+			difference=
 						InventoryDatabase.Instance.Ring[indexInventory].baseValue[curStar].Value[0]+
 						baseValue*(InventoryDatabase.Instance.Ring[indexInventory].baseValue[curStar].Value[1]-InventoryDatabase.Instance.Ring[indexInventory].baseValue[curStar].Value[0])
 						-
 						InventoryDatabase.Instance.Ring[other.indexInventory].baseValue[other.curStar].Value[0]-
 						other.baseValue*(InventoryDatabase.Instance.Ring[other.indexInventory].baseValue[other.curStar].Value[1]-InventoryDatabase.Instance.Ring[other.indexInventory].baseValue[other.curStar].Value[0]);
-						if(tmp>0)
+						if(difference>0)
 						{
 							return -1;
 						}
-						else if(tmp<0)
+						else if(difference<0)
 						{
 							return 1;
 						}else
@@ -155,17 +155,17 @@ public class BaseInventory : System.IComparable<BaseInventory> {
 						 	return 0;
 						}
 			case 3:
-				tmp=
+				difference=
 						InventoryDatabase.Instance.Accessory[indexInventory].baseValue[curStar].Value[0]+
 						baseValue*(InventoryDatabase.Instance.Accessory[indexInventory].baseValue[curStar].Value[1]-InventoryDatabase.Instance.Accessory[indexInventory].baseValue[curStar].Value[0])
 						-
 						InventoryDatabase.Instance.Accessory[other.indexInventory].baseValue[other.curStar].Value[0]-
 						other.baseValue*(InventoryDatabase.Instance.Accessory[other.indexInventory].baseValue[other.curStar].Value[1]-InventoryDatabase.Instance.Accessory[other.indexInventory].baseValue[other.curStar].Value[0]);
-						if(tmp>0)
+						if(difference>0)
 						{
 							return -1;
 						}
-						else if(tmp<0)
+						else if(difference<0)
 						{
 							return 1;
 						}else
