@@ -19,13 +19,13 @@ public class RewaredBox : MonoBehaviour
         }
         // The animation restarts from time 0 so a reused box plays its intro again.
         anim.Play("rewaredBoxInit", 0, 0f);
-        var t = OpenBox.Instance.GetInfoItem(id);
-        sprAva.sprite = t.sprIvn;
+        var info = OpenBox.Instance.GetInfoItem(id);
+        sprAva.sprite = info.sprIvn;
         sprAva.SetNativeSize();
-        if(t.sprStar != null)
+        if(info.sprStar != null)
         {
             sprStar.gameObject.SetActive(true);
-            sprStar.sprite = t.sprStar;
+            sprStar.sprite = info.sprStar;
         }
         else
         {
