@@ -901,8 +901,8 @@ public class E1Control : EnemyControl
             CancelInvoke(nameof(CallRun));
         }
         isMoveToPlayer = false;
-        Transform obj = PoolPlayer.Instance.CreatePlayer("hitimpact");
-        obj.position = Center.position +  new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
+        Transform impact = PoolPlayer.Instance.CreatePlayer("hitimpact");
+        impact.position = Center.position +  new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
         if (gameObject.activeInHierarchy)
         {
             FillPhaseColor = Color.white;
@@ -968,8 +968,8 @@ public class E1Control : EnemyControl
         {
             animator.Play("knockdown", 0, 0);
         }
-        Transform obj = PoolPlayer.Instance.CreatePlayer("hitimpact");
-        obj.position = Center.position + new Vector3(Random.Range(-0.25f,0.25f), Random.Range(-0.25f, 0.25f),-0.05f);
+        Transform impact = PoolPlayer.Instance.CreatePlayer("hitimpact");
+        impact.position = Center.position + new Vector3(Random.Range(-0.25f,0.25f), Random.Range(-0.25f, 0.25f),-0.05f);
         animator.SetBool("hit", false);
         animator.SetBool("knockdown", true);
         animator.SetBool("attack", false);
@@ -1062,8 +1062,8 @@ public class E1Control : EnemyControl
             CancelInvoke(nameof(OutStun));
             OutStun();
         }
-        Transform obj = PoolPlayer.Instance.CreatePlayer("hitimpact");
-        obj.position = Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
+        Transform impact = PoolPlayer.Instance.CreatePlayer("hitimpact");
+        impact.position = Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
         GameManager.Instance.ChangeScore(enemyBase.score);
         if (uiHp != null)
         {

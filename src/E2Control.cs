@@ -972,8 +972,8 @@ public class E2Control : EnemyControl
             CancelInvoke("CallRun");
         }
         isMoveToPlayer = false;
-        var p = PoolPlayer.Instance.CreatePlayer("hitimpact");
-        p.position = Center.position + new Vector3(Random.Range(-0.25f,0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
+        var impact = PoolPlayer.Instance.CreatePlayer("hitimpact");
+        impact.position = Center.position + new Vector3(Random.Range(-0.25f,0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
         if (gameObject.activeInHierarchy)
         {
             FillPhaseColor = Color.white;
@@ -1042,8 +1042,8 @@ public class E2Control : EnemyControl
             animator.Play("knockdown", 0, 0);
         }
 
-        var p = PoolPlayer.Instance.CreatePlayer("hitimpact");
-        p.position = Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
+        var impact = PoolPlayer.Instance.CreatePlayer("hitimpact");
+        impact.position = Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
         
         animator.SetBool("hit", false);
         animator.SetBool("knockdown", true);
@@ -1143,8 +1143,8 @@ public class E2Control : EnemyControl
         }
 
 
-        var pi = PoolPlayer.Instance.CreatePlayer("hitimpact");
-        pi.position = Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
+        var impact = PoolPlayer.Instance.CreatePlayer("hitimpact");
+        impact.position = Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
 
         GameManager.Instance.ChangeScore(enemyBase.score);
        

@@ -1016,8 +1016,8 @@ public class E3Control : EnemyControl
             StartCoroutine("ChangeColor");
         }
 
-        Transform t1 = PoolPlayer.Instance.CreatePlayer("hitimpact");
-        t1.position = Center.position +
+        Transform impact = PoolPlayer.Instance.CreatePlayer("hitimpact");
+        impact.position = Center.position +
                       new Vector3(UnityEngine.Random.Range(-0.25f, 0.25f), UnityEngine.Random.Range(-0.25f, 0.25f),
                           0.05f);
     }
@@ -1040,8 +1040,8 @@ public class E3Control : EnemyControl
             animator.Play("knockdown", 0, 0f);
         }
 
-        Transform t2 = PoolPlayer.Instance.CreatePlayer("hitimpact");
-        t2.position = Center.position + new Vector3(UnityEngine.Random.Range(-0.25f, 0.25f),
+        Transform impact = PoolPlayer.Instance.CreatePlayer("hitimpact");
+        impact.position = Center.position + new Vector3(UnityEngine.Random.Range(-0.25f, 0.25f),
             UnityEngine.Random.Range(-0.25f, 0.25f), 0.05f);
         animator.SetBool("knockdown", true);
         animator.SetBool("attack", false);
@@ -1154,8 +1154,8 @@ public class E3Control : EnemyControl
 
         GameManager.Instance.player.HeallingKilled();
         GameManager.Instance.ChangeScore(enemyBase.score);
-        Transform t1 = PoolPlayer.Instance.CreatePlayer("hitimpact");
-        t1.position = Center.position + new Vector3(UnityEngine.Random.Range(-0.25f, 0.25f),
+        Transform impact = PoolPlayer.Instance.CreatePlayer("hitimpact");
+        impact.position = Center.position + new Vector3(UnityEngine.Random.Range(-0.25f, 0.25f),
             UnityEngine.Random.Range(-0.25f, 0.25f), -0.05f);
         gameObject.layer = LayerMask.NameToLayer("edie");
         animator.SetBool("knockdown", false);

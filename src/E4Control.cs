@@ -1014,8 +1014,8 @@ public class E4Control : EnemyControl
         counthit += 1;
         isRunSafe = false;
         agent.SetDestination(transform.position);
-        Transform hitimpact = PoolPlayer.Instance.CreatePlayer("hitimpact");
-        hitimpact.position = Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
+        Transform impact = PoolPlayer.Instance.CreatePlayer("hitimpact");
+        impact.position = Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
         if (isCallAttack)
         {
             isCallAttack = false;
@@ -1091,8 +1091,8 @@ public class E4Control : EnemyControl
             animator.Play("knockdown", 0, 0f);
         }
         isRunSafe = false;
-        Transform hitimpact = PoolPlayer.Instance.CreatePlayer("hitimpact");
-        hitimpact.position = Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
+        Transform impact = PoolPlayer.Instance.CreatePlayer("hitimpact");
+        impact.position = Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
         animator.SetBool("hit", false);
         animator.SetBool("knockdown", true);
         animator.SetBool("attack", false);
@@ -1183,8 +1183,8 @@ public class E4Control : EnemyControl
             uiHp = null;
         }
         GameManager.Instance.ChangeScore(enemyBase.score);
-        Transform hitimpact = PoolPlayer.Instance.CreatePlayer("hitimpact");
-        hitimpact.position = Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
+        Transform impact = PoolPlayer.Instance.CreatePlayer("hitimpact");
+        impact.position = Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
         gameObject.layer = LayerMask.NameToLayer("edie");
         animator.SetBool("hit", false);
         animator.SetBool("knockdown", false);

@@ -990,8 +990,8 @@ public class E5Control : EnemyControl
             StopCoroutine("ChangeColor");
             StartCoroutine("ChangeColor");
         }
-        Transform eff = PoolPlayer.Instance.CreatePlayer("hitimpact");
-        eff.position = Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), 0.05f);
+        Transform impact = PoolPlayer.Instance.CreatePlayer("hitimpact");
+        impact.position = Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), 0.05f);
         if (enableShield == false)
         {
             counthit++;
@@ -1067,8 +1067,8 @@ public class E5Control : EnemyControl
             StopCoroutine("ChangeColor");
             StartCoroutine("ChangeColor");
         }
-        Transform eff = PoolPlayer.Instance.CreatePlayer("hitimpact");
-        eff.position = Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), 0.05f);
+        Transform impact = PoolPlayer.Instance.CreatePlayer("hitimpact");
+        impact.position = Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), 0.05f);
 
 
         if (enableShield == false)
@@ -1174,8 +1174,8 @@ public class E5Control : EnemyControl
             OutStun();
         }
 
-        Transform eff = PoolPlayer.Instance.CreatePlayer("hitimpact");
-        eff.position = Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
+        Transform impact = PoolPlayer.Instance.CreatePlayer("hitimpact");
+        impact.position = Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
 
         shieldAnim.gameObject.SetActive(false);
 
