@@ -1034,22 +1034,22 @@ public class E1Control : EnemyControl
             PoolPlayer.Instance.DesObj(fireObj);
             fireObj = null;
         }
-        int loopGold;
+        int coinCount;
         // Gold above 3 is split into 1 or 2 piles (the int range excludes 2). 10 gold in 2 piles
         // gives gold / 2 = 5 each.
         if (gold > 3)
         {
-            loopGold = Random.Range(1, 3);
+            coinCount = Random.Range(1, 3);
         }
         else
         {
-            loopGold = 1;
+            coinCount = 1;
         }
-        for (int i = 0; i < loopGold; i++)
+        for (int i = 0; i < coinCount; i++)
         {
-            var gos = PoolPlayer.Instance.CreateGold();
-            gos.position = transform.position;
-            gos.GetComponent<GoldInMap>().Init(Center, gold / loopGold);
+            var coin = PoolPlayer.Instance.CreateGold();
+            coin.position = transform.position;
+            coin.GetComponent<GoldInMap>().Init(Center, gold / coinCount);
         }
 
         if (WaveDetails.Instance != null)

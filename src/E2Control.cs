@@ -1108,23 +1108,23 @@ public class E2Control : EnemyControl
             fireObj = null;
         }
 
-        int count;
-        // Gold is split into 1 or 2 pickups only when it is above 3. Each pickup gets gold/count,
-        // so 7 gold split in two gives 3.5 each if gold is a float type.
+        int coinCount;
+        // Gold is split into 1 or 2 pickups only when it is above 3. Each pickup gets
+        // gold/coinCount, so 7 gold split in two gives 3.5 each if gold is a float type.
         if (gold > 3)
         {
-            count = Random.Range(1,3);
+            coinCount = Random.Range(1,3);
         }
         else
         {
-            count = 1;
+            coinCount = 1;
         }
 
-        for (int j = 0; j < count; j++)
+        for (int i = 0; i < coinCount; i++)
         {
-            var p1 = PoolPlayer.Instance.CreateGold();
-            p1.position = transform.position;
-            p1.GetComponent<GoldInMap>().Init(Center, gold/count);
+            var coin = PoolPlayer.Instance.CreateGold();
+            coin.position = transform.position;
+            coin.GetComponent<GoldInMap>().Init(Center, gold/coinCount);
 
         }
         GameManager.Instance.player.HeallingKilled();

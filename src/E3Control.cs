@@ -1120,23 +1120,23 @@ public class E3Control : EnemyControl
             fireObj = null;
         }
 
-        int num;
+        int coinCount;
         // Above 3 gold the drop splits into 1 to 3 coins of equal share. Example: gold 10 with 3
         // coins gives 3 each under integer division, and the remainder is lost.
         if (gold > 3)
         {
-            num = UnityEngine.Random.Range(1, 4);
+            coinCount = UnityEngine.Random.Range(1, 4);
         }
         else
         {
-            num = 1;
+            coinCount = 1;
         }
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < coinCount; i++)
         {
-            Transform t = PoolPlayer.Instance.CreateGold();
-            t.position = transform.position;
-            t.GetComponent<GoldInMap>().Init(Center, gold / num);
+            Transform coin = PoolPlayer.Instance.CreateGold();
+            coin.position = transform.position;
+            coin.GetComponent<GoldInMap>().Init(Center, gold / coinCount);
         }
 
         if (WaveDetails.Instance != null)

@@ -1148,23 +1148,23 @@ public class E4Control : EnemyControl
             PoolPlayer.Instance.DesObj(fireObj);
             fireObj = null;
         }
-        int coin;
+        int coinCount;
         // Gold is split across 1 to 3 pickups when it is greater than 3. Integer or float division
         // depends on the type of gold; for example, 9 split over 3 coins gives 3 each.
         if (gold > 3)
         {
-            coin = Random.Range(1, 4);
+            coinCount = Random.Range(1, 4);
         }
         else
         {
-            coin = 1;
+            coinCount = 1;
         }
 
-        for (int i = 0; i < coin; i++)
+        for (int i = 0; i < coinCount; i++)
         {
-            Transform Gold = PoolPlayer.Instance.CreateGold();
-            Gold.position = transform.position;
-            Gold.GetComponent<GoldInMap>().Init(Center, gold / coin);
+            Transform coin = PoolPlayer.Instance.CreateGold();
+            coin.position = transform.position;
+            coin.GetComponent<GoldInMap>().Init(Center, gold / coinCount);
         }
         GameManager.Instance.player.HeallingKilled();
         if (WaveDetails.Instance != null)

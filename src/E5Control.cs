@@ -1143,22 +1143,22 @@ public class E5Control : EnemyControl
             fireObj = null;
         }
 
-        var count = 0;
+        var coinCount = 0;
         // Gold above 3 splits into 1 to 4 drops (integer Random.Range excludes 5), each worth gold
-        // / count. Otherwise there is a single drop.
+        // / coinCount. Otherwise there is a single drop.
         if (gold > 3)
         {
-            count = Random.Range(1, 5);
+            coinCount = Random.Range(1, 5);
         }
         else
         {
-            count = 1;
+            coinCount = 1;
         }
-        for (int i = 0; i < count; i++)
+        for (int i = 0; i < coinCount; i++)
         {
-            Transform goldinm = PoolPlayer.Instance.CreateGold();
-            goldinm.position = transform.position;
-            goldinm.GetComponent<GoldInMap>().Init(Center, gold / count);
+            Transform coin = PoolPlayer.Instance.CreateGold();
+            coin.position = transform.position;
+            coin.GetComponent<GoldInMap>().Init(Center, gold / coinCount);
         }
 
         if (WaveDetails.Instance != null)
