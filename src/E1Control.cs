@@ -1093,8 +1093,8 @@ public class E1Control : EnemyControl
             isCallRun = false;
             CancelInvoke(nameof(CallRun));
         }
-        Transform eff = PoolPlayer.Instance.CreateE("EffDesE1");
-        eff.GetComponent<EffDesE>().Init(transform, Center, elementChar);
+        Transform deathEffect = PoolPlayer.Instance.CreateE("EffDesE1");
+        deathEffect.GetComponent<EffDesE>().Init(transform, Center, elementChar);
         isMoveToPlayer = false;
         // The flash and tint are restored before pooling, so a reused enemy does not spawn tinted.
         FillPhaseColor = _FillPhaseColor;

@@ -1178,8 +1178,8 @@ public class E2Control : EnemyControl
             CancelInvoke("CallRun");
         }
 
-        var peff = PoolPlayer.Instance.CreateE("EffDesE2");
-        peff.GetComponent<EffDesE>().Init(transform, Center.transform, elementChar);
+        var deathEffect = PoolPlayer.Instance.CreateE("EffDesE2");
+        deathEffect.GetComponent<EffDesE>().Init(transform, Center.transform, elementChar);
 
         isMoveToPlayer = false;
 

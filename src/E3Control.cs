@@ -1188,8 +1188,8 @@ public class E3Control : EnemyControl
         }
 
         // eff khi chết
-        Transform t3 = PoolPlayer.Instance.CreateE("EffDesE3");
-        t3.GetComponent<EffDesE>().Init(transform, Center.transform, elementChar);
+        Transform deathEffect = PoolPlayer.Instance.CreateE("EffDesE3");
+        deathEffect.GetComponent<EffDesE>().Init(transform, Center.transform, elementChar);
 
         isMoveToPlayer = false;
         // back màu theo màu ban đầu

@@ -1207,8 +1207,8 @@ public class E4Control : EnemyControl
             isCallRun = false;
             CancelInvoke("CallRun");
         }
-        Transform Eff = PoolPlayer.Instance.CreateE("EffDesE4");
-        Eff.GetComponent<EffDesE>().Init(transform, Center.transform, elementChar);
+        Transform deathEffect = PoolPlayer.Instance.CreateE("EffDesE4");
+        deathEffect.GetComponent<EffDesE>().Init(transform, Center.transform, elementChar);
         isMoveToPlayer = false;
         // Resets the tint and flash colours before pooling so the next spawn does not start
         // coloured.

@@ -1213,8 +1213,8 @@ public class E5Control : EnemyControl
             CancelInvoke("CallRun");
         }
 
-        Transform del = PoolPlayer.Instance.CreateE("EffDesE5");
-        del.GetComponent<EffDesE>().Init(transform, Center.transform, elementChar);
+        Transform deathEffect = PoolPlayer.Instance.CreateE("EffDesE5");
+        deathEffect.GetComponent<EffDesE>().Init(transform, Center.transform, elementChar);
 
         isMoveToPlayer = false;
         // Resets the flash and tint colors to their defaults so a pooled reuse does not start
