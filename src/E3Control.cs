@@ -267,13 +267,13 @@ public class E3Control : EnemyControl
         {
             // GetCounter decides elemental advantage by its sign only: positive adds 25 percent,
             // negative removes 25 percent, zero leaves damage unchanged. Crits skip this check.
-            int count = GameManager.Instance.GetCounter(player.elementCharacter, elementChar);
-            if (count > 0)
+            int counter = GameManager.Instance.GetCounter(player.elementCharacter, elementChar);
+            if (counter > 0)
             {
                 _damage *= 1.25f;
                 GameManager.Instance.CreateTextHpIncrease(posBar.position, _damage);
             }
-            else if (count < 0)
+            else if (counter < 0)
             {
                 _damage *= 0.75f;
                 GameManager.Instance.CreateTextHpDecrease(posBar.position, _damage);
@@ -356,8 +356,8 @@ public class E3Control : EnemyControl
         else
         {
             // mạnh yếu hop kháng chế
-            int count = GameManager.Instance.GetCounter(player.elementCharacter, elementChar);
-            if (count > 0)
+            int counter = GameManager.Instance.GetCounter(player.elementCharacter, elementChar);
+            if (counter > 0)
             {
                 _damage *= 1.25f;
                 if (_damage <= 3)
@@ -379,7 +379,7 @@ public class E3Control : EnemyControl
                 }
 
             }
-            else if (count < 0)
+            else if (counter < 0)
             {
                 _damage *= 0.75f;
                 if (_damage <= 3)
@@ -516,8 +516,8 @@ public class E3Control : EnemyControl
         else
         {
             // mạnh yếu hop kháng chế
-            int count = GameManager.Instance.GetCounter(player.elementCharacter, elementChar);
-            if (count > 0)
+            int counter = GameManager.Instance.GetCounter(player.elementCharacter, elementChar);
+            if (counter > 0)
             {
                 _damage *= 1.25f;
                 if (_damage <= 3)
@@ -539,7 +539,7 @@ public class E3Control : EnemyControl
                 }
 
             }
-            else if (count < 0)
+            else if (counter < 0)
             {
                 _damage *= 0.75f;
                 if (_damage <= 3)
@@ -627,17 +627,17 @@ public class E3Control : EnemyControl
 
         // A negative counter makes the enemy immune to burning; the count is still stored before
         // returning.
-        int flag = GameManager.Instance.GetCounter(player.elementCharacter, elementChar);
+        int counter = GameManager.Instance.GetCounter(player.elementCharacter, elementChar);
 
         // A new burn resets the remaining ticks rather than adding to them, except for the
         // advantage case below.
         countHitFire = counthit;
-        if (flag < 0)
+        if (counter < 0)
         {
             return;
         }
         // yếu hơn x2 số lần thời gian cháy
-        if (flag > 0)
+        if (counter > 0)
         {
             // With elemental advantage, ticks are doubled and the coroutine below ticks twice as
             // fast, so the burn lasts as long but deals twice the total.
