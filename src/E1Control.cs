@@ -757,10 +757,10 @@ public class E1Control : EnemyControl
             // ±1 from the y = 0 or 180 rotation, and it must equal the sign of (own x − target x).
             if(Mathf.Sign(transform.position.x - GameManager.Instance.player.transform.position.x) ==  transform.right.x)
             {
-                Vector3 dis = transform.position - GameManager.Instance.player.transform.position;
+                Vector3 offset = transform.position - GameManager.Instance.player.transform.position;
                 // AreaAttack[0] and AreaAttack[1] are the min and max corners of an offset box,
                 // measured from the target to the enemy.
-                if (dis.x <= enemyBase.AreaAttack[1].x && dis.x >= enemyBase.AreaAttack[0].x && dis.y <= enemyBase.AreaAttack[1].y && dis.y >= enemyBase.AreaAttack[0].y)
+                if (offset.x <= enemyBase.AreaAttack[1].x && offset.x >= enemyBase.AreaAttack[0].x && offset.y <= enemyBase.AreaAttack[1].y && offset.y >= enemyBase.AreaAttack[0].y)
                 {
                     return true;
                 }
@@ -778,8 +778,8 @@ public class E1Control : EnemyControl
         {
             if (Mathf.Sign(transform.position.x - GameManager.Instance.objDefControl.transform.position.x) == transform.right.x)
             {
-                Vector3 dis = transform.position - GameManager.Instance.objDefControl.transform.position;
-                if (dis.x <= enemyBase.AreaAttack[1].x && dis.x >= enemyBase.AreaAttack[0].x && dis.y <= enemyBase.AreaAttack[1].y && dis.y >= enemyBase.AreaAttack[0].y)
+                Vector3 offset = transform.position - GameManager.Instance.objDefControl.transform.position;
+                if (offset.x <= enemyBase.AreaAttack[1].x && offset.x >= enemyBase.AreaAttack[0].x && offset.y <= enemyBase.AreaAttack[1].y && offset.y >= enemyBase.AreaAttack[0].y)
                 {
                     return true;
                 }

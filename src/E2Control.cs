@@ -829,8 +829,8 @@ public class E2Control : EnemyControl
             // maximum.
             if (Mathf.Sign(-GameManager.Instance.player.transform.position.x + transform.position.x) == transform.right.x)
             {
-                Vector3 p = -GameManager.Instance.player.transform.position + transform.position;
-                if (p.x <= enemyBase.AreaAttack[1].x && p.x >= enemyBase.AreaAttack[0].x && p.y <= enemyBase.AreaAttack[1].y && p.y >= enemyBase.AreaAttack[0].y)
+                Vector3 offset = -GameManager.Instance.player.transform.position + transform.position;
+                if (offset.x <= enemyBase.AreaAttack[1].x && offset.x >= enemyBase.AreaAttack[0].x && offset.y <= enemyBase.AreaAttack[1].y && offset.y >= enemyBase.AreaAttack[0].y)
                 {
                     return true;
                 }
@@ -848,8 +848,8 @@ public class E2Control : EnemyControl
         {
             if (Mathf.Sign(-GameManager.Instance.objDefControl.transform.position.x + transform.position.x) == transform.right.x)
             {
-                Vector3 p = -GameManager.Instance.objDefControl.transform.position + transform.position;
-                if (p.x <= enemyBase.AreaAttack[1].x && p.x >= enemyBase.AreaAttack[0].x && p.y <= enemyBase.AreaAttack[1].y && p.y >= enemyBase.AreaAttack[0].y)
+                Vector3 offset = -GameManager.Instance.objDefControl.transform.position + transform.position;
+                if (offset.x <= enemyBase.AreaAttack[1].x && offset.x >= enemyBase.AreaAttack[0].x && offset.y <= enemyBase.AreaAttack[1].y && offset.y >= enemyBase.AreaAttack[0].y)
                 {
                     return true;
                 }

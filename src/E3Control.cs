@@ -876,12 +876,12 @@ public class E3Control : EnemyControl
             if (Mathf.Sign(-GameManager.Instance.player.transform.position.x + transform.position.x) ==
                 transform.right.x)
             {
-                Vector3 dis = GameManager.Instance.player.transform.position - transform.position;
+                Vector3 offset = GameManager.Instance.player.transform.position - transform.position;
                 // AreaAttack[0] is the lower-left and [1] the upper-right corner of the attack
                 // box, relative to the enemy. Note that the normal branch measures target minus
                 // enemy and the other measures enemy minus target.
-                if (dis.x <= enemyBase.AreaAttack[1].x && dis.x >= enemyBase.AreaAttack[0].x &&
-                    dis.y <= enemyBase.AreaAttack[1].y && dis.y >= enemyBase.AreaAttack[0].y)
+                if (offset.x <= enemyBase.AreaAttack[1].x && offset.x >= enemyBase.AreaAttack[0].x &&
+                    offset.y <= enemyBase.AreaAttack[1].y && offset.y >= enemyBase.AreaAttack[0].y)
                 {
                     return true;
                 }
@@ -895,9 +895,9 @@ public class E3Control : EnemyControl
         if (Mathf.Sign(-GameManager.Instance.objDefControl.transform.position.x + transform.position.x) ==
             transform.right.x)
         {
-            Vector3 dis = -GameManager.Instance.objDefControl.transform.position + transform.position;
-            if (dis.x <= enemyBase.AreaAttack[1].x && dis.x >= enemyBase.AreaAttack[0].x &&
-                dis.y <= enemyBase.AreaAttack[1].y && dis.y >= enemyBase.AreaAttack[0].y)
+            Vector3 offset = -GameManager.Instance.objDefControl.transform.position + transform.position;
+            if (offset.x <= enemyBase.AreaAttack[1].x && offset.x >= enemyBase.AreaAttack[0].x &&
+                offset.y <= enemyBase.AreaAttack[1].y && offset.y >= enemyBase.AreaAttack[0].y)
             {
                 return true;
             }

@@ -857,9 +857,9 @@ public class E4Control : EnemyControl
             // target" to the 0/180 rotation set while running.
             if (Mathf.Sign(-GameManager.Instance.player.transform.position.x + transform.position.x) == transform.right.x)
             {
-                Vector3 boundsSize = -GameManager.Instance.player.transform.position + transform.position;
-                if (boundsSize.x <= enemyBase.AreaAttack[1].x && boundsSize.x >= enemyBase.AreaAttack[0].x &&
-                    boundsSize.y <= enemyBase.AreaAttack[1].y && boundsSize.y >= enemyBase.AreaAttack[0].y)
+                Vector3 offset = -GameManager.Instance.player.transform.position + transform.position;
+                if (offset.x <= enemyBase.AreaAttack[1].x && offset.x >= enemyBase.AreaAttack[0].x &&
+                    offset.y <= enemyBase.AreaAttack[1].y && offset.y >= enemyBase.AreaAttack[0].y)
                 {
                     return true;
                 }
@@ -877,9 +877,9 @@ public class E4Control : EnemyControl
         {
             if (Mathf.Sign(-GameManager.Instance.objDefControl.transform.position.x + transform.position.x) == transform.right.x)
             {
-                Vector3 boundsSize = -GameManager.Instance.objDefControl.transform.position + transform.position;
-                if (boundsSize.x <= enemyBase.AreaAttack[1].x && boundsSize.x >= enemyBase.AreaAttack[0].x &&
-                    boundsSize.y <= enemyBase.AreaAttack[1].y && boundsSize.y >= enemyBase.AreaAttack[0].y)
+                Vector3 offset = -GameManager.Instance.objDefControl.transform.position + transform.position;
+                if (offset.x <= enemyBase.AreaAttack[1].x && offset.x >= enemyBase.AreaAttack[0].x &&
+                    offset.y <= enemyBase.AreaAttack[1].y && offset.y >= enemyBase.AreaAttack[0].y)
                 {
                     return true;
                 }
@@ -1411,9 +1411,9 @@ public class E4Control : EnemyControl
     {
         if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
         {
-            Vector3 boundsSize = -GameManager.Instance.player.transform.position + transform.position;
-            if (boundsSize.x <= enemyBase.AreaAttack[1].x / 1.5f && boundsSize.x >= enemyBase.AreaAttack[0].x / 1.5f &&
-            boundsSize.y <= enemyBase.AreaAttack[1].y / 1.5f && boundsSize.y >= enemyBase.AreaAttack[0].y / 1.5f)
+            Vector3 offset = -GameManager.Instance.player.transform.position + transform.position;
+            if (offset.x <= enemyBase.AreaAttack[1].x / 1.5f && offset.x >= enemyBase.AreaAttack[0].x / 1.5f &&
+            offset.y <= enemyBase.AreaAttack[1].y / 1.5f && offset.y >= enemyBase.AreaAttack[0].y / 1.5f)
             {
                 return false;
             }

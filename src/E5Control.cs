@@ -850,8 +850,8 @@ public class E5Control : EnemyControl
         {
             if (Mathf.Sign(-GameManager.Instance.player.transform.position.x + transform.position.x) == transform.right.x)
             {
-                Vector3 temp = -GameManager.Instance.player.transform.position + transform.position;
-                if (temp.x <= enemyBase.AreaAttack[1].x && temp.x >= enemyBase.AreaAttack[0].x && temp.y <= enemyBase.AreaAttack[1].y && temp.y >= enemyBase.AreaAttack[0].y)
+                Vector3 offset = -GameManager.Instance.player.transform.position + transform.position;
+                if (offset.x <= enemyBase.AreaAttack[1].x && offset.x >= enemyBase.AreaAttack[0].x && offset.y <= enemyBase.AreaAttack[1].y && offset.y >= enemyBase.AreaAttack[0].y)
                 {
                     return true;
                 }
@@ -865,8 +865,8 @@ public class E5Control : EnemyControl
         {
             if (Mathf.Sign(-GameManager.Instance.objDefControl.transform.position.x + transform.position.x) == transform.right.x)
             {
-                Vector3 temp = -GameManager.Instance.objDefControl.transform.position + transform.position;
-                if (temp.x <= enemyBase.AreaAttack[1].x && temp.x >= enemyBase.AreaAttack[0].x && temp.y <= enemyBase.AreaAttack[1].y && temp.y >= enemyBase.AreaAttack[0].y)
+                Vector3 offset = -GameManager.Instance.objDefControl.transform.position + transform.position;
+                if (offset.x <= enemyBase.AreaAttack[1].x && offset.x >= enemyBase.AreaAttack[0].x && offset.y <= enemyBase.AreaAttack[1].y && offset.y >= enemyBase.AreaAttack[0].y)
                 {
                     return true;
                 }
