@@ -227,14 +227,14 @@ public class Boss1Control : EnemyControl
         }
         if (Mathf.Sign(-GameManager.Instance.player.transform.position.x + transform.position.x) == transform.right.x)
         {
-            Vector3 vect = -GameManager.Instance.player.transform.position + transform.position;
-            if (vect.x <= enemyBase.AreaAttack[1].x)
+            Vector3 offset = -GameManager.Instance.player.transform.position + transform.position;
+            if (offset.x <= enemyBase.AreaAttack[1].x)
             {
-                if (vect.x >= enemyBase.AreaAttack[0].x)
+                if (offset.x >= enemyBase.AreaAttack[0].x)
                 {
-                    if (vect.y <= enemyBase.AreaAttack[1].y)
+                    if (offset.y <= enemyBase.AreaAttack[1].y)
                     {
-                        if (vect.y >= enemyBase.AreaAttack[0].y)
+                        if (offset.y >= enemyBase.AreaAttack[0].y)
                         {
                             return true;
                         }
@@ -510,15 +510,15 @@ public class Boss1Control : EnemyControl
         }
         else
         {
-            int couter = GameManager.Instance.GetCounter(player.elementCharacter, elementChar);
-            if (couter > 0)
+            int counter = GameManager.Instance.GetCounter(player.elementCharacter, elementChar);
+            if (counter > 0)
             {
                 _damage *= 1.25f;
                 GameManager.Instance.CreateTextHpIncrease(posHp.position, _damage);
             }
             else
             {
-                if (couter < 0)
+                if (counter < 0)
                 {
                     _damage *= 0.75f;
                     GameManager.Instance.CreateTextHpDecrease(posHp.position, _damage);
@@ -582,8 +582,8 @@ public class Boss1Control : EnemyControl
         }
         else
         {
-            int couter = GameManager.Instance.GetCounter(player.elementCharacter, elementChar);
-            if (couter > 0)
+            int counter = GameManager.Instance.GetCounter(player.elementCharacter, elementChar);
+            if (counter > 0)
             {
                 _damage *= 1.25f;
                 if (_damage <= 3)
@@ -604,7 +604,7 @@ public class Boss1Control : EnemyControl
             }
             else
             {
-                if (couter < 0)
+                if (counter < 0)
                 {
                     _damage *= 0.75f;
                     if (_damage <= 3)
@@ -704,8 +704,8 @@ public class Boss1Control : EnemyControl
         }
         else
         {
-            int couter = GameManager.Instance.GetCounter(player.elementCharacter, elementChar);
-            if (couter > 0)
+            int counter = GameManager.Instance.GetCounter(player.elementCharacter, elementChar);
+            if (counter > 0)
             {
                 _damage *= 1.25f;
                 if (_damage <= 3)
@@ -724,7 +724,7 @@ public class Boss1Control : EnemyControl
             }
             else
             {
-                if (couter < 0)
+                if (counter < 0)
                 {
                     _damage *= 0.75f;
                     if (_damage <= 3)
