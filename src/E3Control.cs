@@ -918,13 +918,13 @@ public class E3Control : EnemyControl
         {
             // The box is mirrored to the facing side, and 4096 is a layer mask with only layer 12
             // set. The zero-length cast only tests overlap.
-            RaycastHit2D hit2D = Physics2D.BoxCast(
+            RaycastHit2D hit = Physics2D.BoxCast(
                 transform.position +
                 new Vector3(enemyBase.CenterAreaFocus.x * -Mathf.Sign(transform.right.x),
                     enemyBase.CenterAreaFocus.y,
                     0),
                 enemyBase.SizeAreaFocus, 0f, Vector2.zero, 0f, 4096);
-            if (hit2D.collider != null)
+            if (hit.collider != null)
             {
                 return true;
             }

@@ -901,8 +901,8 @@ public class E4Control : EnemyControl
         {
             // Box overlap at a facing-dependent offset against layer 12 only; a zero-distance cast
             // acts as an overlap test. Modes other than normal and tur always count as in focus.
-            RaycastHit2D colis = Physics2D.BoxCast(transform.position + new Vector3(enemyBase.CenterAreaFocus.x * -Mathf.Sign(transform.right.x), enemyBase.CenterAreaFocus.y, 0), enemyBase.SizeAreaFocus, 0, Vector2.zero, 0, 1 << 12);
-            if (colis.collider != null)
+            RaycastHit2D hit = Physics2D.BoxCast(transform.position + new Vector3(enemyBase.CenterAreaFocus.x * -Mathf.Sign(transform.right.x), enemyBase.CenterAreaFocus.y, 0), enemyBase.SizeAreaFocus, 0, Vector2.zero, 0, 1 << 12);
+            if (hit.collider != null)
             {
                 return true;
             }
