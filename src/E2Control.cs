@@ -754,17 +754,17 @@ public class E2Control : EnemyControl
         {
             if (!isMoveToPlayer)
             {
-                Vector2 targetpos = new Vector2(UnityEngine.Random.Range(GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x, GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x), UnityEngine.Random.Range(-2.2f, 0.8f));
+                Vector2 pos = new Vector2(UnityEngine.Random.Range(GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x, GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x), UnityEngine.Random.Range(-2.2f, 0.8f));
                 // A random target too close to the current position would at once trigger
                 // OnDestinationReached and leave the enemy standing still, so a new target is
                 // picked by recursion. The recursion has no depth limit.
-                if (Vector2.Distance(targetpos, new Vector2(transform.position.x, transform.position.y)) <= agent.stoppingDistance * 1.5f)
+                if (Vector2.Distance(pos, new Vector2(transform.position.x, transform.position.y)) <= agent.stoppingDistance * 1.5f)
                 {
                     MoveRandom();
                 }
                 else
                 {
-                    agent.SetDestination(targetpos);
+                    agent.SetDestination(pos);
                     
                 }
             }
@@ -777,10 +777,10 @@ public class E2Control : EnemyControl
 
     void SetPositionInit()
     {
-        Vector2 targetpos;
+        Vector2 pos;
         if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
         {
-            targetpos = new Vector2(UnityEngine.Random.Range(GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x, GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x), UnityEngine.Random.Range(-2.2f, 0.8f));
+            pos = new Vector2(UnityEngine.Random.Range(GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x, GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x), UnityEngine.Random.Range(-2.2f, 0.8f));
         }
         else
         {
@@ -789,27 +789,27 @@ public class E2Control : EnemyControl
             int ran = UnityEngine.Random.Range(0, 2);
             if (ran == 1)
             {
-                targetpos = new Vector2(GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x - UnityEngine.Random.Range(1.5f, 3f), UnityEngine.Random.Range(-2.2f, 0.8f));
+                pos = new Vector2(GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x - UnityEngine.Random.Range(1.5f, 3f), UnityEngine.Random.Range(-2.2f, 0.8f));
             }
             else
             {
-                targetpos = new Vector2(GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x + UnityEngine.Random.Range(1.5f, 3f),
+                pos = new Vector2(GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x + UnityEngine.Random.Range(1.5f, 3f),
                     UnityEngine.Random.Range(-2.2f, 0.8f));
             }
         }
         // The recursion repeats until PolyNav accepts the point. If the map has no valid point in
         // the range, it never ends.
-        if (!agent.polyNav.PointIsValid(targetpos))
+        if (!agent.polyNav.PointIsValid(pos))
         {
             SetPositionInit();
         }
         else
         {
-            transform.position = targetpos;
+            transform.position = pos;
             // The sprite's z is set from world y so that enemies lower on the screen are drawn in
             // front.
             animator.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.y);
-            agent.SetDestination(targetpos);
+            agent.SetDestination(pos);
         }
     }
 

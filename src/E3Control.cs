@@ -786,12 +786,12 @@ public class E3Control : EnemyControl
         {
             // X is picked at least sizeScreen.x inside each camera clamp edge, and y is picked in
             // [-2.2, 0.8].
-            Vector2 target = new Vector2(
+            Vector2 pos = new Vector2(
                 UnityEngine.Random.Range(GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x,
                     GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x),
                 UnityEngine.Random.Range(-2.2f, 0.8f));
             // check nếu target quá gần 
-            if (Vector2.Distance(target, new Vector2(transform.position.x, transform.position.y)) <=
+            if (Vector2.Distance(pos, new Vector2(transform.position.x, transform.position.y)) <=
                 agent.stoppingDistance * 1.5f)
             {
                 // Also used as the OnDestinationInvalid handler, so an unreachable random target
@@ -800,18 +800,18 @@ public class E3Control : EnemyControl
             }
             else
             {
-                agent.SetDestination(target);
+                agent.SetDestination(pos);
             }
         }
     }
 
     private void SetPositionInit()
     {
-        Vector2 t;
+        Vector2 pos;
         if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal ||
             WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
         {
-            t = new Vector2(
+            pos = new Vector2(
                 UnityEngine.Random.Range(GameManager.Instance.camControl.clampx[0] +
                                          GameManager.Instance.sizeScreen.x,
                     GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x),
@@ -823,14 +823,14 @@ public class E3Control : EnemyControl
             // the camera clamp area, picked at random, and walks in.
             if (UnityEngine.Random.Range(0, 2) == 1)
             {
-                t = new Vector2(
+                pos = new Vector2(
                     GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x -
                     UnityEngine.Random.Range(1.5f, 3f),
                     UnityEngine.Random.Range(-2.2f, 0.8f));
             }
             else
             {
-                t = new Vector2(
+                pos = new Vector2(
                     GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x +
                     UnityEngine.Random.Range(1.5f, 3f),
                     UnityEngine.Random.Range(-2.2f, 0.8f));
@@ -839,17 +839,17 @@ public class E3Control : EnemyControl
 
         // Points off the PolyNav mesh are redrawn by recursion with no cap, so a valid point must
         // exist in the chosen range.
-        if (!agent.polyNav.PointIsValid(t))
+        if (!agent.polyNav.PointIsValid(pos))
         {
             SetPositionInit();
         }
         else
         {
-            transform.position = t;
+            transform.position = pos;
             // Z is set from y so that sprites lower on screen are drawn in front.
             animator.transform.position = new Vector3(transform.position.x, transform.position.y,
                 transform.position.y);
-            agent.SetDestination(t);
+            agent.SetDestination(pos);
         }
     }
 

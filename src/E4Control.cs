@@ -779,15 +779,15 @@ public class E4Control : EnemyControl
     {
         if (!isMoveToPlayer)
         {
-            Vector2 random = new Vector2(Random.Range(GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x, GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x),
+            Vector2 pos = new Vector2(Random.Range(GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x, GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x),
                                                 Random.Range(-2.2f, 0.8f));
-            if (Vector2.Distance(random, new Vector2(transform.position.x, transform.position.y)) <= agent.stoppingDistance * 1.5f)
+            if (Vector2.Distance(pos, new Vector2(transform.position.x, transform.position.y)) <= agent.stoppingDistance * 1.5f)
             {
                 MoveRandom();
             }
             else
             {
-                agent.SetDestination(random);
+                agent.SetDestination(pos);
             }
         }
     }
@@ -799,33 +799,33 @@ public class E4Control : EnemyControl
     /// </summary>
     void SetPositionInit()
     {
-        Vector2 posEnemyRandom;
+        Vector2 pos;
         if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
         {
-            posEnemyRandom = new Vector2(Random.Range(GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x, GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x),
+            pos = new Vector2(Random.Range(GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x, GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x),
                                             Random.Range(-2.2f, 0.8f));
         }
         else
         {
             if (Random.Range(0, 2) == 1)
             {
-                posEnemyRandom = new Vector2(GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x - Random.Range(1.5f, 3f),
+                pos = new Vector2(GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x - Random.Range(1.5f, 3f),
                                             Random.Range(-2.2f, 0.8f));
             }
             else
             {
-                posEnemyRandom = new Vector2(GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x + Random.Range(1.5f, 3f),
+                pos = new Vector2(GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x + Random.Range(1.5f, 3f),
                                             Random.Range(-2.2f, 0.8f));
             }
         }
-        if (!agent.polyNav.PointIsValid(posEnemyRandom))
+        if (!agent.polyNav.PointIsValid(pos))
         {
             SetPositionInit();
             return;
         }
-        transform.position = posEnemyRandom;
+        transform.position = pos;
         animator.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.y);
-        agent.SetDestination(posEnemyRandom);
+        agent.SetDestination(pos);
     }
 
     /// <summary>

@@ -781,15 +781,15 @@ public class E5Control : EnemyControl
     {
         if (isMoveToPlayer == false)
         {
-            Vector2 move;
-            move = new Vector2(Random.Range(GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x, GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x), Random.Range(-2.7f, 0.8f));
-            if (Vector2.Distance(move, new Vector2(transform.position.x, transform.position.y)) <= agent.stoppingDistance * 1.5f)
+            Vector2 pos;
+            pos = new Vector2(Random.Range(GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x, GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x), Random.Range(-2.7f, 0.8f));
+            if (Vector2.Distance(pos, new Vector2(transform.position.x, transform.position.y)) <= agent.stoppingDistance * 1.5f)
             {
                 MoveRandom();
             }
             else
             {
-                agent.SetDestination(move);
+                agent.SetDestination(pos);
             }
         }
     }
@@ -801,30 +801,30 @@ public class E5Control : EnemyControl
     /// </summary>
     void SetPositionInit()
     {
-        Vector2 p;
+        Vector2 pos;
 
 
 
         if (WaveDetails.Instance.typePlay == WaveDetails.TypePlay.normal || WaveDetails.Instance.typePlay == WaveDetails.TypePlay.tur)
-            p = new Vector2(Random.Range(GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x, GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x), Random.Range(-2.2f, 0.8f));
+            pos = new Vector2(Random.Range(GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x, GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x), Random.Range(-2.2f, 0.8f));
         else
         {
             if (Random.Range(0, 2) == 1)
-                p = new Vector2(GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x - Random.Range(1.5f, 3f), Random.Range(-2.2f, 0.8f));
+                pos = new Vector2(GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x - Random.Range(1.5f, 3f), Random.Range(-2.2f, 0.8f));
             else
-                p = new Vector2(GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x + Random.Range(1.5f, 3f), Random.Range(-2.2f, 0.8f));
+                pos = new Vector2(GameManager.Instance.camControl.clampx[1] - GameManager.Instance.sizeScreen.x + Random.Range(1.5f, 3f), Random.Range(-2.2f, 0.8f));
         }
 
-        if (!agent.polyNav.PointIsValid(p))
+        if (!agent.polyNav.PointIsValid(pos))
         {
             SetPositionInit();
         }
         else
         {
-            transform.position = p;
+            transform.position = pos;
             // Snaps the sprite to the root, with z set to y for depth sorting.
             animator.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.y);
-            agent.SetDestination(p);
+            agent.SetDestination(pos);
         }
     }
 
