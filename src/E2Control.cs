@@ -1321,11 +1321,11 @@ public class E2Control : EnemyControl
 
     void CreateSlash()
     {
-        var p = PoolPlayer.Instance.CreateE("slashE2");
-        p.parent = animator.transform;
-        p.localEulerAngles = Vector3.zero;
+        var slash = PoolPlayer.Instance.CreateE("slashE2");
+        slash.parent = animator.transform;
+        slash.localEulerAngles = Vector3.zero;
         // The slash is nudged slightly toward the camera, with the sign following its facing, so
         // it draws in front of the sprite.
-        p.localPosition = new Vector3(0, 0, -Mathf.Sign(p.right.x) * 0.05f);
+        slash.localPosition = new Vector3(0, 0, -Mathf.Sign(slash.right.x) * 0.05f);
     }
 }

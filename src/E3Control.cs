@@ -1324,21 +1324,21 @@ public class E3Control : EnemyControl
 
     void CreateSlash1()
     {
-        Transform tran = PoolPlayer.Instance.CreateE("slash1E3");
-        tran.parent = animator.transform;
-        tran.localEulerAngles = Vector3.zero;
+        Transform slash = PoolPlayer.Instance.CreateE("slash1E3");
+        slash.parent = animator.transform;
+        slash.localEulerAngles = Vector3.zero;
         // The slash is parented to the visual and offset in z by 0.05 so it draws in front of the
         // enemy for either facing.
-        tran.localPosition = new Vector3(0, 0, -Mathf.Sign(tran.right.x) * 0.05f);
+        slash.localPosition = new Vector3(0, 0, -Mathf.Sign(slash.right.x) * 0.05f);
     }
 
     void CreateSlash2()
     {
-        Transform tran = PoolPlayer.Instance.CreateE("slash2E3");
-        tran.localEulerAngles = animator.transform.eulerAngles;
+        Transform slash = PoolPlayer.Instance.CreateE("slash2E3");
+        slash.localEulerAngles = animator.transform.eulerAngles;
         // Not parented, so the slash stays in place; it takes the visual's world rotation and
         // position, with z from y plus 0.05.
-        tran.localPosition = new Vector3(animator.transform.position.x,
+        slash.localPosition = new Vector3(animator.transform.position.x,
             animator.transform.position.y,
             animator.transform.position.y + 0.05f);
     }
