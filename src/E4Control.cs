@@ -1374,16 +1374,16 @@ public class E4Control : EnemyControl
 
     void CallBullet1()
     {
-        GameObject obj = Instantiate(bl1);
+        GameObject bullet = Instantiate(bl1);
         // Bullets receive AreaExactly as their vertical hit band; the skill bullet deals double
         // damage.
-        obj.GetComponent<Bullet4Control>().Init(enemyBase.AreaExactly, transform, damage);
+        bullet.GetComponent<Bullet4Control>().Init(enemyBase.AreaExactly, transform, damage);
     }
 
     void CallBullet2()
     {
-        GameObject obj = Instantiate(bl2);
-        obj.GetComponent<bullet2E4>().Init(enemyBase.AreaExactly, transform, damage * 2);
+        GameObject bullet = Instantiate(bl2);
+        bullet.GetComponent<bullet2E4>().Init(enemyBase.AreaExactly, transform, damage * 2);
     }
 
     /// <summary>
