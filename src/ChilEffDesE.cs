@@ -46,14 +46,14 @@ public class ChilEffDesE : MonoBehaviour
         }
         switch (element)
         {
-            case 1:
+            case (int)ElementCharacter.Earth:
                 spriteRenderer.sprite = sprites[3];               
                 break;
 
-            case 3:
+            case (int)ElementCharacter.Water:
                 spriteRenderer.sprite = sprites[1];
                 break;
-            case 4:
+            case (int)ElementCharacter.Fire:
                 spriteRenderer.sprite = sprites[2];
                 break;
             default:

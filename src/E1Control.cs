@@ -52,13 +52,13 @@ public class E1Control : EnemyControl
         // elementChar picks the Spine skin. Any value other than 1, 3 or 4 uses the "normal" skin.
         switch(elementChar)
         {
-            case 1:
+            case (int)ElementCharacter.Earth:
                 ske.initialSkinName = "nature";
                 break;
-            case 3:
+            case (int)ElementCharacter.Water:
                 ske.initialSkinName = "water";
                 break;
-            case 4:
+            case (int)ElementCharacter.Fire:
                 ske.initialSkinName = "fire";
                 break;
             default:

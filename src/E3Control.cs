@@ -54,13 +54,13 @@ public class E3Control : EnemyControl
         // elementChar picks the skin; values without a case, 2 included, use the normal skin.
         switch (elementChar)
         {
-            case 1:
+            case (int)ElementCharacter.Earth:
                 ske.initialSkinName = ("nature");
                 break;
-            case 3:
+            case (int)ElementCharacter.Water:
                 ske.initialSkinName = ("water");
                 break;
-            case 4:
+            case (int)ElementCharacter.Fire:
                 ske.initialSkinName = ("fire");
                 break;
             default:
