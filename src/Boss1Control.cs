@@ -857,7 +857,7 @@ public class Boss1Control : EnemyControl
             GameManager.Instance.CreateTextHpDecrease(Center.position, dama);
             countHitFire -= 1;
             ShowUIHp(isres: true);
-            tintColor = new Color32((byte)255, (byte)174, (byte)0, (byte)1);
+            tintColor = new Color32(255, 174, 0, 1);
             StopCoroutine("ChangeTintConlor");
             StartCoroutine("ChangeTintConlor");
             if (hp <= 0)

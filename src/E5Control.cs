@@ -690,7 +690,7 @@ public class E5Control : EnemyControl
             countHitFire--;
 
             ShowUIHp(true);
-            tintColor = new Color32((byte)255, (byte)174, (byte)0, (byte)1);
+            tintColor = new Color32(255, 174, 0, 1);
             StopCoroutine("ChangeTintConlor");
             StartCoroutine("ChangeTintConlor");
             // CallDie stops this coroutine, so a killing tick ends the loop there.
