@@ -786,8 +786,7 @@ public class E2Control : EnemyControl
         {
             // In defence modes the enemy spawns just outside one end of the camera clamp range,
             // 1.5 to 3 units beyond it, on a randomly chosen side.
-            int ran = UnityEngine.Random.Range(0, 2);
-            if (ran == 1)
+            if (UnityEngine.Random.Range(0, 2) == 1)
             {
                 pos = new Vector2(GameManager.Instance.camControl.clampx[0] + GameManager.Instance.sizeScreen.x - UnityEngine.Random.Range(1.5f, 3f), UnityEngine.Random.Range(-2.2f, 0.8f));
             }
