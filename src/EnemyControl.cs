@@ -156,13 +156,13 @@ public class EnemyControl : MonoBehaviour
     protected IEnumerator CreateDamageText(int indexD, int countD, float _d, Vector3 pos, int typeDame)
     {
         // countD must be zero or more; a negative value gives a bad array size.
-        var x = new float[countD + 1];
+        var weights = new float[countD + 1];
         float total = 0;
 
-        for (var a = 0; a <= countD; a++)
+        for (var i = 0; i <= countD; i++)
         {
-            x[a] = Random.Range(30, 60);
-            total += x[a];
+            weights[i] = Random.Range(30, 60);
+            total += weights[i];
         }
 
         for (int i = 0; i <= countD; i++)
@@ -171,22 +171,22 @@ public class EnemyControl : MonoBehaviour
             switch (typeDame)
             {
                 case 0:
-                    GameManager.Instance.CreateTextHp(pos + new Vector3(0.1f * i * Mathf.Sign(transform.right.x), 0.45f * (indexD + i)), _d * x[i] / total);
+                    GameManager.Instance.CreateTextHp(pos + new Vector3(0.1f * i * Mathf.Sign(transform.right.x), 0.45f * (indexD + i)), _d * weights[i] / total);
                     break;
                 case 1:
-                    GameManager.Instance.CreateTextHpCrit(pos + new Vector3(0.1f * i * Mathf.Sign(transform.right.x), 0.45f * (indexD + i)), _d * x[i] / total);
+                    GameManager.Instance.CreateTextHpCrit(pos + new Vector3(0.1f * i * Mathf.Sign(transform.right.x), 0.45f * (indexD + i)), _d * weights[i] / total);
                     break;
                 case 2:
-                    GameManager.Instance.CreateTextHpIncrease(pos + new Vector3(0.1f * i * Mathf.Sign(transform.right.x), 0.45f * (indexD + i)), _d * x[i] / total);
+                    GameManager.Instance.CreateTextHpIncrease(pos + new Vector3(0.1f * i * Mathf.Sign(transform.right.x), 0.45f * (indexD + i)), _d * weights[i] / total);
                     break;
                 case 3:
-                    GameManager.Instance.CreateTextHpDecrease(pos + new Vector3(0.1f * i * Mathf.Sign(transform.right.x), 0.45f * (indexD + i)), _d * x[i] / total);
+                    GameManager.Instance.CreateTextHpDecrease(pos + new Vector3(0.1f * i * Mathf.Sign(transform.right.x), 0.45f * (indexD + i)), _d * weights[i] / total);
                     break;
                 case 4:
-                    GameManager.Instance.CreateTextHpHealling(pos + new Vector3(0.1f * i * Mathf.Sign(transform.right.x), 0.45f * (indexD + i)), _d * x[i] / total);
+                    GameManager.Instance.CreateTextHpHealling(pos + new Vector3(0.1f * i * Mathf.Sign(transform.right.x), 0.45f * (indexD + i)), _d * weights[i] / total);
                     break;
                 case 5:
-                    GameManager.Instance.CreateTextHpPlayer(pos + new Vector3(0.1f * i * Mathf.Sign(transform.right.x), 0.45f * (indexD + i)), _d * x[i] / total);
+                    GameManager.Instance.CreateTextHpPlayer(pos + new Vector3(0.1f * i * Mathf.Sign(transform.right.x), 0.45f * (indexD + i)), _d * weights[i] / total);
                     break;
             }
 
