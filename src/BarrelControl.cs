@@ -124,8 +124,8 @@ public class BarrelControl : EnemyControl
 
     void CallHit()
     {
-        Transform o = PoolPlayer.Instance.CreatePlayer("hitimpact");
-        o.position = this.Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
+        Transform impact = PoolPlayer.Instance.CreatePlayer("hitimpact");
+        impact.position = this.Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
         if (this.gameObject.activeInHierarchy)
         {
             FillPhaseColor = Color.white;
@@ -139,8 +139,8 @@ public class BarrelControl : EnemyControl
     }
     void CallKnockDown()
     {
-        Transform o = PoolPlayer.Instance.CreatePlayer("hitimpact");
-        o.position = this.Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
+        Transform impact = PoolPlayer.Instance.CreatePlayer("hitimpact");
+        impact.position = this.Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
         if (this.gameObject.activeInHierarchy)
         {
             FillPhaseColor = Color.white;
@@ -159,24 +159,24 @@ public class BarrelControl : EnemyControl
         if (enemyState == EnemyState.die)
             return;
         enemyState = EnemyState.die;
-        int countcoin;
+        int coinCount;
         if (gold > 3)
-            countcoin = Random.Range(1, 3);
+            coinCount = Random.Range(1, 3);
         else
-            countcoin = 1;
-        for (int i = 0; i < countcoin; i++)
+            coinCount = 1;
+        for (int i = 0; i < coinCount; i++)
         {
-            Transform o = PoolPlayer.Instance.CreateGold();
-            o.position = this.transform.position;
-            o.GetComponent<GoldInMap>().Init(this.Center, gold / countcoin);
+            Transform coin = PoolPlayer.Instance.CreateGold();
+            coin.position = this.transform.position;
+            coin.GetComponent<GoldInMap>().Init(this.Center, gold / coinCount);
         }
-        Transform oo = PoolPlayer.Instance.CreatePlayer("hitimpact");
-        oo.position = this.Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
+        Transform impact = PoolPlayer.Instance.CreatePlayer("hitimpact");
+        impact.position = this.Center.position + new Vector3(Random.Range(-0.25f, 0.25f), Random.Range(-0.25f, 0.25f), -0.05f);
         // Picks one of two break sound variants, 0 or 1.
         PoolAudio.Instance.CreateEnemy("barbreak", Random.Range(0, 2));
         GameManager.Instance.player.HeallingKilled();
-        Transform oDie = PoolPlayer.Instance.CreateE("EffDesBar");
-        oDie.GetComponent<EffDesE>().Init(this.transform, Center.transform,elementChar);
+        Transform deathEffect = PoolPlayer.Instance.CreateE("EffDesBar");
+        deathEffect.GetComponent<EffDesE>().Init(this.transform, Center.transform,elementChar);
         // The parent object is destroyed, so the barrel must always sit under a wrapper object
         // that contains only it.
         Destroy(this.transform.parent.gameObject);
