@@ -21,22 +21,26 @@ public class ClipEvents : MonoBehaviour
     public bool unscaledTime;
     public List<Clip> clips = new List<Clip>();
     int seenPlay = -1;
-    float startedAt;
+    float played, lastFrame;
     readonly HashSet<Clip> fired = new HashSet<Clip>();
 
     float Now => unscaledTime ? Time.unscaledTime : Time.time;
 
     void Update()
     {
+        // The clip time runs at the animator's speed: at speed 0 (a stun's freeze) it stands and no event is sent.
+        played += (Now - lastFrame) * animator.speed;
+        lastFrame = Now;
         if (animator.playCount != seenPlay)
         {
             seenPlay = animator.playCount;
-            startedAt = Now;
+            played = 0;
             fired.Clear();
         }
+        if (animator.speed == 0) return;
         foreach (Clip c in clips.ToArray())
         {
-            if (c.state != animator.currentState || fired.Contains(c) || Now - startedAt < c.at) continue;
+            if (c.state != animator.currentState || fired.Contains(c) || played < c.at) continue;
             fired.Add(c);
             if (c.message != null && c.argument == null) animator.gameObject.SendMessage(c.message);
             else if (c.message != null) animator.gameObject.SendMessage(c.message, c.argument);

@@ -650,7 +650,7 @@ public class StateMachine : MonoBehaviour
     public List<Rule> rules = new List<Rule>();
     public List<Curve> curves = new List<Curve>();
     int seenPlay = -1;
-    float startedAt;
+    float t, lastFrame;
 
     float Now => unscaledTime ? Time.unscaledTime : Time.time;
 
@@ -661,14 +661,16 @@ public class StateMachine : MonoBehaviour
 
     void Update()
     {
-        foreach (Rule r in rules)
+        // As in ClipEvents: an animator at speed 0 takes no transition and its state time stands.
+        t += (Now - lastFrame) * animator.speed;
+        lastFrame = Now;
+        if (animator.speed != 0) foreach (Rule r in rules)
             if (r.to != animator.currentState && Array.IndexOf(r.from.Split('|'), animator.currentState) >= 0 && Holds(r.when))
             {
                 animator.Play(r.to, 0, 0);
                 break;
             }
-        if (animator.playCount != seenPlay) { seenPlay = animator.playCount; startedAt = Now; }
-        float t = Now - startedAt;
+        if (animator.playCount != seenPlay) { seenPlay = animator.playCount; t = 0; }
         // A target with several windows (one per clip) is shown while any of them is open.
         var want = new Dictionary<GameObject, bool>();
         foreach (Curve c in curves)

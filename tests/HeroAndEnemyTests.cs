@@ -226,6 +226,18 @@ public class HeroAndEnemyTests
         Assert.Equal(x, Hero.transform.position.x);
         Hold(KeyCode.D, 0.5f);
         Assert.True(Hero.transform.position.x > x, "the stun wears off after its time");
+
+        e.Hitnormal(10000, false, Hero);
+        Hero.Stun(15, 1, null);
+        Host.Run(0.8f);
+        Hold(KeyCode.J, 0.1f);
+        Host.Run(0.3f);
+        Assert.Equal(PlayerControl.PlayerState.idle, Hero.playerState);
+        Assert.Equal("idle", Hero.animator.currentState);
+        Hold(KeyCode.J, 0.1f);
+        Assert.Equal("attack1", Hero.animator.currentState);
+        Host.Run(0.6f);
+        Assert.Equal("idle", Hero.animator.currentState);
         Play.NoErrors();
     }
 
