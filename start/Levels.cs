@@ -294,9 +294,10 @@ public static partial class Scenes
                 var skillHit = Build.Obj("skillHit", body.transform);
                 HitBox(skillHit, "enemyattack", 3, 1, -1).gameObject.AddComponent<AttackPlayer>().par = go;
                 m.Transit("idle|run", "skill1", "skill&indexskill=0").Transit("idle|run|skill2end", "skill2start", "skill&indexskill=1")
-                 .Transit("skill2start", "skill2", "finishstart").Transit("skill2", "skill2end", "!skill").Transit("skill1|skill2end", "idle", "!skill")
+                 .Transit("skill2start", "skill2", "finishstart").Transit("skill2", "skill2end", "!skill").Transit("skill1", "idle", "!skill")
                  .ActiveDuring("skill1", 0.3f, 0.5f, skillHit).ActiveDuring("skill2", 0, 1000, dash);
                 Ev("skill2start", 0.4f, "FinishStart"); Ev("skill1", 0.8f, "OutSkill2"); Ev("skill2end", 0.3f, "OutSkill2");
+                m.events.clips[^1].next = "idle"; // skill2end goes on to idle once its clip has sent OutSkill2
                 Ev("attack", 0.7f, "OutAttack"); Ev("die", 1.5f, "Des");
                 break;
         }

@@ -500,6 +500,9 @@ public class HeroAndEnemyTests
         RunUntil(() => { dashed |= Live("boxDash"); return Hero.animator.speed == 0; }, 20);
         Assert.True(dashed);
         Assert.Equal(0, Hero.animator.speed);
+        seen.Clear();
+        RunUntil(() => { if (seen.LastOrDefault() != boss.animator.currentState) seen.Add(boss.animator.currentState); return seen.Contains("skill2start"); }, 5);
+        Assert.True(seen.Contains("skill2start"), "after its dash's end it dashes again");
         Play.NoErrors();
     }
 
